@@ -1,0 +1,18 @@
+using UnityEngine;
+using MuPlayer;
+using DarkTonic.MasterAudio;
+
+/// <summary>
+/// Empty behaviour with no logic of its own.
+/// </summary>
+public class inventory : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+    }
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

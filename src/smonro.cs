@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Collections;
+using Util.Player;
+
+/// <summary>
+/// Holds a facing angle and turns a body toward it smoothly.
+/// </summary>
+public class smonro : MonoBehaviour 
+{
+	public Util.Player.Class Class;
+	public MuCoord Coord;
+	public Vector3 Position;
+	private float _Dir;
+	public bool isSwim = false;
+	public Quaternion Rotate;
+	public float Dir { 
+		get {
+			return _Dir;
+		}
+		// Setting Dir rebuilds Rotate: yaw from the value, with a 90° pitch while swimming.
+		set {
+			_Dir = value;
+			Rotate = Quaternion.Euler(isSwim ? 90f : 0f, value, 0f);
+		}
+		
+	}
+	public bool isCharacter = false;
+	
+	public IEnumerator SmoothRotation(Transform body)
+	{
+		// Speed stays 0, so Slerp never moves the body and the loop runs every frame.
+		float Speed = 0;
+		// Exact comparison with 1: the loop stops only when the rotations match exactly.
+		while( Mathf.Abs(Quaternion.Dot(body.localRotation, Rotate)) != 1)
+		{
+			body.localRotation = Quaternion.Slerp( body.localRotation, Rotate, Time.deltaTime * Speed);
+			yield return null;
+		}
+	}
+}
