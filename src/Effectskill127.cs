@@ -1,5 +1,3 @@
-using product;
-using classs;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,3 @@
-using product;
-using classs;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,14 +4,11 @@ using System.Collections.Generic;
 
 using System;
 
-using MuDbTables;
 
 using MuMap;
 using MuPlayer;
 
-using Ext;
 
-using MuCameraState = MuCamera.CameraState;
 
 
 /// <summary>

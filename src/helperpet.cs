@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using MuPlayer;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Spawns and animates a pet or mount for the player at index. typepet 100 marks a mount, 1 and 2

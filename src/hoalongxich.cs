@@ -9,24 +9,7 @@ using Object = UnityEngine.Object;
  
 using System.Net.Sockets ;
  
-using FluorineFx;
-using FluorineFx.Configuration;
-using FluorineFx.Net;
  
-using SimpleJSON;
-using Weborb.Client;
-using Weborb.Client.Protocol.Binary;
-using Weborb.Config;
-using Weborb.Exceptions;
-using Weborb.Util;
-using Weborb.Util.Logging;
-using Weborb.Util.Xml;
-using Weborb.V3Types;
-using Weborb.V3Types.DataTypes;
-using Weborb.V3Types.Reader;
-using Weborb.V3Types.Writer;
-using Weborb.Writer;
-using Weborb.Message;
 /// <summary>
 /// Skill effect: a chain projectile that curves toward a target through a moving waypoint (dich).
 /// The projectile checks for hits while it flies and lingers briefly before it is removed.

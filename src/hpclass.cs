@@ -1,6 +1,5 @@
 using UnityEngine;
 using MuPlayer;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// An HP bar attached to this object, which shrinks as the percentage lost rises.

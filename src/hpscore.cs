@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using MuPlayer;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// A floating damage number. It rises on screen, shrinks special hits back to normal scale, and

@@ -6,24 +6,6 @@ using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 using System.Net.Sockets ;
-using volatileSALoader;
-using FluorineFx;
-using FluorineFx.Configuration;
-using FluorineFx.Net;
-using SimpleJSON;
-using Weborb.Client;
-using Weborb.Client.Protocol.Binary;
-using Weborb.Config;
-using Weborb.Exceptions;
-using Weborb.Util;
-using Weborb.Util.Logging;
-using Weborb.Util.Xml;
-using Weborb.V3Types;
-using Weborb.V3Types.DataTypes;
-using Weborb.V3Types.Reader;
-using Weborb.V3Types.Writer;
-using Weborb.Writer;
-using Weborb.Message;
 
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MuPlayer;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Empty behaviour with no logic of its own.

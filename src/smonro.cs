@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Util.Player;
 
 /// <summary>
 /// Holds a facing angle and turns a body toward it smoothly.

@@ -1,4 +1,3 @@
-using Library;
 using System;
 using UnityEngine;
 using Util;

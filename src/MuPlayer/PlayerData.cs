@@ -8,7 +8,7 @@ namespace MuPlayer
 {
     public class PlayerData : MonoBehaviour
     {
-        public Player.Class Class;
+        public Util.Player.Class Class;
         private float _Dir;
         public MuCoord Coord;
         public Vector3 Position;

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MuGlobal
+{
+    public class Global : MonoBehaviour
+    {
+    }
+}

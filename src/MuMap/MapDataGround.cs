@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MuMap {
+	public class MapDataGround {
+		public struct Tile {
+		}
+	}
+}

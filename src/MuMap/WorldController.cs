@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace MuMap {
+	public class WorldController : MonoBehaviour {
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MuPlayer
+{
+    public class Character : Player
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity (UnityEngine): not the engine, a plain replacement that lets the game's scripts build and run.
+namespace UnityEngine
+{
+    public class Transform : Component
+    {
+    }
+
+    public class RectTransform : Transform
+    {
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for Unity (UnityEngine): not the engine, a plain replacement that lets the game's scripts build and run.
+namespace UnityEngine
+{
+    public class Camera : Behaviour { }
+    public class GUIStyle { }
+}
