@@ -58,7 +58,7 @@ public class ChainLightning : MonoBehaviour {
         if (km == 20 && myObj.isMe == 1) {
             myObj.x = myObj.dich.x;
             myObj.z = myObj.dich.z;
-            Config.brivoDex.checkSkillVsAllMonster(myObj, true, false);
+            Config.velvevelMonsterClass.checkSkillVsAllMonster(myObj, true, false);
         }
         yield break;
 	}

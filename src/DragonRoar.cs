@@ -97,7 +97,7 @@ public class DragonRoar : MonoBehaviour {
             Config.myWorld.RungManHinh();
         }
         if (km == 20 && myObj.isMe == 1) {
-            Config.brivoDex.checkSkillVsAllMonster(myObj, true, false);
+            Config.velvevelMonsterClass.checkSkillVsAllMonster(myObj, true, false);
         }
 
         if (km == 8) {

@@ -150,7 +150,7 @@ public class DragonSlasher : MonoBehaviour {
             }
         }
         if (km == 5 && myObj.isMe==1) {
-			Config.brivoDex.checkSkillVsAllMonster(myObj, true, false);
+			Config.velvevelMonsterClass.checkSkillVsAllMonster(myObj, true, false);
         }
         if (km == 8) {
             dilen = false;

@@ -66,7 +66,7 @@ public class DrainLife : MonoBehaviour {
         ischeck = true;
         myObj.x = myObj.dich.x;
         myObj.z = myObj.dich.z;
-        Config.brivoDex.checkSkillVsAllMonster(myObj, false,false);
+        Config.velvevelMonsterClass.checkSkillVsAllMonster(myObj, false,false);
 	}
 
 	float maynao;

@@ -138,7 +138,7 @@ public class EvilSprits : MonoBehaviour {
         if (stt >= 5) {
         myObj.x = mygo.transform.localPosition.x;
         myObj.z = mygo.transform.localPosition.z;
-            if (Config.brivoDex.checkSkillVsAllMonster(myObj, true, false)) {
+            if (Config.velvevelMonsterClass.checkSkillVsAllMonster(myObj, true, false)) {
                 maylan++;
                 if (maylan >= 2) {
                 Destroy(miniRong);

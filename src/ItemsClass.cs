@@ -2024,7 +2024,7 @@ public class ItemsClass : World
 	/// </summary>
 	private bool checkSuDungItemsNay(int id, int gr)
 	{
-		if (Config._playerClass == 0)
+		if (myPlayerStruct._playerClass == 0)
 		{
 			return false;
 		}
@@ -2036,7 +2036,7 @@ public class ItemsClass : World
 		{
 			for (int i = 0; i < ItemsClass.itemAr[gr].itGr[id].sudung.Length; i++)
 			{
-				if (ItemsClass.itemAr[gr].itGr[id].sudung[i] == Config._playerClass)
+				if (ItemsClass.itemAr[gr].itGr[id].sudung[i] == myPlayerStruct._playerClass)
 				{
 					return true;
 				}

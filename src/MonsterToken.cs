@@ -1331,7 +1331,7 @@ public class MonsterToken : WorldScene
             gameObject.animation["Take 001"].wrapMode = WrapMode.Loop;
             gameObject.animation["Take 001"].speed = 0.125f;
         }
-        lorvotro.setShaderItems(gameObject, gr, id, level);
+        lorvotro.setShaderItems(gameObject, gr, id, level, 0);
         return gameObject;
     }
 

@@ -442,7 +442,7 @@ public class chatclass : MonoBehaviour
             GameObject myCh;
             if (Config.myNewUI.transform.Find("TotalChat") == null)
             {
-                myCh = Config.myNewUI.transform.addSimpleToCanvans("TotalChat");
+                myCh = lorvotro.addSimpleToCanvans(Config.myNewUI.transform, "TotalChat");
             }
             else
             {
@@ -453,17 +453,17 @@ public class chatclass : MonoBehaviour
             {
                 // Rows are spaced 17 units apart. Row i of each list is the slot for buffer index
                 // i.
-                textChatInGame[i] = myCh.transform.CreateTextChat(0, 440 - i * 17, 200, 20, String.Empty, 0, i);
+                textChatInGame[i] = lorvotro.CreateTextChat(myCh.transform, 0, 440 - i * 17, 200, 20, String.Empty, 0, i);
             }
 
             for (int i = 0; i < textExpShow.Length; i++)
             {
-                textExpShow[i] = myCh.transform.CreateTextChat(0, 270 - i * 17, 200, 20, String.Empty, 4, i);
+                textExpShow[i] = lorvotro.CreateTextChat(myCh.transform, 0, 270 - i * 17, 200, 20, String.Empty, 4, i);
             }
 
             for (int i = 0; i < textNotice.Length; i++)
             {
-                textNotice[i] = myCh.transform.CreateTextChat(400, 400 - i * 17, 0, 20, String.Empty, 4, i, 1);
+                textNotice[i] = lorvotro.CreateTextChat(myCh.transform, 400, 400 - i * 17, 0, 20, String.Empty, 4, i, 1);
             }
         }
     }

@@ -150,7 +150,7 @@ public class clPop : MonoBehaviour {
 			}else if(kieuginao == 2){//trade
 				Config.dProtocols.chapnhantrade(intdexnao);
 			}else if(kieuginao == 3){
-				Config.dProtocols.sendChat("/thoatguild");
+				Config.dProtocols.sendChat("/thoatguild", 0);
 			}else if(kieuginao == 4){
 				guild.kickMemberNow(idduoi);
 			}else if(kieuginao == 5){

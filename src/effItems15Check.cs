@@ -46,17 +46,17 @@ public class effItems15Check : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Slot indexes both Config.arclass15go and Config.lanvadex15, so the two arrays must stay
+	/// Slot indexes both Config.arclass15go and Config.duceff15, so the two arrays must stay
 	/// aligned. The bone name must exist under this transform, otherwise the piece ends up
 	/// unparented.
 	/// </summary>
 	GameObject attachPiece(int slot)
 	{
 		GameObject piece = Instantiate(Config.arclass15go[slot]) as GameObject;
-		piece.transform.SetParent(transform.Find(Config.lanvadex15[slot].bonestr));
+		piece.transform.SetParent(transform.Find(Config.duceff15[slot].bonestr));
 		piece.transform.localScale = new Vector3(1f, 1f, 1f);
-		piece.transform.localEulerAngles = Config.lanvadex15[slot].ro;
-		piece.transform.localPosition = Config.lanvadex15[slot].pos;
+		piece.transform.localEulerAngles = Config.duceff15[slot].ro;
+		piece.transform.localPosition = Config.duceff15[slot].pos;
 		lorvotro.effchecker(39);
 		GameObject glow = Instantiate(Config.effnew[39]) as GameObject;
 		glow.transform.SetParent(piece.transform);

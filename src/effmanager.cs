@@ -14,7 +14,7 @@ public class effmanager : MonoBehaviour
 	Transform ptrans;
 	bool needptran;
 	GameObject[] listgo;
-	int id = -1;
+	public int id = -1;
 	int index = -1;
 
 	/// <summary>

@@ -1207,7 +1207,7 @@ public class gamerClass : WorldScene
             {
                 if (World.arr[aIndex].obj != null)
                 {
-                    World.arr[aIndex].obj.deleteMe();
+                    World.arr[aIndex].obj.deleteMeMe();
                     World.arr[aIndex].obj = null;
                 }
             }

@@ -500,7 +500,7 @@ namespace MuPlayer
                 {
                     for (int k = 0; k < array.Length; k++)
                     {
-                        if (this.EffectAr[j].eff.ideff == array[k].ideff)
+                        if (this.EffectAr[j].eff.id == array[k].ideff)
                         {
                             flag = false;
                         }
@@ -969,19 +969,19 @@ namespace MuPlayer
             // duel opponent; otherwise it is cleared.
             if (myOp.pk == 3)
             {
-                this.gamerClass.installPK(aIndex, true);
+                gamerClass.installPK(aIndex, true);
             }
             else
             {
                 if (!myOp.doidich)
                 {
-                    this.gamerClass.installPK(aIndex, false);
+                    gamerClass.installPK(aIndex, false);
                 }
                 if (Config.stageState == 3)
                 {
                     if (aIndex == Config.velvevelQuyetdau.quyetdauvoiai)
                     {
-                        this.gamerClass.installPK(aIndex, true);
+                        gamerClass.installPK(aIndex, true);
                     }
                 }
             }
@@ -1381,7 +1381,7 @@ namespace MuPlayer
             if (stt == 1)
             {
                 pkeff.SetActive(true);
-                this.gamerClass.installPK(aIndex, true);
+                gamerClass.installPK(aIndex, true);
             }
             else
             {
@@ -1392,11 +1392,11 @@ namespace MuPlayer
                     // the duel opponent keeps its current marking.
                     if (!myOp.doidich && myOp.aIndex != Config.velvevelQuyetdau.quyetdauvoiai)
                     {
-                        this.gamerClass.installPK(aIndex, false);
+                        gamerClass.installPK(aIndex, false);
                     }
                     else if (myOp.aIndex != Config.velvevelQuyetdau.quyetdauvoiai)
                     {
-                        this.gamerClass.installPK(aIndex, true);
+                        gamerClass.installPK(aIndex, true);
                     }
                 }
             }
@@ -1569,7 +1569,7 @@ namespace MuPlayer
             // Animation slot chosen by weapon state: index 0 by default, 1 for type-11 weapons, 3
             // for type-11 with wings, and 2 for type-10 with wings or when riding. The later
             // checks override the earlier ones.
-            if (!this.playBoneInfo.dBoneAnimation[num].active)
+            if (!playBoneInfo.dBoneAnimation[num].active)
             {
                 print("Fucckkckkckcc :" + num);
                 yield break;
@@ -1591,7 +1591,7 @@ namespace MuPlayer
             // Timing of a skill hit. Example: timeStop 1.2 s at speedla 1.5 lasts 0.8 s. With 20
             // frames each frame is 0.04 s, and frameGet 10 puts the hit at 0.4 s, followed by 0.4
             // s of recovery.
-            float thoigiancho = this.playBoneInfo.dBoneAnimation[num].timeStop;
+            float thoigiancho = playBoneInfo.dBoneAnimation[num].timeStop;
             thoigiancho /= State.speedla;
             float motlan = thoigiancho / playBoneInfo.dBoneAnimation[num].frame;
             float dautien = motlan * skillClass.skillArr[skillId].frameGet;
@@ -1660,7 +1660,7 @@ namespace MuPlayer
 
         private IEnumerator playSimpleAnimation(int animass)
         {
-            if (!this.playBoneInfo.dBoneAnimation[animass].active)
+            if (!playBoneInfo.dBoneAnimation[animass].active)
             {
                 yield break;
             }
@@ -1671,7 +1671,7 @@ namespace MuPlayer
             this.State.dangtancong = true;
             this.State.isAttack = true;
             this.lastBoneSkill = "bone" + animass;
-            float thoigiancho = this.playBoneInfo.dBoneAnimation[animass].timeStop;
+            float thoigiancho = playBoneInfo.dBoneAnimation[animass].timeStop;
             thoigiancho /= this.State.speedla;
             this.State.PlayWithString(this.lastBoneSkill, this.State.speedla, false);
             float buoc1 = thoigiancho;
@@ -1685,7 +1685,7 @@ namespace MuPlayer
 
         private IEnumerator playAndStopAnimation(int animass, int skillgi = -1)
         {
-            if (!this.playBoneInfo.dBoneAnimation[animass].active)
+            if (!playBoneInfo.dBoneAnimation[animass].active)
             {
                 yield break;
             }
@@ -1696,7 +1696,7 @@ namespace MuPlayer
             this.State.dangtancong = true;
             this.State.isAttack = true;
             this.lastBoneSkill = "bone" + animass;
-            float thoigiancho = this.playBoneInfo.dBoneAnimation[animass].timeStop;
+            float thoigiancho = playBoneInfo.dBoneAnimation[animass].timeStop;
             thoigiancho /= this.State.speedla;
             this.State.PlayWithString(this.lastBoneSkill, this.State.speedla, false);
             // A normal attack sends its hit halfway through the animation and releases the lock at
@@ -2054,7 +2054,7 @@ namespace MuPlayer
             {
                 State.capnhattrangthainhanvat();
             }
-            this.dohong.thaoItem(pos);
+            dohong.thaoItem(pos);
             this.State.duceffectitem.pingpong();
         }
 
@@ -2178,7 +2178,7 @@ namespace MuPlayer
             {
                 State.capnhattrangthainhanvat();
             }
-            this.dohong.checkDobenItems(pos);
+            dohong.checkDobenItems(pos);
             this.State.duceffectitem.pingpong();
             return true;
         }
@@ -3441,7 +3441,7 @@ namespace MuPlayer
             {
                 soundmusic.playSound(33);
             }
-            this.gamerClass.installPK(aIndex, false);
+            gamerClass.installPK(aIndex, false);
             if (Config.lockPlayer == aIndex)
             {
                 Config.lockPlayer = -1;

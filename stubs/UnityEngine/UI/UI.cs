@@ -1,40 +1,143 @@
-// Stand-in for Unity (UnityEngine): not the engine, a plain replacement that lets the game's scripts build and run.
+// Stand-in for Unity (UnityEngine.UI): the uGUI components the scripts use, state only; nothing is laid out or drawn.
+using System;
+using System.Text;
+using System.Text.RegularExpressions;
+using UnityEngine.Events;
+
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour { }
+    public class Graphic : MonoBehaviour
+    {
+        Material m_material;
+
+        public Color color = Color.white;
+
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+
+        public virtual Material material
+        {
+            get { return m_material ?? (m_material = new Material { name = "Default UI Material" }); }
+            set { m_material = value; }
+        }
+    }
+
     public class MaskableGraphic : Graphic { }
-    public class Text : MaskableGraphic { }
-    public class Image : MaskableGraphic { }
-    public class RawImage : MaskableGraphic { }
-    public class Selectable : MonoBehaviour { }
-    public class Button : Selectable { }
-    public class InputField : Selectable { }
-    public class CanvasScaler : MonoBehaviour { }
+
+    public enum HorizontalWrapMode { Wrap, Overflow }
+
+    public enum VerticalWrapMode { Truncate, Overflow }
+
+    public class Text : MaskableGraphic
+    {
+        static readonly Regex richTags = new Regex("</?(b|i|size|color|material|quad)(=[^>]*)?>");
+
+        string m_text = string.Empty;
+
+        public Font font;
+        public int fontSize = 14;
+        public TextAnchor alignment;
+        public bool supportRichText = true;
+        public HorizontalWrapMode horizontalOverflow;
+        public VerticalWrapMode verticalOverflow;
+
+        public string text { get { return m_text; } set { m_text = value ?? string.Empty; } }
+
+        public float preferredWidth { get { return Measure(0f).x; } }
+
+        public float preferredHeight
+        {
+            get
+            {
+                RectTransform rt = rectTransform;
+                float width = horizontalOverflow == HorizontalWrapMode.Wrap && (object)rt != null ? rt.rect.width : 0f;
+                return Measure(width).y;
+            }
+        }
+
+        Vector2 Measure(float wrapWidth)
+        {
+            string plain = supportRichText ? richTags.Replace(m_text, string.Empty) : m_text;
+            int perLine = (int)(wrapWidth / (fontSize * 0.5f));
+            if (perLine > 0) plain = Wrap(plain, perLine);
+            return GUIStyle.EstimateText(plain, fontSize, FontStyle.Normal);
+        }
+
+        static string Wrap(string text, int perLine)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (string line in text.Split('\n'))
+            {
+                if (sb.Length > 0) sb.Append('\n');
+                int used = 0;
+                foreach (string word in line.Split(' '))
+                {
+                    string w = word;
+                    if (used > 0 && used + 1 + w.Length > perLine) { sb.Append('\n'); used = 0; }
+                    else if (used > 0) { sb.Append(' '); used++; }
+                    while (w.Length > perLine) { sb.Append(w, 0, perLine).Append('\n'); w = w.Substring(perLine); }
+                    sb.Append(w);
+                    used += w.Length;
+                }
+            }
+            return sb.ToString();
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture;
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        internal override void ResetCopy(GameObject go)
+        {
+            base.ResetCopy(go);
+            onClick = new ButtonClickedEvent();
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        string m_text = string.Empty;
+
+        public string text { get { return m_text; } set { m_text = value ?? string.Empty; } }
+    }
+
+    public class CanvasScaler : MonoBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+
+        public ScaleMode uiScaleMode;
+        public Vector2 referenceResolution = new Vector2(800f, 600f);
+    }
+
     public class GraphicRaycaster : MonoBehaviour { }
 }
 
-namespace UnityEngine.EventSystems
+namespace UnityEngine
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { }
-    public interface IPointerUpHandler : IEventSystemHandler { }
-    public interface IDragHandler : IEventSystemHandler { }
-    public class PointerEventData { }
-    public class EventSystem : MonoBehaviour { }
-    public class StandaloneInputModule : MonoBehaviour { }
-    public class TouchInputModule : MonoBehaviour { }
-}
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction();
-}
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public bool pixelPerfect;
+    }
 
-namespace UnityEngine.SceneManagement
-{
-}
-
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager { }
+    public class CanvasRenderer : Component { }
 }

@@ -1,0 +1,4 @@
+public static class eStageState
+{
+    public const int LoadMap = 3;
+}

@@ -1,0 +1,430 @@
+// Stand-in for the game server: one client connection. It decodes the packets that
+// protocols.newsenddata writes and answers with the elements protocols.xulyDuLieu hands to the
+// client's handlers (chonnhanvat, loginToGame, gamerClass), computed from the request and the State.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+
+namespace GameServer
+{
+    public class GameSession
+    {
+        public Account Account;
+        public Character Character;
+        public int AIndex = -1;
+        // The others on the character's map have been shown this player ("7").
+        public bool Shown;
+        private bool walking;
+        private int walkX;
+        private int walkY;
+        private readonly GameTcp tcp;
+        private readonly State state;
+        private readonly TcpClient client;
+        private readonly NetworkStream stream;
+        private readonly object writeLock = new object();
+
+        public GameSession(GameTcp tcp, TcpClient client)
+        {
+            this.tcp = tcp;
+            state = tcp.State;
+            this.client = client;
+            stream = client.GetStream();
+        }
+
+        public void Run()
+        {
+            try
+            {
+                Write(Encoding.UTF8.GetBytes("lol"));
+                while (true)
+                {
+                    byte[] p = GamePacket.Read(stream);
+                    if (p == null)
+                    {
+                        break;
+                    }
+                    lock (state)
+                    {
+                        Handle(p);
+                    }
+                }
+            }
+            catch (IOException)
+            {
+            }
+            catch (InvalidDataException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            lock (state)
+            {
+                Leave();
+                tcp.Sessions.Remove(this);
+            }
+            client.Close();
+        }
+
+        private void Handle(byte[] p)
+        {
+            switch (p[3])
+            {
+            case 1:
+                Login(GamePacket.Text(p, 6, 20), GamePacket.Text(p, 28, 20));
+                break;
+            case 162:
+                Create(GamePacket.Text(p, 8, 16), p[4]);
+                break;
+            case 161:
+                Delete(GamePacket.Text(p, 6, 20));
+                break;
+            case 3:
+                Enter(GamePacket.Text(p, 6, 20));
+                break;
+            case 170:
+                CheckReset(p[4]);
+                break;
+            case 237:
+                BackToSelect();
+                break;
+            case 4:
+                if (Character != null)
+                {
+                    Send(MeElement());
+                }
+                break;
+            case 177:
+                if (Character != null)
+                {
+                    Send(GamePacket.Element("lSkill", "dt", Character.Skills));
+                }
+                break;
+            case 25:
+                if (Character != null && p[4] == 10)
+                {
+                    Send(GamePacket.Element("mit", "a", AIndex, "d", Character.Items));
+                }
+                break;
+            case 226:
+                if (Character != null && !Shown)
+                {
+                    Show();
+                }
+                break;
+            case 163:
+                Meet(GamePacket.Short(p, 4));
+                break;
+            case 194:
+                Walk(GamePacket.Short(p, 4), GamePacket.Short(p, 6));
+                break;
+            case 193:
+                Step(GamePacket.Short(p, 4), GamePacket.Short(p, 8));
+                break;
+            case 26:
+                if (p[4] != 1)
+                {
+                    Step(p[8], p[9]);
+                }
+                break;
+            case 36:
+                Send(GamePacket.Element("ppii", "td", GamePacket.Short(p, 6)));
+                break;
+            case 5:
+                MoveToGate(p[4]);
+                break;
+            }
+        }
+
+        private void Login(string name, string password)
+        {
+            List<string> reply = new List<string>();
+            if (state.LoginNotice != string.Empty)
+            {
+                reply.Add(GamePacket.Element("notilogin", "dt", state.LoginNotice));
+            }
+            Account a = state.FindAccount(name);
+            if (a == null || a.Password != password)
+            {
+                reply.Add(GamePacket.Element("msg", "dt", "Wrong account or password"));
+            }
+            else
+            {
+                Account = a;
+                reply.Add(GamePacket.Element("-1", "gt", 1, "mp", state.MaxPlayers + ";" + a.Id));
+                foreach (Character c in a.Characters)
+                {
+                    reply.Add(SelectElement("3", c));
+                }
+            }
+            Send(reply.ToArray());
+        }
+
+        private void Create(string name, int cls)
+        {
+            if (Account == null || Character != null)
+            {
+                return;
+            }
+            string why = state.CheckNewCharacter(Account, name, cls);
+            if (why != null)
+            {
+                Send(GamePacket.Element("101noti", "dt", why));
+                return;
+            }
+            Send(SelectElement("101", state.CreateCharacter(Account, name, cls)));
+        }
+
+        private void Delete(string name)
+        {
+            if (Account == null || Character != null)
+            {
+                return;
+            }
+            Character c = Account.Characters.Find(x => x.Name == name);
+            if (c == null)
+            {
+                Send(GamePacket.Element("noticnv", "dt", "No character " + name));
+                return;
+            }
+            Account.Characters.Remove(c);
+            Send(GamePacket.Element("100", "dt", c.Name));
+        }
+
+        private void Enter(string name)
+        {
+            if (Account == null || Character != null)
+            {
+                return;
+            }
+            Character c = Account.Characters.Find(x => x.Name == name);
+            string why = null;
+            int ai = tcp.FreeIndex();
+            if (c == null)
+            {
+                why = "No character " + name;
+            }
+            else if (tcp.Playing(c) != null)
+            {
+                why = name + " is already in the game";
+            }
+            else if (ai < 0)
+            {
+                why = "The world is full";
+            }
+            if (why != null)
+            {
+                Send(GamePacket.Element("noticnv", "dt", why));
+                return;
+            }
+            Character = c;
+            AIndex = ai;
+            Shown = false;
+            walking = false;
+            Send(GamePacket.Element("-1", "gt", 3, "map", c.Map));
+        }
+
+        // gigi 1 comes from character select, which names no character: one of the account's
+        // characters must meet the rule (the web's reset names it). In the game (0) it is the
+        // character played; 3 asks for the reset info.
+        private void CheckReset(int gigi)
+        {
+            if (Account == null)
+            {
+                return;
+            }
+            if (gigi == 3 && Character != null)
+            {
+                Send(GamePacket.Element("infors", "d", Character.Cid + ";" + Character.Level + ";" + Character.Reset));
+                return;
+            }
+            bool allowed = Character != null ? state.CanReset(Character) : Account.Characters.Exists(c => state.CanReset(c));
+            if (allowed)
+            {
+                Send(GamePacket.Element("okrs"));
+            }
+            else if (Character == null)
+            {
+                Send(GamePacket.Element("noticnv", "dt", "No character meets the reset rule"));
+            }
+        }
+
+        private void BackToSelect()
+        {
+            if (Character == null)
+            {
+                return;
+            }
+            Leave();
+            List<string> reply = new List<string>();
+            foreach (Character c in Account.Characters)
+            {
+                reply.Add(SelectElement("3", c));
+            }
+            Send(reply.ToArray());
+        }
+
+        // The others on the map see this player, and this player sees them.
+        private void Show()
+        {
+            List<string> others = new List<string>();
+            foreach (GameSession s in tcp.OnMap(Character.Map, this))
+            {
+                others.Add(s.OtherElement());
+                s.Send(OtherElement());
+            }
+            Shown = true;
+            if (others.Count > 0)
+            {
+                Send(others.ToArray());
+            }
+        }
+
+        private void Hide()
+        {
+            if (!Shown)
+            {
+                return;
+            }
+            foreach (GameSession s in tcp.OnMap(Character.Map, this))
+            {
+                s.Send(GamePacket.Element("9", "aIndex", AIndex));
+            }
+            Shown = false;
+        }
+
+        private void Leave()
+        {
+            if (Character == null)
+            {
+                return;
+            }
+            Hide();
+            Character = null;
+            AIndex = -1;
+        }
+
+        private void Meet(int ai)
+        {
+            if (!Shown)
+            {
+                return;
+            }
+            GameSession s = tcp.InWorld(ai);
+            if (s != null && s != this && s.Shown && s.Character.Map == Character.Map)
+            {
+                Send(s.OtherElement());
+            }
+        }
+
+        private void Walk(int x, int y)
+        {
+            if (!Shown)
+            {
+                return;
+            }
+            string to = AIndex + ";" + Character.X + ";" + Character.Y + ";" + x + ";" + y;
+            foreach (GameSession s in tcp.OnMap(Character.Map, this))
+            {
+                s.Send(GamePacket.Element("8", "to", to));
+            }
+            walking = x != Character.X || y != Character.Y;
+            walkX = x;
+            walkY = y;
+        }
+
+        // Steps on a walk the others were told of only move the stored position; a position
+        // reached otherwise (a push back) is sent to them.
+        private void Step(int x, int y)
+        {
+            if (Character == null)
+            {
+                return;
+            }
+            int fromX = Character.X;
+            int fromY = Character.Y;
+            Character.X = x;
+            Character.Y = y;
+            if (walking)
+            {
+                walking = x != walkX || y != walkY;
+                return;
+            }
+            if (Shown && (x != fromX || y != fromY))
+            {
+                foreach (GameSession s in tcp.OnMap(Character.Map, this))
+                {
+                    s.Send(GamePacket.Element("nMove", "ai", AIndex, "data", fromX + "," + fromY + "," + x + "," + y));
+                }
+            }
+        }
+
+        private void MoveToGate(int gate)
+        {
+            Gate g = state.FindGate(gate);
+            if (Character == null || g == null)
+            {
+                return;
+            }
+            Hide();
+            walking = false;
+            Character.Map = g.Map;
+            Character.X = g.X;
+            Character.Y = g.Y;
+            Send(GamePacket.Element("5", "dt", g.Map + " " + g.X + " " + g.Y));
+        }
+
+        // chonnhanvat.addPlayer: dt is slot;name;level;class;pk;cid;guild level;guild, it the items.
+        private static string SelectElement(string p, Character c)
+        {
+            string dt = c.Slot + ";" + c.Name + ";" + c.Level + ";" + c.Class + ";" + c.Pk + ";" + c.Cid + ";" + c.GuildLevel + ";" + c.Guild;
+            return GamePacket.Element(p, "dt", dt, "it", c.Items);
+        }
+
+        // gamerClass.getUpPlayer: dt has 29 ';' fields, op[6] is the character id, me="1" marks
+        // the local player.
+        private string MeElement()
+        {
+            Character c = Character;
+            string dt = string.Join(";", new object[] {
+                c.Name, c.Guild, c.Level, c.Class, c.Pk, c.Map, c.X, c.Y, 0, c.X, c.Y, AIndex,
+                c.Str, c.Agi, c.Vit, c.Ene, c.Cmd, c.Points, c.Money, 0, 0, c.Exp, 0,
+                c.Life, c.Mana, c.Life, c.Mana, c.GuildLevel, 0 });
+            return GamePacket.Element("4", "dt", dt, "op", "0,0,0,0,0,0," + c.Cid, "me", 1);
+        }
+
+        // gamerClass.meetPlayer: dt is name;guild;level;class;pk;map;x;y;z;pX;pY;index;die.
+        private string OtherElement()
+        {
+            Character c = Character;
+            string dt = string.Join(";", new object[] {
+                c.Name, c.Guild, c.Level, c.Class, c.Pk, c.Map, c.X, c.Y, 0, c.X, c.Y, AIndex, 0 });
+            return GamePacket.Element("7", "dt", dt, "op", string.Empty);
+        }
+
+        public void Send(params string[] elements)
+        {
+            Write(GamePacket.Encode(elements));
+        }
+
+        private void Write(byte[] bytes)
+        {
+            try
+            {
+                lock (writeLock)
+                {
+                    stream.Write(bytes, 0, bytes.Length);
+                }
+            }
+            catch (IOException)
+            {
+                client.Close();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+    }
+}
