@@ -79,17 +79,23 @@ public class chonnhanvat : Scene {
 	}
 
 	void buildlist(){
-		Vector3 hangngang = Quaternion.Euler (0f, Config.dfcameraro.y, 0f) * Vector3.right;
+		if (dangchon != -1 && !Config.dSelect [dangchon].active) {
+			dangchon = -1;
+			Config.lastclickchonnhanvat = -1;
+		}
 		for (int i = 0; i < Config.dSelect.Length; i++) {
+			nutnhanvat [i].SetActive (Config.dSelect [i].active);
+			nutnhanvat [i].transform.Find ("Text").GetComponent<Text> ().text = Config.dSelect [i].name + "\nLv." + Config.dSelect [i].level;
 			if (Config.chonnhanvatar [i] != null) {
 				Destroy (Config.chonnhanvatar [i].gameObject);
 				Config.chonnhanvatar [i] = null;
 			}
-			nutnhanvat [i].SetActive (Config.dSelect [i].active);
+		}
+		Vector3 hangngang = Quaternion.Euler (0f, Config.dfcameraro.y, 0f) * Vector3.right;
+		for (int i = 0; i < Config.dSelect.Length; i++) {
 			if (!Config.dSelect [i].active) {
 				continue;
 			}
-			nutnhanvat [i].transform.Find ("Text").GetComponent<Text> ().text = Config.dSelect [i].name + "\nLv." + Config.dSelect [i].level;
 			Config.chonnhanvatar [i] = players.CreateCharacter (new MuCoord (), i, Config.dSelect [i].name, Config.dSelect [i].cClass, false, i);
 			Config.chonnhanvatar [i].myInfo.level = Config.dSelect [i].level;
 			Config.chonnhanvatar [i].myOp.pk = Config.dSelect [i].pk;
@@ -97,10 +103,6 @@ public class chonnhanvat : Scene {
 			Config.chonnhanvatar [i].setPosition (hangngang * ((i - 2.5f) * 150f));
 			Config.chonnhanvatar [i].setRotation (new Vector3 (0f, Config.dfcameraro.y - 180f, 0f));
 			Config.chonnhanvatar [i].parseItemView (Config.dSelect [i].it);
-		}
-		if (dangchon != -1 && !Config.dSelect [dangchon].active) {
-			dangchon = -1;
-			Config.lastclickchonnhanvat = -1;
 		}
 	}
 

@@ -1001,7 +1001,7 @@ public class protocols : WorldScene
 			if (!velvevelPacket[i].active)
 			{
 				velvevelPacket[i].active = true;
-				velvevelPacket[i].BytesRead = _socket.GetStream().EndRead(ar);
+				try { velvevelPacket[i].BytesRead = _socket.GetStream().EndRead(ar); } catch { velvevelPacket[i].active = false; return; }
 				velvevelPacket[i].readBuffer = new byte[velvevelPacket[i].BytesRead];
 				System.Buffer.BlockCopy(readBuffer, 0, velvevelPacket[i].readBuffer, 0, velvevelPacket[i].BytesRead);
 				flag = true;

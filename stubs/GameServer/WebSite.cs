@@ -40,9 +40,13 @@ namespace GameServer
         public WebServer Http;
         public string Site = "http://games.example";
         public string DataFolder = Path.Combine(AppContext.BaseDirectory, "data");
+        // The client version the site expects; another one is told to update.
         public string Version = "3.6.17";
+        // Set: the version page answers "oN|" and this text (maintenance).
         public string Maintenance;
+        // Set: the version page answers 503, the launcher shows "Server Offline".
         public bool Offline;
+        // The device-check flag the site sends (loctacop[12]) and the IPv6 switch (loctacop[15]).
         public int DeviceCheck = 1;
         public int Ipv6;
         public int BannerSeconds = 3;
@@ -71,7 +75,7 @@ namespace GameServer
 
         public WebGame NewGame(string title, string info)
         {
-            return new WebGame { Title = title, Info = info, Logo = Site + "/img/logo.png", Home = Site + "/", Url = Site + "/version.php", Languages = "Vietnamese;0*English;1" };
+            return new WebGame { Title = title, Info = info, Logo = Site + "/img/logo.png", Home = Site + "/", Url = Site + "/version.php", Languages = LanguageNames[0] + ";0*" + LanguageNames[1] + ";1" };
         }
 
         void AddFiles(string prefix, string folder, string pattern, string type)

@@ -1,5 +1,4 @@
 // Stand-in for Unity (UnityEngine.UI): the uGUI components the scripts use, state only; nothing is laid out or drawn.
-using System;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine.Events;
@@ -22,10 +21,6 @@ namespace UnityEngine.UI
     }
 
     public class MaskableGraphic : Graphic { }
-
-    public enum HorizontalWrapMode { Wrap, Overflow }
-
-    public enum VerticalWrapMode { Truncate, Overflow }
 
     public class Text : MaskableGraphic
     {
@@ -131,6 +126,10 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
+    public enum HorizontalWrapMode { Wrap, Overflow }
+
+    public enum VerticalWrapMode { Truncate, Overflow }
+
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public class Canvas : Behaviour

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using GameServer;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    // Starts the server stand-in once for the test run and the game from its first scene, as the
+    // README's start command does, with the client's web requests going through the stand-in proxy.
+    public static class Harness
+    {
+        static Server server;
+
+        public static Server Server
+        {
+            get
+            {
+                if (server == null)
+                {
+                    server = Server.Start(0, 0);
+                    Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.WebPort);
+                    PlayerLoop.Paced = true;
+                }
+                return server;
+            }
+        }
+
+        public static void Start()
+        {
+            Server.ToString();
+            string persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+            if (Directory.Exists(persistent))
+            {
+                Directory.Delete(persistent, true);
+            }
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", persistent);
+            PlayerLoop.Reset();
+            PlayerLoop.LoadFirstScene("laucher");
+        }
+
+        public static void Until(Func<bool> done, double seconds = 20)
+        {
+            Assert.True(PlayerLoop.RunUntil(done, seconds), "timed out");
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                PlayerLoop.Frame();
+            }
+        }
+
+        public static GameObject Find(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            Assert.True(go != null, path + " not found");
+            return go;
+        }
+
+        public static void Click(string path)
+        {
+            Find(path).GetComponent<Button>().onClick.Invoke();
+            Frames(2);
+        }
+
+        public static string Text(string path)
+        {
+            return Find(path).GetComponent<Text>().text;
+        }
+
+        public static bool Shown(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            return go != null && go.activeInHierarchy;
+        }
+    }
+}
