@@ -62,6 +62,7 @@ public class ItemsClass : World
 	/// </summary>
 	private void Start()
 	{
+		Config.velvevelItemClass = this;
 		Config.colorExp = Parse("#0077CC");
 		Config.colorExp.a = 0x01;
 		for (int i = 0; i < 0x10; i++)

@@ -55,6 +55,7 @@ public class Loading : Scene {
 			}
 			if (node.Attributes ["logo"] != null) {
 				Config.ducmapsettings [id].logo = node.Attributes ["logo"].Value;
+				Config.ducmapsettings [id].texturelogo = Util.Storage.LoadTextureFromResources (Util.File.LocalizationResource (Config.ducmapsettings [id].logo));
 			}
 			if (node.Attributes ["sound"] != null) {
 				Config.ducmapsettings [id].sound = int.Parse (node.Attributes ["sound"].Value);

@@ -92,6 +92,7 @@ public class Monster : WorldScene
 	
 	private void Start ()
 	{
+		Config.velvevelMonsterClass = this;
 		Monster.colorNPC = chatclass.HexToRGB ("00CC99");
 		this.arMon = new Monster.MonsterClass[1000];
 		XmlDocument parentNode = new XmlDocument ();

@@ -71,6 +71,7 @@ public class World : WorldScene {
         soundmusic.musicmap = gameObject.AddComponent<AudioSource>();
         soundmusic.soundMap.name = "SoundMap";
         soundmusic.musicmap.name = "MusicMap";
+        soundmusic.install();
 
         Util.Map.Location nmap = (Util.Map.Location)Config.myMapId;
 

@@ -95,8 +95,8 @@ public class chatclass : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads both fields and clears them before parsing. Text over 50 characters is then discarded
-    /// with nothing sent.
+    /// Reads both fields and clears them before parsing. Empty text or text over 50 characters is
+    /// then discarded with nothing sent.
     /// </summary>
     public static void chatsenddi()
     {
@@ -125,16 +125,17 @@ public class chatclass : MonoBehaviour
 
 
 
-        if (s1.Length < 0 || s1.Length > 50)
+        if (s1.Length < 1 || s1.Length > 50)
         {
             return;
         }
 
-        // A filled-in recipient sends the raw text as a whisper (type 99) before any command or
-        // prefix handling below.
+        // A filled-in recipient sends the raw text as a whisper (type 99) only, without any command
+        // or prefix handling below.
         if (nguoichat != string.Empty)
         {
             Config.dProtocols.sendChat(s1, 99, nguoichat);
+            return;
         }
         int outType = -1;
         // Spaces in the "//mu " argument become "**" before the text is handed to
@@ -177,7 +178,7 @@ public class chatclass : MonoBehaviour
         else if (checklenh(s1, "/move"))
         {
             // "/move" needs a map name as the second space-separated word. It sends only a travel
-            // request when the map passes the level and zen checks.
+            // request, with the map's gate, when the map passes the level and zen checks.
             string[] szc = s1.Split(new char[]{' '});
             if (szc.Length < 2)
             {
@@ -188,7 +189,7 @@ public class chatclass : MonoBehaviour
             {
                 return;
             }
-            Config.dProtocols.moveToMap(idmid);
+            Config.dProtocols.moveToMap(newUIByVelvevel.myMap[idmid].gate);
             return;
         }
 

@@ -709,7 +709,10 @@ public class laucher : Scene {
     }
 
     void checkChoPhepGiaLap(int checkkhong){
-        
+        cancheckgialap = checkkhong;
+        if (cancheckgialap == 1) {
+            checkGiaLap ();
+        }
     }
 
     void showmegiday(){

@@ -12,6 +12,7 @@ public class playBoneInfo : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
+		Config.bonePlayInfo = this;
 		// Fixed table of 500; an id outside 0 to 499 throws. Ids not in the file stay inactive
 		// with zero timings.
 		dBoneAnimation=new boneAnimation[500];

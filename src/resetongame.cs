@@ -41,6 +41,7 @@ public class resetongame : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
+		Config.rsongame = this;
 		myresetgo = transform.Find ("reset").gameObject;
 		myresetgo.transform.Find ("close").GetComponent<Button> ().onClick.AddListener (() => 
 		{

@@ -14,7 +14,7 @@ public class logomap : MonoBehaviour {
 	private Color tecolor;
 	private Color xcolor;
 	private float timeToOut;
-	private int lastmap;
+	private int lastmap = -1;
 	private float gta = 1;
 	/// <summary>
 	/// The object starts hidden; setupLogoMap is reached through Config.duclogomap.

@@ -236,6 +236,7 @@ public class skillClass : WorldScene
     /// </summary>
     void Start()
     {
+        Config.velvevelSkillClass = this;
 
         // Doc File Skill
 

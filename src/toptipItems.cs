@@ -183,6 +183,7 @@ public class toptipItems : WorldScene
 
 	private void Start()
 	{
+		Config.showTopTip = this;
 		// The strips are built once here. Before Start runs they are null, and labels drawn then
 		// have no background.
 		this.myTextBg = this.MakeTex(600, 1, Color.red);

@@ -9,7 +9,7 @@ using System.Text;
 
 namespace GameServer
 {
-    public class GameSession
+    public partial class GameSession
     {
         public Account Account;
         public Character Character;
@@ -70,6 +70,7 @@ namespace GameServer
 
         private void Handle(byte[] p)
         {
+            Console.WriteLine("TRACE recv " + p[3] + " " + BitConverter.ToString(p, 3, Math.Min(p.Length - 3, 12)));
             switch (p[3])
             {
             case 1:
@@ -93,7 +94,7 @@ namespace GameServer
             case 4:
                 if (Character != null)
                 {
-                    Send(MeElement());
+                    Send(MeElement(), LifeElement());
                 }
                 break;
             case 177:
@@ -134,6 +135,9 @@ namespace GameServer
                 break;
             case 5:
                 MoveToGate(p[4]);
+                break;
+            case 204:
+                Chat(p);
                 break;
             }
         }
@@ -226,9 +230,8 @@ namespace GameServer
             Send(GamePacket.Element("-1", "gt", 3, "map", c.Map));
         }
 
-        // gigi 1 comes from character select, which names no character: one of the account's
-        // characters must meet the rule (the web's reset names it). In the game (0) it is the
-        // character played; 3 asks for the reset info.
+        // gigi 1 comes from character select, which names no character: the web's reset names it
+        // and checks the rule. In the game (0) it is the character played; 3 asks for the reset info.
         private void CheckReset(int gigi)
         {
             if (Account == null)
@@ -240,14 +243,9 @@ namespace GameServer
                 Send(GamePacket.Element("infors", "d", Character.Cid + ";" + Character.Level + ";" + Character.Reset));
                 return;
             }
-            bool allowed = Character != null ? state.CanReset(Character) : Account.Characters.Exists(c => state.CanReset(c));
-            if (allowed)
+            if (Character == null || state.CanReset(Character))
             {
                 Send(GamePacket.Element("okrs"));
-            }
-            else if (Character == null)
-            {
-                Send(GamePacket.Element("noticnv", "dt", "No character meets the reset rule"));
             }
         }
 
@@ -384,28 +382,37 @@ namespace GameServer
         }
 
         // gamerClass.getUpPlayer: dt has 29 ';' fields, op[6] is the character id, me="1" marks
-        // the local player.
+        // the local player, dh the partner's name.
         private string MeElement()
         {
             Character c = Character;
             string dt = string.Join(";", new object[] {
                 c.Name, c.Guild, c.Level, c.Class, c.Pk, c.Map, c.X, c.Y, 0, c.X, c.Y, AIndex,
-                c.Str, c.Agi, c.Vit, c.Ene, c.Cmd, c.Points, c.Money, 0, 0, c.Exp, 0,
+                c.Str, c.Agi, c.Vit, c.Ene, c.Cmd, c.Points, c.Money, 0, 0, c.Exp, state.NextExp(c),
                 c.Life, c.Mana, c.Life, c.Mana, c.GuildLevel, 0 });
-            return GamePacket.Element("4", "dt", dt, "op", "0,0,0,0,0,0," + c.Cid, "me", 1);
+            return GamePacket.Element("4", "dt", dt, "op", "0,0,0,0,0,0," + c.Cid, "me", 1, "dh", string.Empty);
         }
 
-        // gamerClass.meetPlayer: dt is name;guild;level;class;pk;map;x;y;z;pX;pY;index;die.
+        // gamerClass.showMauMana: dt is life, life left, mana, mana left; sd is shield left;shield.
+        private string LifeElement()
+        {
+            Character c = Character;
+            return GamePacket.Element("61", "dt", c.Life + " " + c.Life + " " + c.Mana + " " + c.Mana, "sd", c.Shield + ";" + c.Shield);
+        }
+
+        // gamerClass.meetPlayer: dt is name;guild;level;class;pk;map;x;y;z;pX;pY;index;die, love the
+        // partner's name.
         private string OtherElement()
         {
             Character c = Character;
             string dt = string.Join(";", new object[] {
                 c.Name, c.Guild, c.Level, c.Class, c.Pk, c.Map, c.X, c.Y, 0, c.X, c.Y, AIndex, 0 });
-            return GamePacket.Element("7", "dt", dt, "op", string.Empty);
+            return GamePacket.Element("7", "dt", dt, "op", string.Empty, "love", string.Empty);
         }
 
         public void Send(params string[] elements)
         {
+            Console.WriteLine("TRACE send " + string.Join(" ", elements));
             Write(GamePacket.Encode(elements));
         }
 

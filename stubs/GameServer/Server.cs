@@ -15,6 +15,7 @@ namespace GameServer
             server.WebPort = webPort;
             GameTcp.Start(server);
             server.Web = WebSite.Start(server);
+            WebReset.Start(server);
             return server;
         }
     }

@@ -31,6 +31,7 @@ namespace GameServer
         public long Exp;
         public int Life = 100;
         public int Mana = 50;
+        public int Shield = 20;
         public string Items = string.Empty;
         public string Skills = string.Empty;
     }
@@ -231,6 +232,12 @@ namespace GameServer
         public Gate FindGate(int id)
         {
             return Gates.Find(g => g.Id == id);
+        }
+
+        // Experience that ends the character's level.
+        public long NextExp(Character c)
+        {
+            return 100L * (c.Level + 1) * (c.Level + 1);
         }
 
         public ResetTier TierFor(Character c)

@@ -107,7 +107,7 @@ namespace GameServer
             if (chosen == null || !q.Has("page")) return PageReply.Error(404, "No such zone");
             if (chosen.Games.Count == 1) return PageReply.Text("test|" + chosen.Games[0].Url);
             int page = Math.Max(1, q.GetInt("page", 1));
-            StringBuilder games = new StringBuilder(chosen.Name + ";" + chosen.Games.Count);
+            StringBuilder games = new StringBuilder(chosen.Name + ";" + (chosen.Games.Count + 9) / 10 * 10);
             for (int i = (page - 1) * 10; i < chosen.Games.Count && i < page * 10; i++)
             {
                 WebGame g = chosen.Games[i];

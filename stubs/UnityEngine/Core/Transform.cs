@@ -204,7 +204,7 @@ namespace UnityEngine
                 }
                 if ((object)next == null)
                 {
-                    if (!m_gameObject.authored) return null;
+                    if (!t.m_gameObject.authored) return null;
                     GameObject go = new GameObject(part, true, t.m_gameObject.asset, true);
                     go.m_transform.Attach(t);
                     if (!go.asset) go.Register();
