@@ -6,7 +6,7 @@ using UnityEngine.Events;
 public class chaosGolbin : MonoBehaviour
 {
     public static int postFrom = 116;
-    public static int[] miss = new int[32];
+    public static int[] miss = new int[50];
     public static bool needMe = false;
 
     public struct nguyenlieu

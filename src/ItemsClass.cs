@@ -1636,9 +1636,9 @@ public class ItemsClass : World
 				{
 					","
 				}, StringSplitOptions.None);
-				// The pet data is a comma list of at least six values read up to index 7. A '0' at
+				// The pet data is a comma list of at least eight values read up to index 7. A '0' at
 				// index 7 clears the monster id.
-				if (array4.Length > 5 && array4 != null)
+				if (array4.Length > 7 && array4 != null)
 				{
 					result.petActive = 1;
 					result.petLv = int.Parse(array4[0]);

@@ -10,6 +10,7 @@ public class Loading : Scene {
 		loadeffnew ();
 		loadmapsettings ();
 		loadmaterial ();
+		Config.combo1 = (GameObject)Resources.Load ("skill/combo1", typeof(GameObject));
 		StartCoroutine (NextScene ("loginToGame", "LoadingUI", 0));
 	}
 

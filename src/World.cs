@@ -72,6 +72,7 @@ public class World : WorldScene {
         soundmusic.soundMap.name = "SoundMap";
         soundmusic.musicmap.name = "MusicMap";
         soundmusic.install();
+        soundmusic.lastsoundmap = soundmusic.lastmusicmap = -1;
 
         Util.Map.Location nmap = (Util.Map.Location)Config.myMapId;
 

@@ -1730,6 +1730,11 @@ public class protocols : WorldScene
 			gamerClass.updatedobenitem(attributes);
 			break;
 		case "okrs":
+			if (Config.stageState == 3)
+			{
+				Config.rsongame.okchophepreset();
+				break;
+			}
 			Config.uichonnhanvatclass.okchophepreset();
 			break;
 		case "doben":

@@ -235,10 +235,9 @@ public class resetongame : MonoBehaviour {
 				continue;
 			}
 			string[] dh = tach2[i].Split(new char[] {'-'});
-			// A row is loaded only when it has more than five '-' separated fields, yet fields 6
-			// and 7 are read as well. The order is from, to, level, zen, points, chaos, creation,
-			// blue.
-			if (dh.Length > 5) {
+			// A row is loaded only when it has all eight '-' separated fields: from, to, level,
+			// zen, points, chaos, creation, blue.
+			if (dh.Length > 7) {
 				myresetlib[loadhientai].active=true;
 				myresetlib [loadhientai].resetfrom = int.Parse (dh [0]);
 				myresetlib [loadhientai].resetto = int.Parse (dh [1]);

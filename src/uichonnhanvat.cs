@@ -176,7 +176,7 @@ public class uichonnhanvat : MonoBehaviour {
 			if(dieukienreset[i] == string.Empty)
 				continue;
 			string[] dk = dieukienreset[i].Split('-');
-			if(dk.Length > 5){
+			if(dk.Length > 7){
 				myresetlib[tongdktam].active = true;
 				myresetlib[tongdktam].resetfrom = int.Parse(dk[0]);
 				myresetlib[tongdktam].resetto = int.Parse(dk[1]);

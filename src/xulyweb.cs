@@ -16,7 +16,7 @@ public class xulyweb : MonoBehaviour {
 	}
 
 	public void xuly(string lenh){
-		string doanurl = Config.linkprocessurl+"wprocess.php?lenh="+ WWW.EscapeURL(lenh)+"&&acc="+ Config.accuid+"&&nv="+ Config.cid+"&&lang="+Config.ngonngu+"&&sv="+Config.servernao;
+		string doanurl = Config.linkprocessurl+"/wprocess.php?lenh="+ WWW.EscapeURL(lenh)+"&&acc="+ Config.accuid+"&&nv="+ Config.cid+"&&lang="+Config.ngonngu+"&&sv="+Config.servernao;
 		StartCoroutine (proweb (doanurl));
 	}
 	IEnumerator proweb(string url) {

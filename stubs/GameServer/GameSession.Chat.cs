@@ -34,17 +34,23 @@ namespace GameServer
                         s.Send(notice);
                     }
                 }
-                return;
-            }
-            if (channel == 1)
-            {
-                // The State keeps no parties yet, so no one is in one.
-                Send(GamePacket.Element("errpt", "dt", "You are not in a party"));
+                AddPoints(line);
                 return;
             }
             List<GameSession> to;
             int post = 0;
-            if (channel == 2 || channel == 3)
+            if (channel == 1)
+            {
+                Party party = state.PartyOf(Character);
+                if (party == null)
+                {
+                    Send(GamePacket.Element("errpt", "dt", "You are not in a party"));
+                    return;
+                }
+                to = tcp.Sessions.FindAll(s => s.Character != null && party.Members.Contains(s.Character));
+                post = 1;
+            }
+            else if (channel == 2 || channel == 3)
             {
                 // "@@" speaks to the guild, "~" to its alliance: the State keeps no alliances, so
                 // that is the guild too.

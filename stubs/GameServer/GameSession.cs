@@ -31,6 +31,7 @@ namespace GameServer
             state = tcp.State;
             this.client = client;
             stream = client.GetStream();
+            StartCombat();
         }
 
         public void Run()
@@ -70,7 +71,6 @@ namespace GameServer
 
         private void Handle(byte[] p)
         {
-            Console.WriteLine("TRACE recv " + p[3] + " " + BitConverter.ToString(p, 3, Math.Min(p.Length - 3, 12)));
             switch (p[3])
             {
             case 1:
@@ -106,7 +106,7 @@ namespace GameServer
             case 25:
                 if (Character != null && p[4] == 10)
                 {
-                    Send(GamePacket.Element("mit", "a", AIndex, "d", Character.Items));
+                    SendItems();
                 }
                 break;
             case 226:
@@ -138,6 +138,101 @@ namespace GameServer
                 break;
             case 204:
                 Chat(p);
+                break;
+            case 30:
+                Script(GamePacket.Short(p, 4), GamePacket.Short(p, 8), p[10]);
+                break;
+            case 34:
+                DoQuest(p[4]);
+                break;
+            case 183:
+                GetGift(GamePacket.Short(p, 4), p[10]);
+                break;
+            case 48:
+                FromWeb(p[4], p[5], GamePacket.Short(p, 7), p[6]);
+                break;
+            case 200:
+                MixInfo(GamePacket.Short(p, 4));
+                break;
+            case 201:
+                DoMix(GamePacket.Short(p, 4));
+                break;
+            case 225:
+                if (!BoxMove(GamePacket.Short(p, 4), GamePacket.Short(p, 8)) && !TradeMove(GamePacket.Short(p, 4), GamePacket.Short(p, 8)))
+                    MoveItem(GamePacket.Short(p, 4), GamePacket.Short(p, 8));
+                break;
+            case 167:
+                CheckWear(p[4], p[5]);
+                break;
+            case 207:
+                TalkTo(GamePacket.Short(p, 4));
+                OpenNpc();
+                break;
+            case 179:
+                CloseWarehouse();
+                break;
+            case 252:
+                Buy(GamePacket.Short(p, 4), p[10]);
+                break;
+            case 32:
+                Sell(GamePacket.Short(p, 6), p[4]);
+                break;
+            case 24:
+                Repair(p[4]);
+                break;
+            case 222:
+                Jewel(GamePacket.Short(p, 4), GamePacket.Short(p, 6));
+                break;
+            case 236:
+                PickUp(GamePacket.Short(p, 4), p[10]);
+                break;
+            case 250:
+                UseItem(GamePacket.Short(p, 4));
+                break;
+            case 169:
+                StartAttack(p);
+                break;
+            case 175:
+                Attack(p);
+                break;
+            case 173:
+                SkillHit(p);
+                break;
+            case 246:
+                PutOnHotkey(GamePacket.Short(p, 4), GamePacket.Short(p, 8));
+                break;
+            case 6:
+                Reconnect(GamePacket.Text(p, 6, 20), GamePacket.Text(p, 28, 20), GamePacket.Text(p, 52, 48));
+                break;
+            case 191:
+                TogglePk();
+                break;
+            case 249:
+                Command(p[4], GamePacket.Short(p, 6));
+                break;
+            case 248:
+                JoinParty(GamePacket.Short(p, 6));
+                break;
+            case 247:
+                RemoveFromParty(GamePacket.Short(p, 6));
+                break;
+            case 202:
+                AcceptDuel(GamePacket.Short(p, 6));
+                break;
+            case 221:
+                DuelHit(GamePacket.Short(p, 4));
+                break;
+            case 199:
+                AcceptTrade(GamePacket.Short(p, 6));
+                break;
+            case 196:
+                OfferZen(GamePacket.Short(p, 6) | (long)GamePacket.Short(p, 8) << 16);
+                break;
+            case 198:
+                AcceptOffer();
+                break;
+            case 197:
+                EndTrade();
                 break;
             }
         }
@@ -230,8 +325,8 @@ namespace GameServer
             Send(GamePacket.Element("-1", "gt", 3, "map", c.Map));
         }
 
-        // gigi 1 comes from character select, which names no character: the web's reset names it
-        // and checks the rule. In the game (0) it is the character played; 3 asks for the reset info.
+        // gigi 1 comes from character select, 0 from the game: the web's reset names the character,
+        // checks the rule and answers the player. 3 asks for the reset info.
         private void CheckReset(int gigi)
         {
             if (Account == null)
@@ -243,10 +338,7 @@ namespace GameServer
                 Send(GamePacket.Element("infors", "d", Character.Cid + ";" + Character.Level + ";" + Character.Reset));
                 return;
             }
-            if (Character == null || state.CanReset(Character))
-            {
-                Send(GamePacket.Element("okrs"));
-            }
+            Send(GamePacket.Element("okrs"));
         }
 
         private void BackToSelect()
@@ -282,6 +374,7 @@ namespace GameServer
 
         private void Hide()
         {
+            Apart();
             if (!Shown)
             {
                 return;
@@ -300,6 +393,7 @@ namespace GameServer
                 return;
             }
             Hide();
+            LeaveParty();
             Character = null;
             AIndex = -1;
         }
@@ -378,7 +472,7 @@ namespace GameServer
         private static string SelectElement(string p, Character c)
         {
             string dt = c.Slot + ";" + c.Name + ";" + c.Level + ";" + c.Class + ";" + c.Pk + ";" + c.Cid + ";" + c.GuildLevel + ";" + c.Guild;
-            return GamePacket.Element(p, "dt", dt, "it", c.Items);
+            return GamePacket.Element(p, "dt", dt, "it", c.WornView);
         }
 
         // gamerClass.getUpPlayer: dt has 29 ';' fields, op[6] is the character id, me="1" marks
@@ -397,7 +491,7 @@ namespace GameServer
         private string LifeElement()
         {
             Character c = Character;
-            return GamePacket.Element("61", "dt", c.Life + " " + c.Life + " " + c.Mana + " " + c.Mana, "sd", c.Shield + ";" + c.Shield);
+            return GamePacket.Element("61", "dt", c.Life + " " + (c.Life - c.Hurt) + " " + c.Mana + " " + (c.Mana - c.Spent), "sd", c.Shield + ";" + c.Shield);
         }
 
         // gamerClass.meetPlayer: dt is name;guild;level;class;pk;map;x;y;z;pX;pY;index;die, love the
@@ -412,7 +506,6 @@ namespace GameServer
 
         public void Send(params string[] elements)
         {
-            Console.WriteLine("TRACE send " + string.Join(" ", elements));
             Write(GamePacket.Encode(elements));
         }
 

@@ -7,13 +7,14 @@ namespace GameServer
         public int GamePort;
         public State State = new State();
         public WebSite Web;
+        public GameTcp Tcp;
 
         public static Server Start(int webPort, int gamePort)
         {
             Server server = new Server();
             server.GamePort = gamePort;
             server.WebPort = webPort;
-            GameTcp.Start(server);
+            server.Tcp = GameTcp.Start(server);
             server.Web = WebSite.Start(server);
             WebReset.Start(server);
             return server;

@@ -6,7 +6,7 @@ using System.IO;
 
 namespace GameServer
 {
-    public class Character
+    public partial class Character
     {
         public int Cid;
         public int Slot;
@@ -32,7 +32,6 @@ namespace GameServer
         public int Life = 100;
         public int Mana = 50;
         public int Shield = 20;
-        public string Items = string.Empty;
         public string Skills = string.Empty;
     }
 
@@ -61,7 +60,7 @@ namespace GameServer
         public int Points;
     }
 
-    public class State
+    public partial class State
     {
         public static readonly int[] Classes = { 0, 16, 32, 48, 64, 80, 96 };
 
@@ -124,6 +123,18 @@ namespace GameServer
                     break;
                 case "reset":
                     ResetTiers.Add(new ResetTier { From = int.Parse(w[1]), To = int.Parse(w[2]), Level = int.Parse(w[3]), Zen = long.Parse(w[4]), Points = int.Parse(w[5]) });
+                    break;
+                case "monster":
+                    AddMonster(w);
+                    break;
+                case "npc":
+                    AddNpc(w);
+                    break;
+                case "item":
+                    AddItemLine(w);
+                    break;
+                case "option": case "event": case "reward": case "code": case "mix":
+                    AddNpcSetting(w, line);
                     break;
                 case "account":
                     AddAccount(w[1], w[2]);

@@ -68,6 +68,8 @@ namespace GameServer
             site.Http.Routes["/news.php"] = site.NewsPage;
             site.AddFiles("/data/", site.DataFolder, "*.xml", "text/xml; charset=utf-8");
             site.AddFiles("/img/", Path.Combine(site.DataFolder, "img"), "*.png", "image/png");
+            WebPanels.Start(site);
+            WebGift.Start(site);
             site.Http.Start();
             server.WebPort = site.Http.Port;
             return site;

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using GameServer;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -99,10 +98,9 @@ namespace Game.Tests
             string name = Config.dSelect[1].name;
             Pick(1);
             Click("chonnhanvat/nutquanlynhanvat/xoanhanvat");
-            Until(() => !Shown("chonnhanvat/nhanvat1"));
+            Until(() => !Shown("chonnhanvat/nhanvat1") && !Shown("chonnhanvat/nutquanlynhanvat"));
             Assert.True(Shown("chonnhanvat/nhanvat0"));
             Assert.Null(OnServer(name));
-            Assert.False(Shown("chonnhanvat/nutquanlynhanvat"));
         }
 
         [Fact]
@@ -123,6 +121,7 @@ namespace Game.Tests
         {
             string account = NewAccount(50);
             LoginTests.ToCharacterSelect(account, Password(account));
+            int max = Harness.Server.State.MaxPlayers;
             lock (Harness.Server.State) Harness.Server.State.MaxPlayers = 0;
             try
             {
@@ -132,7 +131,7 @@ namespace Game.Tests
             }
             finally
             {
-                lock (Harness.Server.State) Harness.Server.State.MaxPlayers = 400;
+                lock (Harness.Server.State) Harness.Server.State.MaxPlayers = max;
             }
             Frames(30);
             Assert.Equal("chonnhanvat", Application.loadedLevelName);

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text;
 using MuPlayer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,6 +11,7 @@ namespace Game.Tests
 {
     public class ChatTests
     {
+        // Types a line (and a name, for a whisper) in the chat panel and sends it.
         static void Say(string line, string to = "")
         {
             if (!Shown("newUIByVelvevel/chatin"))
@@ -20,18 +23,184 @@ namespace Game.Tests
             Click("newUIByVelvevel/chatin/send");
         }
 
+        // The raw client's chat packet (204): channel, then the line; a whisper has the name first.
+        static void Say(WorldTests.RawClient raw, int channel, string line, string to = "")
+        {
+            byte[] f = new byte[to == string.Empty ? 3 + Encoding.UTF8.GetByteCount(line) : 16 + Encoding.UTF8.GetByteCount(line)];
+            f[0] = (byte)channel;
+            Encoding.UTF8.GetBytes(to, 0, to.Length, f, 3);
+            Encoding.UTF8.GetBytes(line, 0, line.Length, f, to == string.Empty ? 3 : 16);
+            raw.Send(204, f);
+        }
+
         static string ChatLine(int i)
         {
             return Text("newUIByVelvevel/TotalChat/Chat" + i + "/Text");
         }
 
+        static Character Avatar(string name)
+        {
+            return Array.Find(World.arr, a => a.obj != null && a.obj.tennv == name).obj;
+        }
+
+        static WorldTests.RawClient Wizard()
+        {
+            WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard");
+            wizard.Until("p=\"7\" dt=\"Knight;");
+            Until(() => Avatar("Wizard") != null);
+            return wizard;
+        }
+
         [Fact]
-        public void PublicChat()
+        public void PublicChatReachesThePlayersNearbyMaskedAndOverTheSpeakersHead()
         {
             WorldTests.EnterWorld();
-            Say("hello stupid world");
-            Until(() => ChatLine(0) == "Knight : hello ****** world");
-            Assert.Contains(WorldTests.Me().dChat, c => c.active && c.str == "hello ****** world");
+            using (WorldTests.RawClient wizard = Wizard())
+            {
+                Say(string.Empty);
+                Say("hello stupid world");
+                wizard.Until("str=\"hello ****** world\" n=\"Knight\" g=\"\" d=\"3;0;" + Config._aIndex + ";0\"");
+                Until(() => ChatLine(0) == "Knight : hello ****** world");
+                Assert.NotEqual("Knight : ", ChatLine(1));
+                Assert.Contains(WorldTests.Me().dChat, c => c.active && c.str == "hello ****** world");
+
+                Say(wizard, 0, "hi there");
+                Until(() => ChatLine(0) == "Wizard : hi there");
+                Assert.Contains(Avatar("Wizard").dChat, c => c.active && c.str == "hi there");
+            }
+        }
+
+        [Fact]
+        public void AWhisperReachesThatPlayerAlone()
+        {
+            WorldTests.EnterWorld();
+            using (WorldTests.RawClient wizard = Wizard())
+            {
+                Say("psst", "Wizard");
+                wizard.Until("str=\"psst\" n=\"Knight\" g=\"\" d=\"8;0;");
+                Say(wizard, 99, "hey", "Knight");
+                Until(() => ChatLine(0) == "[Wizard]: hey");
+                Assert.DoesNotContain(chatclass.myChatTextArr, c => c.str == "Knight : psst");
+                Assert.DoesNotContain(Avatar("Wizard").dChat, c => c.active && c.str == "hey");
+
+                Say("anyone", "Nobody");
+                Until(() => ChatLine(0) == "System : Nobody is not in the game");
+            }
+        }
+
+        [Fact]
+        public void PartyGuildAndAllianceChatReachOnlyTheirMembers()
+        {
+            GameServer.Character knight, wizard;
+            GameServer.Party party = new GameServer.Party();
+            lock (Server.State)
+            {
+                knight = Server.State.FindCharacter("Knight");
+                wizard = Server.State.FindCharacter("Wizard");
+                knight.Guild = wizard.Guild = "Red";
+            }
+            try
+            {
+                WorldTests.EnterWorld();
+                using (WorldTests.RawClient raw = Wizard())
+                {
+                    Say("@party talk");
+                    Until(() => ChatLine(0) == "Error: You are not in a party");
+                    lock (Server.State)
+                    {
+                        party.Members.Add(knight);
+                        party.Members.Add(wizard);
+                        Server.State.Parties.Add(party);
+                    }
+                    Say("@party talk");
+                    raw.Until("str=\"party talk\" n=\"Knight\" g=\"Red\" d=\"3;0;" + Config._aIndex + ";1\"");
+                    Say("@@guild talk");
+                    raw.Until("str=\"guild talk\" n=\"Knight\" g=\"Red\" d=\"3;0;" + Config._aIndex + ";9\"");
+                    Say("~alliance talk");
+                    raw.Until("str=\"alliance talk\" n=\"Knight\" g=\"Red\" d=\"3;0;" + Config._aIndex + ";9\"");
+                    Until(() => ChatLine(0) == "Knight : alliance talk" && ChatLine(2) == "Knight : party talk");
+
+                    lock (Server.State)
+                    {
+                        Server.State.Parties.Remove(party);
+                        wizard.Guild = "Blue";
+                    }
+                    Say(raw, 1, "party gone");
+                    Say(raw, 2, "blue talk");
+                    Say(raw, 0, "after blue");
+                    Until(() => ChatLine(0) == "Wizard : after blue");
+                    Assert.Equal("Knight : alliance talk", ChatLine(1));
+
+                    lock (Server.State)
+                    {
+                        knight.Guild = string.Empty;
+                    }
+                    Say("@@no guild");
+                    Until(() => ChatLine(0) == "You are not in a guild.");
+                }
+            }
+            finally
+            {
+                lock (Server.State)
+                {
+                    Server.State.Parties.Remove(party);
+                    knight.Guild = wizard.Guild = string.Empty;
+                }
+            }
+        }
+
+        [Fact]
+        public void SlashCommandsActOnTheLockedPlayerAndMoveGoesThroughTheMapsGate()
+        {
+            GameServer.Character knight;
+            lock (Server.State)
+            {
+                knight = Server.State.FindCharacter("Knight");
+                knight.Money = 5000;
+            }
+            try
+            {
+                WorldTests.EnterWorld();
+                using (WorldTests.RawClient wizard = Wizard())
+                {
+                    Say(wizard, 0, "trade with me");
+                    Button tag = null;
+                    Until(() => (tag = Config.PlayerUI.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == "Wizard")) != null);
+                    tag.onClick.Invoke();
+                    Assert.Equal(Avatar("Wizard").aIndex, Config.lockPlayer);
+                    Say("/trade");
+                    Until(() => ChatLine(0) == "Request sent.");
+                    Assert.DoesNotContain(chatclass.myChatTextArr, c => c.str == "Knight : /trade");
+                }
+                Say("/move Devias");
+                Until(() => Config.myMapId == 2 && Config.dangLoadMap);
+                lock (Server.State) Assert.Equal(2, knight.Map);
+            }
+            finally
+            {
+                lock (Server.State)
+                {
+                    knight.Map = 0;
+                    knight.X = 134;
+                    knight.Y = 127;
+                }
+            }
+        }
+
+        [Fact]
+        public void ServerNoticesShowAndExpire()
+        {
+            WorldTests.EnterWorld();
+            using (WorldTests.RawClient wizard = Wizard())
+            {
+                Say(wizard, 0, "/notice Server restarts soon");
+                int slot = -1;
+                Until(() => (slot = Array.FindIndex(chatclass.dNotice, n => n.active && n.str == "<b>Server restarts soon</b>")) >= 0);
+                Assert.True(chatclass.textNotice[slot].activeSelf);
+                Assert.Equal("<b>Server restarts soon</b>", chatclass.textNotice[slot].transform.Find("Text").GetComponent<Text>().text);
+                Until(() => !chatclass.textNotice[slot].activeSelf, 25);
+                Assert.NotEqual("Wizard : /notice Server restarts soon", ChatLine(0));
+            }
         }
     }
 }

@@ -47,12 +47,6 @@ namespace Game.Tests
             return urls;
         }
 
-        static void ClickObject(GameObject go)
-        {
-            go.GetComponent<Button>().onClick.Invoke();
-            Frames(2);
-        }
-
         [Fact]
         public void FirstStartDownloadsTheDataAndPlayOpensTheLoginScreen()
         {
@@ -115,7 +109,8 @@ namespace Game.Tests
 
             Click("laucher/iconlang");
             Transform list = Find("laucher/bglanguage/item").transform;
-            ClickObject(list.GetChild(list.childCount - 1).GetChild(1).gameObject);
+            list.GetChild(list.childCount - 1).GetChild(1).GetComponent<Button>().onClick.Invoke();
+            Frames(2);
             Assert.False(Shown("laucher/bglanguage"));
             Assert.Equal("English", Text("laucher/iconlang/Text"));
             Assert.Equal("1", VersionFile()[1]);

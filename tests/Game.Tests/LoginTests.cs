@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -42,9 +43,17 @@ namespace Game.Tests
         public void TheTestAccountReachesCharacterSelectWithItsCharacters()
         {
             ToCharacterSelect("test", "test123");
-            Assert.True(Shown("chonnhanvat/nhanvat0"));
-            Assert.Equal("Knight\nLv.400", Text("chonnhanvat/nhanvat0/Text"));
-            Assert.False(Shown("chonnhanvat/nhanvat1"));
+            lock (Harness.Server.State)
+            {
+                List<GameServer.Character> list = Harness.Server.State.FindAccount("test").Characters;
+                Assert.Contains(list, c => c.Name == "Knight");
+                foreach (GameServer.Character c in list)
+                {
+                    Assert.Equal(c.Name + "\nLv." + c.Level, Text("chonnhanvat/nhanvat" + c.Slot + "/Text"));
+                    Assert.True(Config.chonnhanvatar[c.Slot] != null);
+                }
+                Assert.Equal(list.Count, Array.FindAll(Config.dSelect, d => d.active).Length);
+            }
         }
 
         [Fact]
@@ -53,9 +62,12 @@ namespace Game.Tests
             ToLogin();
             LogIn(string.Empty, "test123");
             Assert.Equal("Enter account and password", Text("loginToGame/msg"));
+            Assert.True(Config.dProtocols == null);
 
             LogIn("test", "wrong");
             Until(() => Text("loginToGame/msg") == "Wrong account or password");
+            Assert.True(Shown("loginToGame/thongbao"));
+            lock (Harness.Server.State) Assert.Equal(Harness.Server.State.LoginNotice, Text("loginToGame/thongbao/Text"));
             Frames(30);
             Assert.Equal("loginToGame", Application.loadedLevelName);
 
@@ -67,6 +79,7 @@ namespace Game.Tests
         public void AFullServerShowsItsMessage()
         {
             ToLogin();
+            int max = Harness.Server.State.MaxConnections;
             lock (Harness.Server.State) Harness.Server.State.MaxConnections = 0;
             try
             {
@@ -75,7 +88,7 @@ namespace Game.Tests
             }
             finally
             {
-                lock (Harness.Server.State) Harness.Server.State.MaxConnections = 100;
+                lock (Harness.Server.State) Harness.Server.State.MaxConnections = max;
             }
         }
     }

@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading;
 using MuPlayer;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Harness;
@@ -12,7 +13,7 @@ namespace Game.Tests
 {
     public class WorldTests
     {
-        // From the launcher into the world with the named character of the account, its avatar made.
+        // From the launcher into the world with the account's named character, its avatar built.
         public static void EnterWorld(string account = "test", string password = "test123", string name = "Knight")
         {
             LoginTests.ToCharacterSelect(account, password);
@@ -26,40 +27,87 @@ namespace Game.Tests
             return World.arr == null || Config._aIndex < 0 ? null : World.arr[Config._aIndex].obj;
         }
 
-        [Fact]
-        public void TheJoystickWalks()
+        // Holds the on-screen stick to the right of its centre (one tile up and right a step, the
+        // camera looking along the diagonal), or lets it go.
+        public static void Stick(bool held)
         {
-            EnterWorld();
             joystick stick = Find("newUIByVelvevel/otherUI/joystick").GetComponent<joystick>();
-            var ped = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(100, 50) };
-            stick.OnPointerDown(ped);
-            stick.OnDrag(ped);
-            for (int i = 0; i < 120; i++) { Frames(1); if (i % 10 == 0) Console.WriteLine("WALK " + Me().Coord.x + "," + Me().Coord.y + " " + Me().transform.position); }
-            stick.OnPointerUp(ped);
-            Frames(60);
-            Console.WriteLine("WALK " + Me().Coord.x + "," + Me().Coord.y + " " + Me().transform.position);
+            PointerEventData ped = new PointerEventData(null) { position = new Vector2(100, 50) };
+            if (held)
+            {
+                stick.OnPointerDown(ped);
+                stick.OnDrag(ped);
+            }
+            else
+            {
+                stick.OnPointerUp(ped);
+            }
         }
 
         [Fact]
-        public void PlayersOnOneMapSeeEachOther()
+        public void EnteringShowsTheCharacterOnItsMapWithItsHud()
+        {
+            int x, y;
+            long next;
+            lock (Server.State)
+            {
+                GameServer.Character c = Server.State.FindCharacter("Knight");
+                c.Money = 1234567;
+                c.Exp = Server.State.NextExp(c) / 2;
+                x = c.X;
+                y = c.Y;
+                next = Server.State.NextExp(c);
+            }
+            EnterWorld();
+            Assert.True(Me().Coord.x == x && Me().Coord.y == y);
+            Assert.True(Config.myWorld.map.terrain.GetHeight(Me().Coord) == Me().transform.position);
+            Assert.Equal("Knight lv.400 rs.0 rl.0", Text("newUIByVelvevel/otherUI/maumana/textname"));
+            Assert.Equal("100", Text("newUIByVelvevel/otherUI/newmaumana/textmau"));
+            Assert.Equal("50", Text("newUIByVelvevel/otherUI/newmaumana/textmana"));
+            Assert.Equal("20", Text("newUIByVelvevel/otherUI/newmaumana/textsd"));
+            Assert.Equal(107f, Find("newUIByVelvevel/otherUI/exp/bgexp00").GetComponent<RectTransform>().sizeDelta.x, 1);
+            Assert.Equal(next / 2 + " ~ " + next, Find("newUIByVelvevel").transform.Find("characterinfo/text/cexp").GetComponent<Text>().text.Replace(",", ""));
+            Assert.Equal("1,234,567", Find("newUIByVelvevel").transform.Find("inventory/money").GetComponent<Text>().text);
+            string map = Config.ducmapsettings[Config.myMapId].name;
+            Assert.Equal(map + "(" + x + ":" + y + ")", Text("newUIByVelvevel/minimap/infomap"));
+            Assert.True(Shown("newUIByVelvevel/logomap"));
+            Assert.Same(Config.ducmapsettings[Config.myMapId].texturelogo, Find("newUIByVelvevel/logomap").GetComponent<RawImage>().texture);
+            Assert.True(soundmusic.soundMap.isPlaying);
+            Assert.Equal(soundmusic.getsound(Config.ducmapsettings[Config.myMapId].music), "sound/" + soundmusic.musicmap.clip.name);
+        }
+
+        [Fact]
+        public void TheJoystickWalksUpToABlockedTile()
         {
             EnterWorld();
+            int x = Me().Coord.x;
+            int y = Me().Coord.y;
+            Config.myWorld.players.zones[x + 3, y + 3] = 4;
+            Stick(true);
+            Until(() => Me().Coord.x == x + 2 && Me().Coord.y == y + 2);
+            Frames(60);
+            Stick(false);
+            Assert.True(Me().Coord.x == x + 2 && Me().Coord.y == y + 2);
+            Until(() => { lock (Server.State) return Server.State.FindCharacter("Knight").X == x + 2 && Server.State.FindCharacter("Knight").Y == y + 2; });
+        }
+
+        [Fact]
+        public void PlayersOnOneMapSeeEachOtherAppearWalkAndLeave()
+        {
+            EnterWorld();
+            Func<bool> wizardShown = () => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard");
             using (RawClient wizard = new RawClient("test2", "test456", "Wizard"))
             {
                 wizard.Until("p=\"7\" dt=\"Knight;");
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard"));
+                Until(wizardShown);
                 Character other = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == "Wizard").obj;
-                Console.WriteLine("OTHER " + other.Coord.x + "," + other.Coord.y);
                 wizard.Send(194, 0, 130, 0, 120);
                 Until(() => other.Coord.x == 130 && other.Coord.y == 120);
-                joystick stick = Find("newUIByVelvevel/otherUI/joystick").GetComponent<joystick>();
-                var ped = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(100, 50) };
-                stick.OnPointerDown(ped);
-                stick.OnDrag(ped);
+                Stick(true);
                 wizard.Until("p=\"8\" to=\"" + Config._aIndex + ";");
-                stick.OnPointerUp(ped);
+                Stick(false);
             }
-            Until(() => !Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard"));
+            Until(() => !wizardShown());
             using (RawClient wizard = new RawClient("test2", "test456", "Wizard"))
             {
                 wizard.Until("p=\"7\" dt=\"Knight;");
@@ -70,29 +118,63 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMapWindowTravelsWhereLevelAndMoneyAllow()
+        public void TheMapWindowTravelsOnlyWhereLevelAndMoneyAllow()
         {
             lock (Server.State)
             {
                 Server.State.FindCharacter("Knight").Map = 2;
+                Server.State.FindCharacter("Knight").X = 120;
                 Server.State.FindCharacter("Knight").Money = 1000;
             }
             EnterWorld();
-            Assert.Equal(2, Config.myMapId);
             Click("newUIByVelvevel/otherUI/mapbutton");
-            Console.WriteLine("MAPUI " + Find("newUIByVelvevel/mapUI").GetComponent<RectTransform>().anchoredPosition3D);
+            Assert.True(Find("newUIByVelvevel/mapUI").GetComponent<RectTransform>().anchoredPosition3D == Vector3.zero);
+            Assert.Equal(Color.red.r, Find("newUIByVelvevel/mapUI/panel/Dungeon/maumau").GetComponent<Image>().color.r);
             Click("newUIByVelvevel/mapUI/panel/Dungeon");
             Frames(30);
-            Console.WriteLine("MAP " + Config.myMapId + " " + Find("newUIByVelvevel/mapUI/panel/Dungeon/maumau").GetComponent<Image>().color);
+            Assert.Equal(2, Config.myMapId);
+
             Click("newUIByVelvevel/otherUI/mapbutton");
             Click("newUIByVelvevel/mapUI/panel/Lorencia");
-            Until(() => Config.myMapId == 0 && Config.dangLoadMap);
-            Frames(90);
-            Console.WriteLine("MAP " + Config.myMapId + " " + Me().Coord.x + "," + Me().Coord.y + " " + Me().transform.position + " logo " + Shown("newUIByVelvevel/logomap") + " " + Text("newUIByVelvevel/minimap/infomap"));
+            Until(() => Config.myMapId == 0 && Config.dangLoadMap && Me().Coord.x == 134 && Me().Coord.y == 127);
+            Until(() => Text("newUIByVelvevel/minimap/infomap").StartsWith("Lorencia("));
+            lock (Server.State) Assert.Equal(0, Server.State.FindCharacter("Knight").Map);
+        }
+
+        [Fact]
+        public void TheMinimapHidesResizesAndFollowsTheCharacter()
+        {
+            EnterWorld();
+            RectTransform img = Find("newUIByVelvevel/minimap/linhtinh/panel/img").GetComponent<RectTransform>();
+            foreach (float size in new float[] { 512, 1024, 256 })
+            {
+                Click("newUIByVelvevel/minimap/linhtinh");
+                Assert.Equal(size, img.sizeDelta.x);
+            }
+            Click("newUIByVelvevel/minimap/clicktohide");
+            Assert.False(Shown("newUIByVelvevel/minimap/linhtinh"));
+            Click("newUIByVelvevel/minimap/clicktohide");
+            Assert.True(Shown("newUIByVelvevel/minimap/linhtinh"));
+
+            int x = Me().Coord.x;
+            Stick(true);
+            Until(() => Me().Coord.x == x + 2);
+            Stick(false);
+            Frames(30);
+            MuCoord at = Me().Coord;
+            Assert.Equal(Config.ducmapsettings[Config.myMapId].name + "(" + at.x + ":" + at.y + ")", Text("newUIByVelvevel/minimap/infomap"));
+            Assert.True(img.anchoredPosition == new Vector2(-at.x + 64 - 2.5f, 256 - at.y - 64 - 2.5f));
+        }
+
+        [Fact]
+        public void TheHudShowsThePing()
+        {
+            EnterWorld();
+            Until(() => Text("newUIByVelvevel/otherUI/soping").StartsWith("Ping "), 25);
         }
 
         // A second player on its own connection, speaking the protocol: packets as
-        // protocols.newsenddata writes them, replies kept as the decoded text.
+        // protocols.newsenddata writes them, the replies kept as decoded text.
         public class RawClient : IDisposable
         {
             private readonly TcpClient tcp = new TcpClient();
@@ -147,10 +229,16 @@ namespace Game.Tests
                         string text = Encoding.UTF8.GetString(b, 0, n);
                         if (text != "lol")
                         {
-                            for (int i = 0; i < n; i++) b[i] = (byte)(255 - b[i]);
+                            for (int i = 0; i < n; i++)
+                            {
+                                b[i] = (byte)(255 - b[i]);
+                            }
                             text = Encoding.UTF8.GetString(b, 0, n);
                         }
-                        lock (seen) seen.Append(text);
+                        lock (seen)
+                        {
+                            seen.Append(text);
+                        }
                     }
                 }
                 catch (Exception)
@@ -162,26 +250,6 @@ namespace Game.Tests
             {
                 tcp.Close();
             }
-        }
-
-        [Fact]
-        public void EnterTheWorld()
-        {
-            lock (Server.State)
-            {
-                Server.State.FindCharacter("Knight").Money = 1234567;
-                Server.State.FindCharacter("Knight").Exp = 40200;
-            }
-            EnterWorld();
-            Frames(10);
-            Console.WriteLine("POS " + Me().Coord.x + "," + Me().Coord.y + " " + Me().transform.position + " cam " + Camera.main.transform.position);
-            foreach (string p in new[] { "newUIByVelvevel/otherUI/maumana/textname", "newUIByVelvevel/otherUI/newmaumana/textmau", "newUIByVelvevel/otherUI/newmaumana/textmana", "newUIByVelvevel/otherUI/newmaumana/textsd", "newUIByVelvevel/inventory/money", "newUIByVelvevel/minimap/infomap" })
-            {
-                GameObject go = GameObject.Find("newUIByVelvevel").transform.Find(p.Substring(16)).gameObject;
-                Console.WriteLine("HUD " + p + " = " + go.GetComponent<Text>().text + " shown " + go.activeInHierarchy);
-            }
-            Console.WriteLine("EXP " + GameObject.Find("newUIByVelvevel/otherUI/exp/bgexp00").GetComponent<RectTransform>().sizeDelta);
-            Console.WriteLine("LOGO " + Shown("newUIByVelvevel/logomap") + " music " + soundmusic.musicmap.isPlaying + " " + (soundmusic.musicmap.clip == null ? "" : soundmusic.musicmap.clip.name) + " sound " + soundmusic.soundMap.isPlaying);
         }
     }
 }

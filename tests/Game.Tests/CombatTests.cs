@@ -1,0 +1,193 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.Harness;
+using Fighter = GameServer.Character;
+
+namespace Game.Tests
+{
+    public class CombatTests
+    {
+        // A new account whose one character stands on Lorencia at x,y; set changes it further.
+        // Logs it into the world and returns its name.
+        static string EnterAs(string name, int cls, int x, int y, Action<Fighter> set = null)
+        {
+            lock (Server.State)
+            {
+                Fighter c = Server.State.CreateCharacter(Server.State.AddAccount(name.ToLower(), "fight123"), name, cls);
+                c.X = x;
+                c.Y = y;
+                if (set != null)
+                {
+                    set(c);
+                }
+            }
+            WorldTests.EnterWorld(name.ToLower(), "fight123", name);
+            return name;
+        }
+
+        // The spider (sid 0) back home with full life, whatever earlier tests did to it.
+        static void SpiderAtHome()
+        {
+            lock (Server.State)
+            {
+                GameServer.Monster m = Server.State.Monsters[0];
+                m.X = m.HomeX;
+                m.Y = m.HomeY;
+                m.Life = m.MaxLife;
+            }
+        }
+
+        static MonsterToken Monster(int sid)
+        {
+            return Config.velvevelMonsterClass.velvevelMonster[sid].obj;
+        }
+
+        static GameObject Label(int sid)
+        {
+            return GameObject.Find("newUIByVelvevel").transform.Find("MonsterUI/image" + sid).gameObject;
+        }
+
+        static int Fire01s()
+        {
+            return GameObject.Find("World/skills").GetComponentsInChildren<Fire01>().Length;
+        }
+
+        static string[] Numbers()
+        {
+            return Config.uiHpGameobject.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+        }
+
+        [Fact]
+        public void MonstersInViewAppearWalkAndAttack()
+        {
+            SpiderAtHome();
+            EnterAs("Hunter1", 16, 146, 121);
+            Until(() => Monster(0) != null && Monster(0).getReady());
+            MonsterToken spider = Monster(0);
+            Assert.Equal("Spider", Label(0).transform.Find("Text").GetComponent<Text>().text);
+            Assert.True(Label(0).activeInHierarchy);
+            Assert.Equal(60f, Label(0).transform.Find("Process").GetComponent<RectTransform>().sizeDelta.x, 3);
+            int x = spider.myCord.x;
+            int y = spider.myCord.y;
+            Until(() => spider.myCord.x != x || spider.myCord.y != y);
+            Until(() => myPlayerStruct._pObject.lm1 < myPlayerStruct._pObject.lm);
+            Assert.Contains(Numbers(), t => t.Contains(">3<"));
+        }
+
+        [Fact]
+        public void NormalAttacksKillTheMonsterForExperienceAndALevel()
+        {
+            SpiderAtHome();
+            EnterAs("Hunter2", 0, 146, 119, c => { c.Str = 60; c.Exp = 350; });
+            Until(() => Monster(0) != null && Monster(0).getReady());
+            string from = WorldTests.Me().Coord.x + "," + WorldTests.Me().Coord.y;
+            Click("newUIByVelvevel/chuotchuot/chuottrai");
+            Assert.Equal(0, Config.lockMonster);
+            MonsterToken spider = Monster(0);
+            System.Collections.Generic.HashSet<float> bars = new System.Collections.Generic.HashSet<float>();
+            Until(() =>
+            {
+                bars.Add((float)Math.Round(Label(0).transform.Find("Process").GetComponent<RectTransform>().sizeDelta.x, 3));
+                if (Config.lockMonster == 0)
+                {
+                    Click("newUIByVelvevel/chuotchuot/chuottrai");
+                }
+                return !spider.getReady();
+            });
+            Assert.Contains(24f, bars);
+            Assert.Contains(Numbers(), t => t.Contains(">15<"));
+            Assert.NotEqual(from, WorldTests.Me().Coord.x + "," + WorldTests.Me().Coord.y);
+            Until(() => myPlayerStruct._pObject.level == 2);
+            Assert.Equal(400, myPlayerStruct._pObject.cexp);
+            lock (Server.State)
+            {
+                Assert.Equal(2, Server.State.FindCharacter("Hunter2").Level);
+            }
+        }
+
+        [Fact]
+        public void ACharacterKilledByMonstersFallsAndIsRebornAtTheStart()
+        {
+            SpiderAtHome();
+            EnterAs("Hunter3", 16, 146, 121, c => c.Hurt = 97);
+            Until(() => WorldTests.Me().isDie);
+            Assert.Equal(0, myPlayerStruct._pObject.lm1);
+            Until(() => !WorldTests.Me().isDie);
+            Until(() => WorldTests.Me().Coord.x == 134 && WorldTests.Me().Coord.y == 127);
+            Assert.Equal(100, myPlayerStruct._pObject.lm1);
+        }
+
+        [Fact]
+        public void ALearnedSkillGoesOnAHotkeyAndCastsForManaUntilManaRunsOut()
+        {
+            SpiderAtHome();
+            EnterAs("Hunter5", 16, 146, 122, c => c.Skills = "56 1 -1 20 30 30 1 0 1 4");
+            Until(() => Config.velvevelSkillClass.dListSkill[0].active);
+            GameObject icon = Config.velvevelSkillClass.dListSkill[0].icon;
+            Assert.Equal("Fire Slash Lv.1", icon.transform.Find("sName").GetComponent<Text>().text);
+            icon.GetComponent<Button>().onClick.Invoke();
+            Frames(2);
+            Assert.True(Shown("newUIByVelvevel/panelSkills/shortcut"));
+            Click("newUIByVelvevel/panelSkills/shortcut/phim2");
+            Click("newUIByVelvevel/panelSkills/shortcut/ok");
+            Until(() => { lock (Server.State) return Server.State.FindCharacter("Hunter5").Skills == "56 1 1 20 30 30 1 0 1 4"; });
+            Until(() => Monster(0) != null && Monster(0).getReady());
+
+            Click("newUIByVelvevel/skills/slot2");
+            Assert.True(Shown("newUIByVelvevel/skills/phuchoi2"));
+            Until(() => Fire01s() == 1);
+            Until(() => myPlayerStruct._pObject.lmn1 == 20);
+            Until(() => Monster(0).myOp.luongmau_hienco < 25 || !Monster(0).getReady());
+            Until(() => !Shown("newUIByVelvevel/skills/phuchoi2"));
+            Click("newUIByVelvevel/skills/slot2");
+            Frames(60);
+            Assert.Equal(0, Fire01s());
+            lock (Server.State)
+            {
+                Assert.Equal(30, Server.State.FindCharacter("Hunter5").Spent);
+            }
+
+            WorldTests.EnterWorld("hunter5", "fight123", "Hunter5");
+            Until(() => Config.velvevelSkillClass.dShotCutSkill[1].sID == 56);
+        }
+
+        // The ids skillClass.createSkillObj joins to an effect class.
+        static readonly int[] EffectSkills = {
+            1, 2, 3, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 40, 50,
+            54, 55, 56, 57, 58, 59, 60, 61, 62, 63, 64, 65, 80, 81, 82, 83, 84, 85, 86, 87, 102, 103, 104,
+            108, 109, 110, 112, 113, 114, 115, 116, 117, 120, 122, 123, 124, 125, 126, 127, 128, 129, 130,
+            131, 132, 133, 134, 135, 136, 137, 138, 139, 140, 141 };
+
+        [Fact]
+        public void EverySkillEffectRunsWithoutAnException()
+        {
+            SpiderAtHome();
+            EnterAs("Hunter4", 16, 146, 118);
+            Until(() => Monster(0) != null && Monster(0).getReady());
+            Config.lockMonster = 0;
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(log));
+            try
+            {
+                foreach (int id in EffectSkills)
+                {
+                    Console.WriteLine("CAST " + id);
+                    WorldTests.Me().AttackSkillTDXY(id, 0, 0);
+                    Frames(10);
+                }
+                Frames(120);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Console.Write(log);
+            Assert.DoesNotContain("Exception: ", log.ToString());
+        }
+    }
+}
