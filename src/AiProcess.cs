@@ -139,7 +139,7 @@ public class AiProcess : World {
 				if(!World.arr[Config._aIndex].obj.State.isMove) {
 					
 								
-					if(Config.velvevelMonsterClass.checkKhoangCachMonsterSkill(idQuaiForAuto, Config.velvevelSkillClass.dShotCutSkill[Config.bangskillauto[i]].sID)) {
+					if(Config.velvevelMonsterClass.checkKhoangCachMonsterSkill(idQuaiForAuto, Config.velvevelSkillClass.dShotCutSkill[Config.bangskillauto[i] - 1].sID)) {
 						World.arr[Config._aIndex].obj.chuyenHuongTheoPos(Config.velvevelMonsterClass.velvevelMonster[idQuaiForAuto].obj.myCord.x, Config.velvevelMonsterClass.velvevelMonster[idQuaiForAuto].obj.myCord.y);
 						newUIByVelvevel.clickSkillSlot(Config.bangskillauto[i]);
 					}else {
@@ -182,6 +182,7 @@ public class AiProcess : World {
 							//dang danh quai
 							if(Config.velvevelMonsterClass.velvevelMonster[Config.lockMonster].obj != null && Config.velvevelMonsterClass.velvevelMonster[Config.lockMonster].obj.getReady()) {
 									if(!World.arr[Config._aIndex].obj.State.isMove) {
+										idQuaiForAuto = Config.lockMonster;
 										Tancongskill();
 									}
 									return;

@@ -11,6 +11,7 @@ public class Loading : Scene {
 		loadmapsettings ();
 		loadmaterial ();
 		Config.combo1 = (GameObject)Resources.Load ("skill/combo1", typeof(GameObject));
+		Config.cobanghoi = (GameObject)Resources.Load ("cobanghoi", typeof(GameObject));
 		StartCoroutine (NextScene ("loginToGame", "LoadingUI", 0));
 	}
 

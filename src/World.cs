@@ -134,11 +134,9 @@ public class World : WorldScene {
         yield return StartCoroutine(effects.Init());
         yield return StartCoroutine(controller.Init());
 
-        // Monster and skill tables are loaded once per session; skipped on any later reload.
-        if(!Config.fisrtLoadingDone) {
-            yield return StartCoroutine(Config.velvevelMonsterClass.Init());
-            yield return StartCoroutine(Config.velvevelSkillClass.Init());
-        }
+        // The scene's Monster and skillClass are new on every load, so each load starts them.
+        yield return StartCoroutine(Config.velvevelMonsterClass.Init());
+        yield return StartCoroutine(Config.velvevelSkillClass.Init());
 
         Config.fisrtLoadingDone = true;
         Config.myWorld = this;

@@ -87,8 +87,6 @@ public class bloodevent : MonoBehaviour {
 	{
 		if (state == 1)
 		{
-			// 15 * 60 = 900 seconds.
-			time = 15 * 60;
 			startBlood = true;
 			print ("Bat dau blood "+Config.myMapId);
 			// Sets the listed cells of the zones grid to 0: rows 13-15 at column 15, and row 14

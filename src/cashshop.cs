@@ -731,8 +731,6 @@ public class cashshop : MonoBehaviour
             {
                 Config.ProcessWeb.xuly("buy***" + catcuc[1]);
                 StartCoroutine("loaditems");
-                www.Dispose();
-                www = null;
                 yield break;
             }
 
@@ -743,8 +741,6 @@ public class cashshop : MonoBehaviour
             StartCoroutine("loaditems");
 
         }
-        www.Dispose();
-        www = null;
 
     }
 

@@ -15,6 +15,10 @@ public class chaosCastle : MonoBehaviour
     GameObject vong3go;
     GameObject vong4go;
     bool active;
+    void Awake()
+    {
+        Config.chaosCastleClass = this;
+    }
     void Start()
     {
         chaosgo = transform.Find("mapchaos").gameObject;

@@ -157,6 +157,7 @@ public class joystick : MonoBehaviour, IDragHandler, IEventSystemHandler, IPoint
 			{
 				Config.isAuto = false;
 				newUIByVelvevel.autoenanddis();
+				Config.myWorld.myAIProcess.huyFollow();
 				this._lastClickTerrain = Time.time;
 				if (World.arr[Config._aIndex].obj.checkSleep())
 				{

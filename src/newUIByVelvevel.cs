@@ -725,6 +725,7 @@ public class newUIByVelvevel : Scene
 	}
 	void quatinhstatus(int gi){
 		World.arr [Config._aIndex].obj.updateStatusQuaTinh (gi);
+		Config.dProtocols.sendStateQuaTinh (gi);
 	}
 	void quatinhClickButton(){
 		print ("Qua tinh da bam ");

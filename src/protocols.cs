@@ -2069,7 +2069,7 @@ public class protocols : WorldScene
 			mPacket[22] = (byte)obj.int7;
 			System.Buffer.BlockCopy(convertIntToByte(obj.int4), 0, mPacket, 30, 2);
 			System.Buffer.BlockCopy(convertIntToByte(obj.int5), 0, mPacket, 34, 2);
-			num = 30;
+			num = 36;
 			break;
 		case 172:
 			System.Buffer.BlockCopy(convertIntToByte(obj.int1), 0, mPacket, 4, 2);

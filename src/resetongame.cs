@@ -42,6 +42,7 @@ public class resetongame : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Config.rsongame = this;
+		quanlybuttongo = transform.Find ("nutquanlynhanvat").gameObject;
 		myresetgo = transform.Find ("reset").gameObject;
 		myresetgo.transform.Find ("close").GetComponent<Button> ().onClick.AddListener (() => 
 		{

@@ -35,6 +35,7 @@ namespace GameServer
                     }
                 }
                 AddPoints(line);
+                GuildLine(line);
                 return;
             }
             List<GameSession> to;
@@ -52,15 +53,18 @@ namespace GameServer
             }
             else if (channel == 2 || channel == 3)
             {
-                // "@@" speaks to the guild, "~" to its alliance: the State keeps no alliances, so
-                // that is the guild too.
+                // "@@" speaks to the guild, "~" to the guild and its allies.
                 if (Character.Guild == string.Empty)
                 {
                     Send(GamePacket.Element("twpar", "d", "135;"));
                     return;
                 }
-                to = tcp.Sessions.FindAll(s => s.Character != null && s.Character.Guild == Character.Guild);
+                to = tcp.Sessions.FindAll(s => s.Character != null && Hears(s.Character, channel));
                 post = 9;
+                if (channel == 2)
+                {
+                    GuildNotice(line);
+                }
             }
             else
             {

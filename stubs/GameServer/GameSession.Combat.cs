@@ -3,8 +3,9 @@
 // MuCoord), and the monsters of its map walk about (`98`), walk up to a character near them and
 // attack it (`90` to the onlookers, `92` with the damage to the one hit), or come back after dying.
 // Attacks the client reports (169 starts a normal attack, 175 lands one or casts a skill, 173 a
-// skill's hit on a monster) answer `93`, `mdie`, `exp` and `xplv`; a character at no life dies
-// (`10`) and is reborn at the start (`13`, then `5`).
+// skill's hit on a monster) answer `93`, `mdie`, `exp` and `xplv`; 221 a hit on a player in PK mode;
+// 246 puts a skill on a hotkey. A character at no life dies (`10`) and is reborn at the start
+// (`13`, then `5`).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -142,17 +143,45 @@ namespace GameServer
             int damage = State.Damage(m);
             Character.Hurt = Math.Min(Character.Life, Character.Hurt + damage);
             Send(GamePacket.Element("92", "dt", m.Sid + " " + AIndex + " " + damage + " " + (Character.Life - Character.Hurt) + " 0 0"));
-            if (Character.Hurt >= Character.Life)
+            DieAtNoLife();
+        }
+
+        private void DieAtNoLife()
+        {
+            if (Character.Hurt < Character.Life)
             {
-                Character.Dead = true;
-                Character.RebornAt = DateTime.UtcNow.AddSeconds(3);
-                string die = GamePacket.Element("10", "dt", AIndex.ToString());
-                Send(die);
-                foreach (GameSession s in tcp.OnMap(Character.Map, this))
-                {
-                    s.Send(die);
-                }
+                return;
             }
+            Character.Dead = true;
+            Character.RebornAt = DateTime.UtcNow.AddSeconds(3);
+            string die = GamePacket.Element("10", "dt", AIndex.ToString());
+            Send(die);
+            foreach (GameSession s in tcp.OnMap(Character.Map, this))
+            {
+                s.Send(die);
+            }
+        }
+
+        // 221: this player's skill hit another player, which the client allows in PK mode and on the
+        // maps 30 to 39. The target and those who see it are shown the hit (`150`, playerbimatmau:
+        // index, -, -, damage, -, -, six hit details, combo); the target's life falls (`61`).
+        private void PlayerHit(byte[] p)
+        {
+            GameSession target = tcp.InWorld(GamePacket.Short(p, 4));
+            if (Character == null || !Shown || Character.Dead || (pkOn != Character && (Character.Map < 30 || Character.Map >= 40))
+                || target == null || target == this || !target.Shown || target.Character.Map != Character.Map || target.Character.Dead)
+            {
+                return;
+            }
+            int damage = State.Damage(Character, State.FindSkill(Character, GamePacket.Short(p, 6)));
+            target.Character.Hurt = Math.Min(target.Character.Life, target.Character.Hurt + damage);
+            string hit = GamePacket.Element("150", "dt", target.AIndex + " 0 0 " + damage + " 0 0 0 0 0 0 0 0 0");
+            target.Send(hit, target.LifeElement());
+            foreach (GameSession s in tcp.OnMap(Character.Map, target))
+            {
+                s.Send(hit);
+            }
+            target.DieAtNoLife();
         }
 
         private void Reborn()
@@ -175,23 +204,25 @@ namespace GameServer
             Send(GamePacket.Element("5", "dt", Character.Map + " " + Character.X + " " + Character.Y), LifeElement());
         }
 
-        // 169: a normal attack starts; the others see the swing (`91c`: index, angle, speed).
+        // 169: an attack starts; the others see the swing (`91c`: index, angle, speed) or the skill
+        // cast (`91a`: index, monster clicked, speed, skill, angle, count).
         private void StartAttack(byte[] p)
         {
             if (Character == null || !Shown || Character.Dead)
             {
                 return;
             }
-            string swing = GamePacket.Element("91c", "dt", AIndex + " " + GamePacket.Short(p, 12) + " 0");
+            int skill = GamePacket.Short(p, 4);
+            string start = skill == 0 ? GamePacket.Element("91c", "dt", AIndex + " " + GamePacket.Short(p, 12) + " 0")
+                : GamePacket.Element("91a", "dt", AIndex + " " + GamePacket.Short(p, 16) + " 0 " + skill + " " + GamePacket.Short(p, 12) + " 1");
             foreach (GameSession s in tcp.OnMap(Character.Map, this))
             {
-                s.Send(swing);
+                s.Send(start);
             }
         }
 
-        // 175: skill 0 lands a normal attack on the monster clicked; another skill is cast, which
-        // costs its mana and shows to the others (`91`: index, target, speed, skill, angle, kind,
-        // x, z, count). Its hits come as 173.
+        // 175: skill 0 lands a normal attack on the monster clicked; another skill is cast and costs
+        // its mana. Its hits come as 173.
         private void Attack(byte[] p)
         {
             if (Character == null || !Shown || Character.Dead)
@@ -209,16 +240,10 @@ namespace GameServer
                 return;
             }
             string[] learned = State.FindSkill(Character, skill);
-            if (learned == null || Character.Mana - Character.Spent < int.Parse(learned[5]))
+            if (learned != null && Character.Mana - Character.Spent >= int.Parse(learned[5]))
             {
-                return;
-            }
-            Character.Spent += int.Parse(learned[5]);
-            Send(LifeElement());
-            string cast = GamePacket.Element("91", "dt", AIndex + " -1 0 " + skill + " " + GamePacket.Short(p, 12) + " " + p[20] + " " + GamePacket.Short(p, 30) + " " + GamePacket.Short(p, 34) + " " + p[21]);
-            foreach (GameSession s in tcp.OnMap(Character.Map, this))
-            {
-                s.Send(cast);
+                Character.Spent += int.Parse(learned[5]);
+                Send(LifeElement());
             }
         }
 

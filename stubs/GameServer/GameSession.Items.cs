@@ -65,11 +65,6 @@ namespace GameServer
             return it;
         }
 
-        private bool InWarehouse(int pos)
-        {
-            return pos >= 250;
-        }
-
         private void MoveItem(int from, int to)
         {
             Item it = Held(from);
@@ -77,7 +72,7 @@ namespace GameServer
             {
                 return;
             }
-            if ((InWarehouse(from) || InWarehouse(to)) && (talkingTo == null || talkingTo.Kind != "warehouse"))
+            if ((from >= 250 || to >= 250) && (talkingTo == null || talkingTo.Kind != "warehouse"))
             {
                 return;
             }
@@ -114,7 +109,7 @@ namespace GameServer
             }
             else if (talkingTo.Kind == "warehouse")
             {
-                Send(GamePacket.Element("wh", "data", state.Records(Character, 250, 378)));
+                Send(GamePacket.Element("wh", "data", state.Records(Character, 250, 362)));
             }
         }
 

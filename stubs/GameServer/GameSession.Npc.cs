@@ -174,7 +174,25 @@ namespace GameServer
             return cells;
         }
 
-        // A move into, out of or within the Chaos Goblin's box; false for any other move.
+        // Whether the item may lie at pos of the box (4 x 8), the item at skip not counted.
+        private bool FitsBox(Item it, int pos, int skip)
+        {
+            List<int> cells = BoxCells(it, pos);
+            if (cells == null)
+            {
+                return false;
+            }
+            foreach (KeyValuePair<int, Item> o in Character.Items)
+            {
+                if (o.Key != skip && InBox(o.Key) && BoxCells(o.Value, o.Key).Exists(cells.Contains))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        // A move between the bag and the Chaos Goblin's box or within it; false for any other move.
         private bool BoxMove(int from, int to)
         {
             if (!InBox(from) && !InBox(to))
@@ -182,20 +200,12 @@ namespace GameServer
                 return false;
             }
             Item it = Held(from);
-            if (it == null || talkingTo == null || talkingTo.Kind != "golbin" || Character.Items.ContainsKey(to) || (from < 20 || from >= 84) && !InBox(from))
+            int other = InBox(from) ? to : from;
+            if (it == null || talkingTo == null || talkingTo.Kind != "golbin" || Character.Items.ContainsKey(to) || !InBox(other) && (other < 20 || other >= 84))
             {
                 return true;
             }
-            List<int> cells = InBox(to) ? BoxCells(it, to) : null;
-            bool fits = InBox(to) ? cells != null : state.FitsGrid(Character, it, to, from);
-            foreach (KeyValuePair<int, Item> o in Character.Items)
-            {
-                if (fits && InBox(to) && o.Key != from && InBox(o.Key) && BoxCells(o.Value, o.Key).Exists(cells.Contains))
-                {
-                    fits = false;
-                }
-            }
-            if (fits)
+            if (InBox(to) ? FitsBox(it, to, from) : state.FitsGrid(Character, it, to, from))
             {
                 Character.Items.Remove(from);
                 Character.Items[to] = it;

@@ -40,7 +40,7 @@ namespace GameServer
 
         private class Trade
         {
-            public GameSession[] Sides = new GameSession[2];
+            public GameSession[] Sides;
             public long[] Zen = new long[2];
             public bool[] Ok = new bool[2];
         }
@@ -156,7 +156,10 @@ namespace GameServer
             }
             if (p.Members.Count < 2)
             {
-                p.Timer.Dispose();
+                if (p.Timer != null)
+                {
+                    p.Timer.Dispose();
+                }
                 state.Parties.Remove(p);
                 return;
             }
@@ -320,10 +323,10 @@ namespace GameServer
             }
             foreach (KeyValuePair<int, Item> o in Character.Items)
             {
-                ItemKind ok = state.KindOf(o.Value);
+                ItemKind lying = state.KindOf(o.Value);
                 int c = (o.Key - 150) % 8;
                 int r = (o.Key - 150) / 8;
-                if (o.Key != skip && InTrade(o.Key) && c < col + k.X && col < c + ok.X && r < row + k.Y && row < r + ok.Y)
+                if (o.Key != skip && InTrade(o.Key) && c < col + k.X && col < c + lying.X && r < row + k.Y && row < r + lying.Y)
                 {
                     return false;
                 }

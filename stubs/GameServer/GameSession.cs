@@ -32,6 +32,7 @@ namespace GameServer
             this.client = client;
             stream = client.GetStream();
             StartCombat();
+            StartEvents();
         }
 
         public void Run()
@@ -158,7 +159,7 @@ namespace GameServer
                 DoMix(GamePacket.Short(p, 4));
                 break;
             case 225:
-                if (!BoxMove(GamePacket.Short(p, 4), GamePacket.Short(p, 8)) && !TradeMove(GamePacket.Short(p, 4), GamePacket.Short(p, 8)))
+                if (!BoxMove(GamePacket.Short(p, 4), GamePacket.Short(p, 8)) && !TradeMove(GamePacket.Short(p, 4), GamePacket.Short(p, 8)) && !ShopMove(GamePacket.Short(p, 4), GamePacket.Short(p, 8)))
                     MoveItem(GamePacket.Short(p, 4), GamePacket.Short(p, 8));
                 break;
             case 167:
@@ -189,6 +190,15 @@ namespace GameServer
             case 250:
                 UseItem(GamePacket.Short(p, 4));
                 break;
+            case 220:
+                DrinkPotion(p[4]);
+                break;
+            case 213:
+                SpiritMode(p[4]);
+                break;
+            case 212:
+                SpiritAttack(p);
+                break;
             case 169:
                 StartAttack(p);
                 break;
@@ -209,6 +219,29 @@ namespace GameServer
                 break;
             case 249:
                 Command(p[4], GamePacket.Short(p, 6));
+                GuildCommand(p[4], GamePacket.Short(p, 6));
+                AskShop(p[4], GamePacket.Short(p, 6));
+                break;
+            case 18:
+                CreateGuild(GamePacket.Text(p, 6, 12));
+                break;
+            case 164:
+                GuildInfo(p[6]);
+                break;
+            case 19:
+                AdmitToGuild(GamePacket.Short(p, 6));
+                break;
+            case 165:
+                SetRank(p[4], p[6]);
+                break;
+            case 166:
+                Kick(p[6]);
+                break;
+            case 224:
+                AnswerGuild(p[4], GamePacket.Short(p, 5));
+                break;
+            case 208:
+                EndGuildTie(p[4]);
                 break;
             case 248:
                 JoinParty(GamePacket.Short(p, 6));
@@ -221,6 +254,11 @@ namespace GameServer
                 break;
             case 221:
                 DuelHit(GamePacket.Short(p, 4));
+                WarHit(GamePacket.Short(p, 4));
+                PlayerHit(p);
+                break;
+            case 192:
+                AcceptWar(GamePacket.Short(p, 4));
                 break;
             case 199:
                 AcceptTrade(GamePacket.Short(p, 6));
@@ -233,6 +271,25 @@ namespace GameServer
                 break;
             case 197:
                 EndTrade();
+                break;
+            case 168:
+                BankMove(p[4], p[5], GamePacket.Short(p, 6) | GamePacket.Short(p, 8) << 16);
+                break;
+            case 195:
+                PutOnMarket(GamePacket.Short(p, 6) | GamePacket.Short(p, 8) << 16, GamePacket.Short(p, 10), p[12], p[14]);
+                SetPrice(GamePacket.Short(p, 6) | GamePacket.Short(p, 8) << 16, GamePacket.Short(p, 10), p[12], p[14]);
+                break;
+            case 203:
+                OpenShop(true, GamePacket.Text(p, 7, p.Length - 7));
+                break;
+            case 206:
+                OpenShop(false, null);
+                break;
+            case 240:
+                BuyFromShop(GamePacket.Short(p, 4), p[10]);
+                break;
+            case 180:
+                BuyOffer(GamePacket.Short(p, 4) | GamePacket.Short(p, 6) << 16, p[10]);
                 break;
             }
         }
@@ -394,6 +451,7 @@ namespace GameServer
             }
             Hide();
             LeaveParty();
+            Character.ShopOpen = false;
             Character = null;
             AIndex = -1;
         }
@@ -482,8 +540,8 @@ namespace GameServer
             Character c = Character;
             string dt = string.Join(";", new object[] {
                 c.Name, c.Guild, c.Level, c.Class, c.Pk, c.Map, c.X, c.Y, 0, c.X, c.Y, AIndex,
-                c.Str, c.Agi, c.Vit, c.Ene, c.Cmd, c.Points, c.Money, 0, 0, c.Exp, state.NextExp(c),
-                c.Life, c.Mana, c.Life, c.Mana, c.GuildLevel, 0 });
+                c.Str, c.Agi, c.Vit, c.Ene, c.Cmd, c.Points, c.Money, c.Gold, c.Dcoins, c.Exp, state.NextExp(c),
+                c.Life, c.Mana, c.Life, c.Mana, c.GuildLevel, GuildId(c) });
             return GamePacket.Element("4", "dt", dt, "op", "0,0,0,0,0,0," + c.Cid, "me", 1, "dh", string.Empty);
         }
 
@@ -494,14 +552,14 @@ namespace GameServer
             return GamePacket.Element("61", "dt", c.Life + " " + (c.Life - c.Hurt) + " " + c.Mana + " " + (c.Mana - c.Spent), "sd", c.Shield + ";" + c.Shield);
         }
 
-        // gamerClass.meetPlayer: dt is name;guild;level;class;pk;map;x;y;z;pX;pY;index;die, love the
-        // partner's name.
+        // gamerClass.meetPlayer: dt is name;guild;level;class;pk;map;x;y;z;pX;pY;index;die;(unread);
+        // guild rank;guild id, love the partner's name, shop open||its name.
         private string OtherElement()
         {
             Character c = Character;
             string dt = string.Join(";", new object[] {
-                c.Name, c.Guild, c.Level, c.Class, c.Pk, c.Map, c.X, c.Y, 0, c.X, c.Y, AIndex, 0 });
-            return GamePacket.Element("7", "dt", dt, "op", string.Empty, "love", string.Empty);
+                c.Name, c.Guild, c.Level, c.Class, c.Pk, c.Map, c.X, c.Y, 0, c.X, c.Y, AIndex, 0, string.Empty, c.GuildLevel, GuildId(c) });
+            return GamePacket.Element("7", "dt", dt, "op", string.Empty, "love", string.Empty, "shop", (c.ShopOpen ? 1 : 0) + "||" + c.ShopName);
         }
 
         public void Send(params string[] elements)

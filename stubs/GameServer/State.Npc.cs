@@ -69,7 +69,7 @@ namespace GameServer
     public partial class State
     {
         public List<NpcOption> Options = new List<NpcOption>();
-        public List<WebEvent> Events = new List<WebEvent>();
+        public List<WebEvent> WebEvents = new List<WebEvent>();
         public List<Reward> Rewards = new List<Reward>();
         public Dictionary<string, Item> Codes = new Dictionary<string, Item>();
         public HashSet<string> UsedCodes = new HashSet<string>();
@@ -87,7 +87,7 @@ namespace GameServer
                 Options.Add(new NpcOption { Npc = int.Parse(w[1]), Kind = w[2], Level = int.Parse(w[3]), Resets = int.Parse(w[4]), Zen = long.Parse(w[5]), Arg = int.Parse(w[6]), Title = parts[0], Text = parts.Length > 1 ? parts[1] : string.Empty });
                 break;
             case "event":
-                Events.Add(new WebEvent { Type = int.Parse(w[1]), Label = parts[0], Title = parts.Length > 1 ? parts[1] : string.Empty, Text = parts.Length > 2 ? parts[2] : string.Empty });
+                WebEvents.Add(new WebEvent { Type = int.Parse(w[1]), Label = parts[0], Title = parts.Length > 1 ? parts[1] : string.Empty, Text = parts.Length > 2 ? parts[2] : string.Empty });
                 break;
             case "reward":
                 Rewards.Add(new Reward { Id = int.Parse(w[1]), Type = int.Parse(w[2]), Level = int.Parse(w[3]), Item = new Item { Gr = int.Parse(w[4]), Id = int.Parse(w[5]), Level = int.Parse(w[6]) }, Title = parts[0], Note = parts.Length > 1 ? parts[1] : string.Empty });
@@ -132,7 +132,7 @@ namespace GameServer
 
         // As chaosGolbin.checkitemmix: -1,-1 any weapon or armour, -9,-9 a chaos item, -2,-2 wings
         // 12:1-3; the level at least the recipe's, for jewels and the like (group above 12) exactly it.
-        public static bool Fits(Item want, Item it)
+        public static bool Matches(Item want, Item it)
         {
             bool kind;
             if (want.Gr == -1 && want.Id == -1)
@@ -172,7 +172,7 @@ namespace GameServer
             }
             for (int i = 0; i < box.Count; i++)
             {
-                if (!used[i] && lines[line].Exists(want => Fits(want, box[i])))
+                if (!used[i] && lines[line].Exists(want => Matches(want, box[i])))
                 {
                     used[i] = true;
                     if (Assign(lines, line + 1, box, used))

@@ -87,7 +87,7 @@ namespace GameServer
 
         // One setting a line: max-connections N, max-players N, max-characters N, name-length MIN MAX,
         // notice TEXT, start MAP X Y, gate ID MAP X Y, reset FROM TO LEVEL ZEN POINTS,
-        // account NAME PASSWORD, character ACCOUNT NAME CLASS LEVEL [RESETS].
+        // monster ID MAP X Y LEVEL, account NAME PASSWORD, character ACCOUNT NAME CLASS LEVEL [RESETS].
         public void Load(string[] lines)
         {
             foreach (string line in lines)
@@ -127,6 +127,9 @@ namespace GameServer
                 case "monster":
                     AddMonster(w);
                     break;
+                case "castle":
+                    AddCastle(w);
+                    break;
                 case "npc":
                     AddNpc(w);
                     break;
@@ -135,6 +138,9 @@ namespace GameServer
                     break;
                 case "option": case "event": case "reward": case "code": case "mix":
                     AddNpcSetting(w, line);
+                    break;
+                case "offer":
+                    AddOfferLine(w);
                     break;
                 case "account":
                     AddAccount(w[1], w[2]);

@@ -46,16 +46,16 @@ namespace GameServer
             switch (q.Get("act"))
             {
             case "default":
-                return PageReply.Text("Events;" + string.Join(";", State.Events.Select(e => e.Type + "-" + e.Label)));
+                return PageReply.Text("Events;" + string.Join(";", State.WebEvents.Select(e => e.Type + "-" + e.Label)));
             case "getType":
                 return PageReply.Text(List(c, q.GetInt("type", -1), q.GetInt("page", 0)));
             case "event":
                 int i = q.GetInt("idthuong", -1);
-                return PageReply.Text(i >= 0 && i < State.Events.Count ? Page(State.Events[i]) : "msg;No such event.");
+                return PageReply.Text(i >= 0 && i < State.WebEvents.Count ? Page(State.WebEvents[i]) : "msg;No such event.");
             case "gift":
                 return PageReply.Text("msg;" + Claim(c, q.GetInt("idthuong", -1)));
             case "get":
-                return PageReply.Text((State.Events.Count > 0 ? "1" : "0") + ";1;" + (Banners.Count > 0 ? "1;" + BannerUrl(0) + ";" + BannerSeconds + ";" + Size(0) : "0"));
+                return PageReply.Text((State.WebEvents.Count > 0 ? "1" : "0") + ";1;" + (Banners.Count > 0 ? "1;" + BannerUrl(0) + ";" + BannerSeconds + ";" + Size(0) : "0"));
             case "clickto":
                 int next = (bannerAt.ContainsKey(c.Cid) ? bannerAt[c.Cid] : 0) + 1;
                 bannerAt[c.Cid] = next;
@@ -70,7 +70,7 @@ namespace GameServer
             List<Reward> rewards = State.Rewards.Where(r => r.Type == type).ToList();
             if (rewards.Count == 0)
             {
-                WebEvent e = State.Events.Find(x => x.Type == type);
+                WebEvent e = State.WebEvents.Find(x => x.Type == type);
                 return e == null ? "msg;No such event." : Page(e);
             }
             IEnumerable<string> rows = rewards.Skip(page * RewardPage).Take(RewardPage).Select(r => r.Id + "|" + r.Title + "|" + r.Note + "|"

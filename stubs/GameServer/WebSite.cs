@@ -70,6 +70,8 @@ namespace GameServer
             site.AddFiles("/img/", Path.Combine(site.DataFolder, "img"), "*.png", "image/png");
             WebPanels.Start(site);
             WebGift.Start(site);
+            WebGuild.Start(site);
+            WebBank.Start(site);
             site.Http.Start();
             server.WebPort = site.Http.Port;
             return site;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,9 +12,9 @@ namespace Game.Tests
 {
     public class CombatTests
     {
-        // A new account whose one character stands on Lorencia at x,y; set changes it further.
-        // Logs it into the world and returns its name.
-        static string EnterAs(string name, int cls, int x, int y, Action<Fighter> set = null)
+        // A new account whose one character stands on Lorencia at x,y (set changes it further),
+        // logged into the world.
+        static void EnterAs(string name, int cls, int x, int y, Action<Fighter> set = null)
         {
             lock (Server.State)
             {
@@ -26,7 +27,6 @@ namespace Game.Tests
                 }
             }
             WorldTests.EnterWorld(name.ToLower(), "fight123", name);
-            return name;
         }
 
         // The spider (sid 0) back home with full life, whatever earlier tests did to it.
@@ -88,7 +88,7 @@ namespace Game.Tests
             Click("newUIByVelvevel/chuotchuot/chuottrai");
             Assert.Equal(0, Config.lockMonster);
             MonsterToken spider = Monster(0);
-            System.Collections.Generic.HashSet<float> bars = new System.Collections.Generic.HashSet<float>();
+            HashSet<float> bars = new HashSet<float>();
             Until(() =>
             {
                 bars.Add((float)Math.Round(Label(0).transform.Find("Process").GetComponent<RectTransform>().sizeDelta.x, 3));
@@ -145,6 +145,7 @@ namespace Game.Tests
             Until(() => !Shown("newUIByVelvevel/skills/phuchoi2"));
             Click("newUIByVelvevel/skills/slot2");
             Frames(60);
+            Assert.False(Shown("newUIByVelvevel/skills/phuchoi2"));
             Assert.Equal(0, Fire01s());
             lock (Server.State)
             {
@@ -153,6 +154,29 @@ namespace Game.Tests
 
             WorldTests.EnterWorld("hunter5", "fight123", "Hunter5");
             Until(() => Config.velvevelSkillClass.dShotCutSkill[1].sID == 56);
+        }
+
+        [Fact]
+        public void APlayerInPkModeHitsAnotherWhoSeesTheHit()
+        {
+            lock (Server.State)
+            {
+                Fighter rival = Server.State.CreateCharacter(Server.State.AddAccount("rival7", "fight123"), "Rival7", 16);
+                rival.X = 136;
+                rival.Y = 127;
+            }
+            EnterAs("Hunter7", 16, 135, 127);
+            using (WorldTests.RawClient rival = new WorldTests.RawClient("rival7", "fight123", "Rival7"))
+            {
+                rival.Until("p=\"7\" dt=\"Hunter7;");
+                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Rival7"));
+                MuPlayer.Character other = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == "Rival7").obj;
+                rival.Send(191);
+                Until(() => other.pkstatus == 1);
+                rival.Send(221, (byte)(Config._aIndex >> 8), (byte)Config._aIndex, 0, 0);
+                Until(() => myPlayerStruct._pObject.lm1 == 95);
+                Assert.Contains(Numbers(), t => t.Contains(">5<"));
+            }
         }
 
         // The ids skillClass.createSkillObj joins to an effect class.

@@ -157,6 +157,8 @@ namespace Game.Tests
             Click("laucher/music");
             Assert.Equal(!sound, Config.playsound);
             Assert.Equal(!sound, Shown("laucher/music/s2"));
+            Click("laucher/music");
+            Assert.Equal(sound, Config.playsound);
         }
 
         [Fact]

@@ -27,8 +27,8 @@ namespace Game.Tests
             return World.arr == null || Config._aIndex < 0 ? null : World.arr[Config._aIndex].obj;
         }
 
-        // Holds the on-screen stick to the right of its centre (one tile up and right a step, the
-        // camera looking along the diagonal), or lets it go.
+        // Holds the on-screen stick right of its centre, which walks one tile up and right a step
+        // (the camera looks along the diagonal), or lets it go.
         public static void Stick(bool held)
         {
             joystick stick = Find("newUIByVelvevel/otherUI/joystick").GetComponent<joystick>();
@@ -47,7 +47,7 @@ namespace Game.Tests
         [Fact]
         public void EnteringShowsTheCharacterOnItsMapWithItsHud()
         {
-            int x, y;
+            int x, y, life, mana;
             long next;
             lock (Server.State)
             {
@@ -56,14 +56,16 @@ namespace Game.Tests
                 c.Exp = Server.State.NextExp(c) / 2;
                 x = c.X;
                 y = c.Y;
+                life = c.Life - c.Hurt;
+                mana = c.Mana - c.Spent;
                 next = Server.State.NextExp(c);
             }
             EnterWorld();
             Assert.True(Me().Coord.x == x && Me().Coord.y == y);
             Assert.True(Config.myWorld.map.terrain.GetHeight(Me().Coord) == Me().transform.position);
             Assert.Equal("Knight lv.400 rs.0 rl.0", Text("newUIByVelvevel/otherUI/maumana/textname"));
-            Assert.Equal("100", Text("newUIByVelvevel/otherUI/newmaumana/textmau"));
-            Assert.Equal("50", Text("newUIByVelvevel/otherUI/newmaumana/textmana"));
+            Assert.Equal(life.ToString(), Text("newUIByVelvevel/otherUI/newmaumana/textmau"));
+            Assert.Equal(mana.ToString(), Text("newUIByVelvevel/otherUI/newmaumana/textmana"));
             Assert.Equal("20", Text("newUIByVelvevel/otherUI/newmaumana/textsd"));
             Assert.Equal(107f, Find("newUIByVelvevel/otherUI/exp/bgexp00").GetComponent<RectTransform>().sizeDelta.x, 1);
             Assert.Equal(next / 2 + " ~ " + next, Find("newUIByVelvevel").transform.Find("characterinfo/text/cexp").GetComponent<Text>().text.Replace(",", ""));

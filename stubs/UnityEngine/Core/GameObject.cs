@@ -98,6 +98,8 @@ namespace UnityEngine
         {
             if (type == typeof(RectTransform)) return MakeRect();
             if (typeof(Transform).IsAssignableFrom(type)) return null;
+            // A UI graphic needs a RectTransform: adding one turns the Transform into one.
+            if (typeof(UI.Graphic).IsAssignableFrom(type)) MakeRect();
             Component c = (Component)PlayerLoop.Create(type);
             c.m_gameObject = this;
             components.Add(c);

@@ -114,11 +114,8 @@ namespace UnityEngine.StandIn
             pendingLoad = null;
             quit = false;
             lastFrame = -1;
-            fixedTime = 0;
-            Time.frameCount = 0;
-            Time.time = 0f;
             Time.deltaTime = 0f;
-            Time.levelLoadTime = 0f;
+            Time.levelLoadTime = Time.time;
             Application.Reset();
             InputState.Reset();
             GuiClicks.EndFrame();
@@ -329,7 +326,7 @@ namespace UnityEngine.StandIn
                 }
                 object wait = top.Current;
                 IEnumerator nested = wait as IEnumerator;
-                if (nested != null)
+                if (nested != null && !(wait is CustomYieldInstruction))
                 {
                     co.stack.Push(nested);
                     continue;
@@ -348,6 +345,7 @@ namespace UnityEngine.StandIn
             if (co.wait is WaitForSeconds) return Time.time >= co.resumeTime;
             if (co.wait is AsyncOperation) return ((AsyncOperation)co.wait).isDone;
             if (co.wait is Coroutine) return ((Coroutine)co.wait).done;
+            if (co.wait is CustomYieldInstruction) return !((CustomYieldInstruction)co.wait).keepWaiting;
             return true;
         }
 

@@ -1,0 +1,292 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MuPlayer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.Harness;
+
+namespace Game.Tests
+{
+    public class GuildTests
+    {
+        const string Ui = "newUIByVelvevel/";
+
+        // A new account with one character; returns the account, name the character.
+        static string NewAccount(out string name)
+        {
+            string account = CharacterSelectTests.NewAccount(50);
+            lock (Server.State) name = Server.State.FindAccount(account).Characters[0].Name;
+            return account;
+        }
+
+        static string EnterNew()
+        {
+            string name;
+            string account = NewAccount(out name);
+            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), name);
+            return name;
+        }
+
+        static WorldTests.RawClient RawNew(out string name)
+        {
+            string account = NewAccount(out name);
+            return new WorldTests.RawClient(account, CharacterSelectTests.Password(account), name);
+        }
+
+        static void MakeGuild(string master, string guild, params string[] members)
+        {
+            lock (Server.State)
+            {
+                Assert.Equal(1, Server.State.CreateGuild(Server.State.FindCharacter(master), guild));
+                foreach (string m in members)
+                {
+                    Server.State.FindCharacter(m).Guild = guild;
+                    Server.State.FindCharacter(m).GuildLevel = 0;
+                }
+            }
+        }
+
+        // The logo painted through the site's own page, every cell in palette slot 4.
+        static void PaintLogo(string guild)
+        {
+            WWW logo = new WWW(Config.linkprocessurl + "/createpng.php?gid=" + guild + "&&data=" + string.Concat(Enumerable.Repeat("5,", 64)));
+            Until(() => logo.isDone);
+            Assert.Null(logo.error);
+        }
+
+        static Transform[] Clones(string path)
+        {
+            List<Transform> list = new List<Transform>();
+            foreach (Transform t in Find(path).transform)
+            {
+                if (t.name.EndsWith("(Clone)"))
+                {
+                    list.Add(t);
+                }
+            }
+            return list.ToArray();
+        }
+
+        static void Press(Transform t)
+        {
+            t.GetComponent<Button>().onClick.Invoke();
+        }
+
+        static void OpenPanel()
+        {
+            Click(Ui + "otherUI/guildbutton");
+            Until(() => Shown(Ui + "guild"));
+        }
+
+        [Fact]
+        public void TheGuildMasterMakesAGuildWithAPaintedLogoAndRefusesShortOrTakenNames()
+        {
+            string me = EnterNew();
+            string taken = "Taken" + me;
+            lock (Server.State) Server.State.CreateGuild(Server.State.CreateCharacter(Server.State.AddAccount("g" + me, "x"), "G" + me, 16), taken);
+            int sid;
+            lock (Server.State) sid = Server.State.Npcs.Find(n => n.Id == 243).Sid;
+            ItemTests.Talk(sid);
+            Until(() => Shown(Ui + "guildcreate/taoguild"));
+            InputField name = Find(Ui + "guildcreate/taoguild/tenguild").GetComponent<InputField>();
+            name.text = "Abc";
+            Click(Ui + "guildcreate/taoguild/next");
+            Assert.Equal(textGame.arrThongBao[417].msg, Text(Ui + "guildcreate/taoguild/error"));
+            name.text = taken.ToUpper();
+            Click(Ui + "guildcreate/taoguild/next");
+            Until(() => Shown(Ui + "guildcreate/thongtinguild") && Text(Ui + "guildcreate/thongtinguild/msg") == textGame.arrThongBao[138].msg);
+
+            ItemTests.Talk(sid);
+            Until(() => Shown(Ui + "guildcreate/taoguild"));
+            Transform[] palette = Clones(Ui + "guildcreate/taoguild/colorchon");
+            Transform[] cells = Clones(Ui + "guildcreate/taoguild/colorguild");
+            Press(palette[4]);
+            Press(cells[0]);
+            Press(cells[9]);
+            Assert.Equal(guild.colorGuildPixel[4], cells[9].Find("color1").GetComponent<Image>().color);
+            string made = "Guild" + me;
+            name.text = made;
+            Click(Ui + "guildcreate/taoguild/next");
+            Until(() => Shown(Ui + "guildcreate/thongtinguild") && Text(Ui + "guildcreate/thongtinguild/msg") == textGame.arrThongBao[137].msg);
+            Assert.Equal(made, myPlayerStruct._pObject.guild);
+            Until(() => { lock (Server.State) return Server.State.FindGuild(made).Logo != null; });
+            lock (Server.State) Assert.Equal(1, Server.State.FindCharacter(me).GuildLevel);
+
+            Click(Ui + "guildcreate/thongtinguild/huy");
+            OpenPanel();
+            Assert.StartsWith(made + " (", Text(Ui + "guild/thongtin"));
+            Until(() => Find(Ui + "guild/mainthongtinguild/anhguild").GetComponent<RawImage>().texture is Texture2D t && t.width == 8);
+        }
+
+        [Fact]
+        public void ThePanelPagesTheMembersSendsTheNoticeAndMembersWearTheLogo()
+        {
+            string me;
+            string account = NewAccount(out me);
+            string made = "Page" + me;
+            string[] others = new string[12];
+            for (int i = 0; i < others.Length; i++)
+            {
+                NewAccount(out others[i]);
+            }
+            string member;
+            string memberAccount = NewAccount(out member);
+            MakeGuild(me, made, others.Concat(new[] { member }).ToArray());
+            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
+            PaintLogo(made);
+            using (WorldTests.RawClient raw = new WorldTests.RawClient(memberAccount, CharacterSelectTests.Password(memberAccount), member))
+            {
+                OpenPanel();
+                Click(Ui + "guild/member");
+                Assert.Equal("1/2", Text(Ui + "guild/membermain/sotrang"));
+                Assert.True(Shown(Ui + "guild/membermain/items12"));
+                Assert.Equal(me, Text(Ui + "guild/membermain/items1/ten"));
+                Assert.Equal(guild.arpostion[1], Text(Ui + "guild/membermain/items1/vitri"));
+                Click(Ui + "guild/membermain/tienlen");
+                Until(() => Text(Ui + "guild/membermain/sotrang") == "2/2");
+                Assert.Equal(member, Text(Ui + "guild/membermain/items2/ten"));
+                Assert.Contains("FFFF00", Text(Ui + "guild/membermain/items2/server"));
+                Assert.False(Shown(Ui + "guild/membermain/items3"));
+
+                Click(Ui + "guild/thongtinguild");
+                Find(Ui + "guild/mainthongtinguild/thongbao").GetComponent<InputField>().text = "Meet at noon";
+                Click(Ui + "guild/mainthongtinguild/thongbaonut");
+                raw.Until("str=\"Meet at noon\" n=\"" + me + "\" g=\"" + made + "\"");
+                lock (Server.State) Assert.Equal("Meet at noon", Server.State.FindGuild(made).Notice);
+
+                Button tag = null;
+                Until(() => (tag = Config.PlayerUI.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == member)) != null);
+                Transform logo = tag.transform.Find("LogoGuild");
+                Until(() => logo.gameObject.activeSelf && logo.GetComponent<RawImage>().texture.width == 8);
+            }
+        }
+
+        [Fact]
+        public void TheMasterAdmitsRanksAndKicksAMemberWhoMayLeaveAndTheMasterDisbands()
+        {
+            string me;
+            string account = NewAccount(out me);
+            string made = "Join" + me;
+            MakeGuild(me, made);
+            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
+            string member;
+            using (WorldTests.RawClient raw = RawNew(out member))
+            {
+                int ai = Config._aIndex;
+                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == member));
+                Func<GameServer.Character> m = () => Server.State.FindCharacter(member);
+                Action ask = () =>
+                {
+                    raw.Send(249, 4, 0, (byte)(ai >> 8), (byte)ai);
+                    Until(() => PartyTests.Popup() != null);
+                    PartyTests.Answer("nutok");
+                    Until(() => { lock (Server.State) return m().Guild == made; });
+                };
+                ask();
+                raw.Until("p=\"gup\" data=\"");
+                OpenPanel();
+                Click(Ui + "guild/member");
+                Assert.Equal(member, Text(Ui + "guild/membermain/items2/ten"));
+                Click(Ui + "guild/membermain/items2");
+                Click(Ui + "guild/membermain/chucvu");
+                Click(Ui + "guild/chucvu/chucvu");
+                Assert.Equal(guild.arpostion[2], Text(Ui + "guild/chucvu/chucvu/Text"));
+                Click(Ui + "guild/chucvu/nutoke1");
+                Until(() => Text(Ui + "guild/membermain/items2/vitri") == guild.arpostion[2]);
+                lock (Server.State) Assert.Equal(2, m().GuildLevel);
+
+                Click(Ui + "guild/membermain/kich");
+                PartyTests.Answer("nutok");
+                Until(() => !Shown(Ui + "guild/membermain/items2"));
+                raw.Until("deleteguild_1");
+                lock (Server.State) Assert.Equal(-1, m().GuildLevel);
+
+                ask();
+                byte[] leave = new byte[] { 0, 0, 0 }.Concat(System.Text.Encoding.UTF8.GetBytes("/thoatguild")).ToArray();
+                raw.Send(204, leave);
+                Until(() => { lock (Server.State) return m().Guild == string.Empty; });
+
+                Click(Ui + "guild/membermain/giaitan");
+                PartyTests.Answer("nutok");
+                Until(() => myPlayerStruct._pObject.guild == string.Empty && !Shown(Ui + "guild"));
+                lock (Server.State) Assert.Null(Server.State.FindGuild(made));
+            }
+        }
+
+        [Fact]
+        public void MastersMakeAndEndAnAllianceAndAHostility()
+        {
+            string me;
+            string account = NewAccount(out me);
+            string other;
+            string otherAccount = NewAccount(out other);
+            MakeGuild(me, "Ally" + me);
+            MakeGuild(other, "Foe" + other);
+            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
+            using (WorldTests.RawClient raw = new WorldTests.RawClient(otherAccount, CharacterSelectTests.Password(otherAccount), other))
+            {
+                int ai = Config._aIndex;
+                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == other));
+                int foe = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == other).obj.aIndex;
+                raw.Send(249, 5, 0, (byte)(ai >> 8), (byte)ai);
+                Until(() => PartyTests.Popup() != null);
+                Assert.EndsWith(other + " Guild:Foe" + other, PartyTests.Popup().Find("Text").GetComponent<Text>().text);
+                PartyTests.Answer("nutok");
+                raw.Until("p=\"uping\" ai=\"" + ai + "\" ifg=\"Ally" + me + ";1;");
+                OpenPanel();
+                Click(Ui + "guild/lienminh");
+                Assert.Equal("<color=#FFFF00>Foe" + other + "</color>", Text(Ui + "guild/lienminhmain/items1/ten"));
+                Click(Ui + "guild/lienminhmain/bolienminh");
+                Until(() => { lock (Server.State) return Server.State.FindGuild("Foe" + other).Allies.Count == 0; });
+
+                raw.Send(249, 6, 0, (byte)(ai >> 8), (byte)ai);
+                Until(() => PartyTests.Popup() != null);
+                PartyTests.Answer("nutok");
+                raw.Until("p=\"ddnoti\" d=\"Ally" + me + ";1\"");
+                Until(() => Config.arcothepk.Contains(foe));
+                OpenPanel();
+                Click(Ui + "guild/lienminh");
+                Assert.Equal("<color=#FF0000>Foe" + other + "</color>", Text(Ui + "guild/lienminhmain/items1/ten"));
+                Click(Ui + "guild/lienminhmain/huydoidich");
+                raw.Until("p=\"ddnoti\" d=\"Ally" + me + ";0\"");
+                lock (Server.State) Assert.Null(Server.State.FindGuild("Foe" + other).Enemy);
+            }
+        }
+
+        [Fact]
+        public void AChallengedMasterAcceptsAWarAndHitsScoreUntilOneWins()
+        {
+            string me;
+            string account = NewAccount(out me);
+            string other;
+            string otherAccount = NewAccount(out other);
+            MakeGuild(me, "Home" + me);
+            MakeGuild(other, "War" + other);
+            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
+            using (WorldTests.RawClient raw = new WorldTests.RawClient(otherAccount, CharacterSelectTests.Password(otherAccount), other))
+            {
+                int ai = Config._aIndex;
+                Func<string, bool> noticed = text => Array.Exists(chatclass.dNotice, n => n.active && n.str == "<b>" + text + "</b>");
+                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == other));
+                raw.Send(204, new byte[] { 0, 0, 0 }.Concat(System.Text.Encoding.UTF8.GetBytes("/war Home" + me)).ToArray());
+                Until(() => PartyTests.Popup() != null);
+                Assert.Equal(textGame.arrThongBao[494].msg + "[<b>War" + other + "</b>]", PartyTests.Popup().Find("Text").GetComponent<Text>().text);
+                PartyTests.Answer("nutok");
+                Until(() => noticed("Score:War" + other + "(0) - Home" + me + "(0)"));
+                for (int i = 0; i < 10; i++)
+                {
+                    raw.Send(221, (byte)(ai >> 8), (byte)ai, 0, 0);
+                    if (i == 2)
+                    {
+                        Until(() => noticed("Score:War" + other + "(3) - Home" + me + "(0)"));
+                    }
+                }
+                raw.Until("p=\"sg\" d=\"War" + other + ";Home" + me + ";10;0\"");
+                raw.Until("won the war against Home" + me);
+                lock (Server.State) Assert.True(Server.State.FindGuild("War" + other).Score == 1 && Server.State.FindGuild("War" + other).War == null);
+            }
+        }
+    }
+}
