@@ -8,8 +8,8 @@ namespace GameServer
 {
     public partial class GameSession
     {
-        // newUIByVelvevel.clickbomgi: 1 life (14:1), 2 mana (14:2), 3 shield (14:3); the first stack
-        // of that kind in the bag loses one.
+        // newUIByVelvevel.clickbomgi: 1 life (14:1), 2 mana (14:2), 3 shield (14:3, nothing to fill:
+        // no shield is lost here); the first stack of that kind in the bag loses one.
         private void DrinkPotion(int kind)
         {
             if (Character == null || kind < 1 || kind > 3)

@@ -305,6 +305,7 @@ namespace GameServer
                 s.inView.Remove(m);
                 s.Send(GamePacket.Element("mdie", "id", m.Sid));
             }
+            DropLoot(m);
             bool up = state.GainExp(Character, m);
             Send(GamePacket.Element("exp", "data", Character.Exp + " " + 50L * m.Level));
             if (up)

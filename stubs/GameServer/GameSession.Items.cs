@@ -245,7 +245,7 @@ namespace GameServer
         {
             Drop d = state.DropFrom(m);
             Item it = d.Item ?? new Item { Gr = 14, Id = 1 };
-            string e = GamePacket.Element("idr", "data", d.Sid + " " + d.X + " " + d.Y + " " + it.Gr + " " + it.Id + " " + it.Level + " " + d.Map + " " + it.Exl + " 0 0", "zen", "0 " + d.Zen);
+            string e = GamePacket.Element("idr", "data", d.Sid + " " + ((256 - d.X) * 100 - 12850) + " " + ((256 - d.Y) * 100 - 12850) + " " + it.Gr + " " + it.Id + " " + it.Level + " " + d.Map + " " + it.Exl + " 0 0", "zen", "0 " + d.Zen);
             Send(e);
             foreach (GameSession s in tcp.OnMap(d.Map, this))
             {

@@ -29,8 +29,9 @@ namespace Game.Tests
             WorldTests.EnterWorld(name.ToLower(), "fight123", name);
         }
 
-        // The spider (sid 0) back home with full life, whatever earlier tests did to it.
-        static void SpiderAtHome()
+        // The spider (sid 0) back home with full life, whatever earlier tests did to it; a still one
+        // neither walks nor attacks.
+        static void SpiderAtHome(bool still = false)
         {
             lock (Server.State)
             {
@@ -38,6 +39,7 @@ namespace Game.Tests
                 m.X = m.HomeX;
                 m.Y = m.HomeY;
                 m.Life = m.MaxLife;
+                m.Next = still ? DateTime.MaxValue : DateTime.MinValue;
             }
         }
 
@@ -124,8 +126,10 @@ namespace Game.Tests
         [Fact]
         public void ALearnedSkillGoesOnAHotkeyAndCastsForManaUntilManaRunsOut()
         {
-            SpiderAtHome();
-            EnterAs("Hunter5", 16, 146, 122, c => c.Skills = "56 1 -1 20 30 30 1 0 1 4");
+            // Fire Slash lands up to about two tiles off the spider it aims at: range 3 reaches it.
+            SpiderAtHome(true);
+            Config.lockPlayer = -1;
+            EnterAs("Hunter5", 16, 144, 122, c => c.Skills = "56 1 -1 20 30 30 1 0 3 4");
             Until(() => Config.velvevelSkillClass.dListSkill[0].active);
             GameObject icon = Config.velvevelSkillClass.dListSkill[0].icon;
             Assert.Equal("Fire Slash Lv.1", icon.transform.Find("sName").GetComponent<Text>().text);
@@ -134,8 +138,8 @@ namespace Game.Tests
             Assert.True(Shown("newUIByVelvevel/panelSkills/shortcut"));
             Click("newUIByVelvevel/panelSkills/shortcut/phim2");
             Click("newUIByVelvevel/panelSkills/shortcut/ok");
-            Until(() => { lock (Server.State) return Server.State.FindCharacter("Hunter5").Skills == "56 1 1 20 30 30 1 0 1 4"; });
-            Until(() => Monster(0) != null && Monster(0).getReady());
+            Until(() => { lock (Server.State) return Server.State.FindCharacter("Hunter5").Skills == "56 1 1 20 30 30 1 0 3 4"; });
+            Until(() => Monster(0) != null && Monster(0).myOp.loadDone);
 
             Click("newUIByVelvevel/skills/slot2");
             Assert.True(Shown("newUIByVelvevel/skills/phuchoi2"));

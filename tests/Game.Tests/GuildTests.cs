@@ -207,6 +207,10 @@ namespace Game.Tests
                 byte[] leave = new byte[] { 0, 0, 0 }.Concat(System.Text.Encoding.UTF8.GetBytes("/thoatguild")).ToArray();
                 raw.Send(204, leave);
                 Until(() => { lock (Server.State) return m().Guild == string.Empty; });
+                // The panel never listed the member who came back, so its leaving closes it.
+                Until(() => !Shown(Ui + "guild"));
+                OpenPanel();
+                Click(Ui + "guild/member");
 
                 Click(Ui + "guild/membermain/giaitan");
                 PartyTests.Answer("nutok");

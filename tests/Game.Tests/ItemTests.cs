@@ -206,6 +206,7 @@ namespace Game.Tests
             lock (Server.State)
             {
                 Server.State.FindCharacter("Knight").Map = 0;
+                Server.State.Drops.Clear();
             }
             Enter();
             Click("newUIByVelvevel/otherUI/invenbutton");
