@@ -311,12 +311,13 @@ namespace GameServer
             return pos >= 150 && pos < 182;
         }
 
-        // Whether the item may lie at pos of the trade slots (8 x 4), the item at skip not counted.
-        private bool FitsTrade(Item it, int pos, int skip)
+        // Whether the item may lie at pos of the 8 x 4 cells from first on (the trade slots, the
+        // shop's cells), the item at skip not counted.
+        private bool FitsCells(Item it, int first, int pos, int skip)
         {
             ItemKind k = state.KindOf(it);
-            int col = (pos - 150) % 8;
-            int row = (pos - 150) / 8;
+            int col = (pos - first) % 8;
+            int row = (pos - first) / 8;
             if (col + k.X > 8 || row + k.Y > 4)
             {
                 return false;
@@ -324,9 +325,9 @@ namespace GameServer
             foreach (KeyValuePair<int, Item> o in Character.Items)
             {
                 ItemKind lying = state.KindOf(o.Value);
-                int c = (o.Key - 150) % 8;
-                int r = (o.Key - 150) / 8;
-                if (o.Key != skip && InTrade(o.Key) && c < col + k.X && col < c + lying.X && r < row + k.Y && row < r + lying.Y)
+                int c = (o.Key - first) % 8;
+                int r = (o.Key - first) / 8;
+                if (o.Key != skip && o.Key >= first && o.Key < first + 32 && c < col + k.X && col < c + lying.X && r < row + k.Y && row < r + lying.Y)
                 {
                     return false;
                 }
@@ -347,7 +348,7 @@ namespace GameServer
             {
                 return true;
             }
-            if (InTrade(to) ? !FitsTrade(it, to, from) : to < 20 || to >= 84 || !state.FitsGrid(Character, it, to, from))
+            if (InTrade(to) ? !FitsCells(it, 150, to, from) : to < 20 || to >= 84 || !state.FitsGrid(Character, it, to, from))
             {
                 return true;
             }

@@ -18,29 +18,6 @@ namespace GameServer
             return pos >= 84 && pos < 116;
         }
 
-        // Whether the item may lie at pos of the shop's 8 x 4 cells, the item at skip not counted.
-        private bool FitsShop(Item it, int pos, int skip)
-        {
-            ItemKind k = state.KindOf(it);
-            int col = (pos - 84) % 8;
-            int row = (pos - 84) / 8;
-            if (col + k.X > 8 || row + k.Y > 4)
-            {
-                return false;
-            }
-            foreach (KeyValuePair<int, Item> o in Character.Items)
-            {
-                ItemKind ok = state.KindOf(o.Value);
-                int c = (o.Key - 84) % 8;
-                int r = (o.Key - 84) / 8;
-                if (o.Key != skip && InShop(o.Key) && c < col + k.X && col < c + ok.X && r < row + k.Y && row < r + ok.Y)
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
         // A move between the bag and the shop's cells or within them; false for any other move. An
         // item taken out of the shop loses its price.
         private bool ShopMove(int from, int to)
@@ -55,7 +32,7 @@ namespace GameServer
             {
                 return true;
             }
-            if (InShop(to) ? FitsShop(it, to, from) : state.FitsGrid(Character, it, to, from))
+            if (InShop(to) ? FitsCells(it, 84, to, from) : state.FitsGrid(Character, it, to, from))
             {
                 Character.Items.Remove(from);
                 Character.Items[to] = it;
