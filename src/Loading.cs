@@ -12,6 +12,17 @@ public class Loading : Scene {
 		loadmaterial ();
 		Config.combo1 = (GameObject)Resources.Load ("skill/combo1", typeof(GameObject));
 		Config.cobanghoi = (GameObject)Resources.Load ("cobanghoi", typeof(GameObject));
+		Config.ridergo = new GameObject[7];
+		for (int i = 0; i < Config.ridergo.Length; i++) {
+			Config.ridergo [i] = (GameObject)Resources.Load ("rider/rider" + i, typeof(GameObject));
+		}
+		Config.arclass15go = new GameObject[9];
+		Config.duceff15 = new Config.eff15str[9];
+		for (int i = 0; i < Config.arclass15go.Length; i++) {
+			Config.arclass15go [i] = (GameObject)Resources.Load ("eff15/piece" + i, typeof(GameObject));
+			Config.duceff15 [i].active = true;
+			Config.duceff15 [i].bonestr = "Bip01";
+		}
 		StartCoroutine (NextScene ("loginToGame", "LoadingUI", 0));
 	}
 

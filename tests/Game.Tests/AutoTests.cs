@@ -271,7 +271,17 @@ namespace Game.Tests
                 Assert.True(WorldTests.Me().Coord.x == 127 && WorldTests.Me().Coord.y == 126);
             });
         }
+
+        [Fact]
+        public void AMountCarriesTheCharacterAndShowsItsDurability()
+        {
+            Beside("Horse1", 16, c => c.Items[8] = new GameServer.Item { Gr = 13, Id = 5, Durability = 10 }, spider =>
+            {
+                Until(() => WorldTests.Me().State.helpercl != null && Shown("newUIByVelvevel/otherUI/hpbarpet"));
+                Assert.Equal("Horse", Text("newUIByVelvevel/otherUI/hpbarpet/Text"));
+                Assert.True(WorldTests.Me().State.sudungthucuoi);
+                Until(() => Array.Exists(WorldTests.Me().State.gameObject.GetComponentsInChildren<MuPlayer.PlayerDetail>(), d => d.bonestr == "bone78"));
+            });
+        }
     }
 }
-
-

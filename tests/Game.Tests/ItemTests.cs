@@ -297,6 +297,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnItemAtLevel15CarriesItsGlowPieceOnTheBody()
+        {
+            Have("Knight", 0, 2, 7, 1, 15, "");
+            Enter();
+            Until(() => System.Array.Exists(WorldTests.Me().State.gameObject.GetComponentsInChildren<effItems15Check>(), e => e.transform.Find("Bip01").childCount == 1 && e.transform.Find("Bip01").GetChild(0).name == "piece6(Clone)"));
+        }
+
+        [Fact]
         public void TheSetPanelShowsTheBonusOfTheWornSet()
         {
             Have("Knight", 0, 2, 7, 0, 0, "", 20, 8, 0, 0, "");
