@@ -20,24 +20,8 @@ namespace GameServer
         private readonly HashSet<Monster> inView = new HashSet<Monster>();
         private Timer combatTimer;
 
-        private void StartCombat()
-        {
-            combatTimer = new Timer(x =>
-            {
-                lock (state)
-                {
-                    Tick();
-                }
-            }, null, 500, 500);
-        }
-
         private void Tick()
         {
-            if (!tcp.Sessions.Contains(this))
-            {
-                combatTimer.Dispose();
-                return;
-            }
             if (Character == null || !Shown)
             {
                 inView.Clear();

@@ -18,24 +18,8 @@ namespace GameServer
         private CastleEvent inEvent;
         private int arrivedMap = -1;
 
-        private void StartEvents()
-        {
-            eventTimer = new Timer(x =>
-            {
-                lock (state)
-                {
-                    EventTick();
-                }
-            }, null, 250, 250);
-        }
-
         private void EventTick()
         {
-            if (!tcp.Sessions.Contains(this))
-            {
-                eventTimer.Dispose();
-                return;
-            }
             foreach (CastleEvent e in state.Events.ToArray())
             {
                 RunEvent(e);

@@ -154,44 +154,6 @@ namespace GameServer
             return pos >= 116 && pos < 148;
         }
 
-        private List<int> BoxCells(Item it, int pos)
-        {
-            ItemKind k = state.KindOf(it);
-            int col = (pos - 116) % 8;
-            int row = (pos - 116) / 8;
-            if (!InBox(pos) || col + k.X > 8 || row + k.Y > 4)
-            {
-                return null;
-            }
-            List<int> cells = new List<int>();
-            for (int y = 0; y < k.Y; y++)
-            {
-                for (int x = 0; x < k.X; x++)
-                {
-                    cells.Add(pos + x + y * 8);
-                }
-            }
-            return cells;
-        }
-
-        // Whether the item may lie at pos of the box (4 x 8), the item at skip not counted.
-        private bool FitsBox(Item it, int pos, int skip)
-        {
-            List<int> cells = BoxCells(it, pos);
-            if (cells == null)
-            {
-                return false;
-            }
-            foreach (KeyValuePair<int, Item> o in Character.Items)
-            {
-                if (o.Key != skip && InBox(o.Key) && BoxCells(o.Value, o.Key).Exists(cells.Contains))
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
         // A move between the bag and the Chaos Goblin's box or within it; false for any other move.
         private bool BoxMove(int from, int to)
         {
@@ -205,7 +167,7 @@ namespace GameServer
             {
                 return true;
             }
-            if (InBox(to) ? FitsBox(it, to, from) : state.FitsGrid(Character, it, to, from))
+            if (InBox(to) ? state.FitsGrid(Character, it, 116, 4, to, from) : state.FitsGrid(Character, it, to, from))
             {
                 Character.Items.Remove(from);
                 Character.Items[to] = it;

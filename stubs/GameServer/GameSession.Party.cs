@@ -311,30 +311,6 @@ namespace GameServer
             return pos >= 150 && pos < 182;
         }
 
-        // Whether the item may lie at pos of the 8 x 4 cells from first on (the trade slots, the
-        // shop's cells), the item at skip not counted.
-        private bool FitsCells(Item it, int first, int pos, int skip)
-        {
-            ItemKind k = state.KindOf(it);
-            int col = (pos - first) % 8;
-            int row = (pos - first) / 8;
-            if (col + k.X > 8 || row + k.Y > 4)
-            {
-                return false;
-            }
-            foreach (KeyValuePair<int, Item> o in Character.Items)
-            {
-                ItemKind lying = state.KindOf(o.Value);
-                int c = (o.Key - first) % 8;
-                int r = (o.Key - first) / 8;
-                if (o.Key != skip && o.Key >= first && o.Key < first + 32 && c < col + k.X && col < c + lying.X && r < row + k.Y && row < r + lying.Y)
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
         // A move into, out of or within the trade slots (out of them an ordinary move when no
         // trade is open); false for any other move.
         private bool TradeMove(int from, int to)
@@ -348,7 +324,7 @@ namespace GameServer
             {
                 return true;
             }
-            if (InTrade(to) ? !FitsCells(it, 150, to, from) : to < 20 || to >= 84 || !state.FitsGrid(Character, it, to, from))
+            if (InTrade(to) ? !state.FitsGrid(Character, it, 150, 4, to, from) : to < 20 || to >= 84 || !state.FitsGrid(Character, it, to, from))
             {
                 return true;
             }

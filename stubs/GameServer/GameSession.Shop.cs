@@ -32,7 +32,7 @@ namespace GameServer
             {
                 return true;
             }
-            if (InShop(to) ? FitsCells(it, 84, to, from) : state.FitsGrid(Character, it, to, from))
+            if (InShop(to) ? state.FitsGrid(Character, it, 84, 4, to, from) : state.FitsGrid(Character, it, to, from))
             {
                 Character.Items.Remove(from);
                 Character.Items[to] = it;

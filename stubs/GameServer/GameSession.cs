@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 
 namespace GameServer
 {
@@ -31,8 +32,27 @@ namespace GameServer
             state = tcp.State;
             this.client = client;
             stream = client.GetStream();
-            StartCombat();
-            StartEvents();
+            combatTimer = Every(500, Tick);
+            eventTimer = Every(250, EventTick);
+        }
+
+        // Runs tick every period ms under the state's lock while this session is open.
+        private Timer Every(int period, Action tick)
+        {
+            Timer timer = null;
+            timer = new Timer(x =>
+            {
+                lock (state)
+                {
+                    if (!tcp.Sessions.Contains(this))
+                    {
+                        timer.Dispose();
+                        return;
+                    }
+                    tick();
+                }
+            }, null, period, period);
+            return timer;
         }
 
         public void Run()

@@ -200,6 +200,13 @@ namespace GameServer
             return null;
         }
 
+        // The character with that id, if it belongs to the account a.
+        public Character FindCharacter(Account a, int cid)
+        {
+            Character c = FindCharacter(cid);
+            return a != null && c != null && a.Characters.Contains(c) ? c : null;
+        }
+
         public Account OwnerOf(Character c)
         {
             return Accounts.Find(a => a.Characters.Contains(c));

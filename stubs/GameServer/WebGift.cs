@@ -28,20 +28,12 @@ namespace GameServer
             return gift;
         }
 
-        // The character named by nv, if it belongs to the account named by acc.
-        Character Find(PageRequest q)
-        {
-            Account a = State.FindAccount(q.Get("acc") ?? string.Empty);
-            Character c = State.FindCharacter(q.GetInt("nv", -1));
-            return a != null && c != null && a.Characters.Contains(c) ? c : null;
-        }
-
         // nhanthuong reads "Events;type-label;..." (default), "0;count;id|title|note|claimable|gr-id-level-op-set-luck;..."
         // (a reward list, 5 a page), "1;id;type;title;text" (a text) and "msg;text"; checkWeb reads
         // "event;support;banner;url;seconds;width;height", the click on the banner "0" or "1;width;height;url".
         PageReply Gift(PageRequest q)
         {
-            Character c = Find(q);
+            Character c = State.FindCharacter(State.FindAccount(q.Get("acc") ?? string.Empty), q.GetInt("nv", -1));
             if (c == null) return PageReply.Error(404, "No such character");
             switch (q.Get("act"))
             {
@@ -119,9 +111,8 @@ namespace GameServer
         // text for the chat. The command's words are joined by "*" (the chat turns spaces into "**").
         PageReply Process(PageRequest q)
         {
-            Account a = State.FindAccount(q.GetInt("acc", -1));
-            Character c = State.FindCharacter(q.GetInt("nv", -1));
-            if (a == null || c == null || !a.Characters.Contains(c)) return PageReply.Error(404, "No such character");
+            Character c = State.FindCharacter(State.FindAccount(q.GetInt("acc", -1)), q.GetInt("nv", -1));
+            if (c == null) return PageReply.Error(404, "No such character");
             string[] w = (q.Get("lenh") ?? string.Empty).Split(new char[] { '*' }, System.StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 2 && w[0] == "code")
             {

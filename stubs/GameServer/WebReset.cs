@@ -17,17 +17,9 @@ namespace GameServer
             server.Web.Http.Routes["/reset.php"] = reset.Page;
         }
 
-        // The character named by char, if it belongs to the account named by acc.
-        Character Find(PageRequest q)
-        {
-            Account a = State.FindAccount(q.Get("acc") ?? string.Empty);
-            Character c = State.FindCharacter(q.GetInt("char", -1));
-            return a != null && c != null && a.Characters.Contains(c) ? c : null;
-        }
-
         PageReply Page(PageRequest q)
         {
-            Character c = Find(q);
+            Character c = State.FindCharacter(State.FindAccount(q.Get("acc") ?? string.Empty), q.GetInt("char", -1));
             if (c == null) return PageReply.Error(404, "No such character");
             if (q.Get("cmd") == "reset") return PageReply.Text(Reset(c, q.GetInt("rstype", -1)));
             if (!q.Has("loadinfo")) return PageReply.Error(400, "Bad request");

@@ -35,6 +35,24 @@ namespace Game.Tests
             return new WorldTests.RawClient(account, CharacterSelectTests.Password(account), name);
         }
 
+        // Two new characters, masters of new guilds named mine and theirs with their names after:
+        // me in the world, the other on a raw client beside me.
+        static void Masters(string mine, string theirs, Action<string, string, WorldTests.RawClient> play)
+        {
+            string me;
+            string account = NewAccount(out me);
+            string other;
+            string otherAccount = NewAccount(out other);
+            MakeGuild(me, mine + me);
+            MakeGuild(other, theirs + other);
+            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
+            using (WorldTests.RawClient raw = new WorldTests.RawClient(otherAccount, CharacterSelectTests.Password(otherAccount), other))
+            {
+                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == other));
+                play(me, other, raw);
+            }
+        }
+
         static void MakeGuild(string master, string guild, params string[] members)
         {
             lock (Server.State)
@@ -222,17 +240,9 @@ namespace Game.Tests
         [Fact]
         public void MastersMakeAndEndAnAllianceAndAHostility()
         {
-            string me;
-            string account = NewAccount(out me);
-            string other;
-            string otherAccount = NewAccount(out other);
-            MakeGuild(me, "Ally" + me);
-            MakeGuild(other, "Foe" + other);
-            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
-            using (WorldTests.RawClient raw = new WorldTests.RawClient(otherAccount, CharacterSelectTests.Password(otherAccount), other))
+            Masters("Ally", "Foe", (me, other, raw) =>
             {
                 int ai = Config._aIndex;
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == other));
                 int foe = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == other).obj.aIndex;
                 raw.Send(249, 5, 0, (byte)(ai >> 8), (byte)ai);
                 Until(() => PartyTests.Popup() != null);
@@ -256,24 +266,16 @@ namespace Game.Tests
                 Click(Ui + "guild/lienminhmain/huydoidich");
                 raw.Until("p=\"ddnoti\" d=\"Ally" + me + ";0\"");
                 lock (Server.State) Assert.Null(Server.State.FindGuild("Foe" + other).Enemy);
-            }
+            });
         }
 
         [Fact]
         public void AChallengedMasterAcceptsAWarAndHitsScoreUntilOneWins()
         {
-            string me;
-            string account = NewAccount(out me);
-            string other;
-            string otherAccount = NewAccount(out other);
-            MakeGuild(me, "Home" + me);
-            MakeGuild(other, "War" + other);
-            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
-            using (WorldTests.RawClient raw = new WorldTests.RawClient(otherAccount, CharacterSelectTests.Password(otherAccount), other))
+            Masters("Home", "War", (me, other, raw) =>
             {
                 int ai = Config._aIndex;
                 Func<string, bool> noticed = text => Array.Exists(chatclass.dNotice, n => n.active && n.str == "<b>" + text + "</b>");
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == other));
                 raw.Send(204, new byte[] { 0, 0, 0 }.Concat(System.Text.Encoding.UTF8.GetBytes("/war Home" + me)).ToArray());
                 Until(() => PartyTests.Popup() != null);
                 Assert.Equal(textGame.arrThongBao[494].msg + "[<b>War" + other + "</b>]", PartyTests.Popup().Find("Text").GetComponent<Text>().text);
@@ -290,7 +292,7 @@ namespace Game.Tests
                 raw.Until("p=\"sg\" d=\"War" + other + ";Home" + me + ";10;0\"");
                 raw.Until("won the war against Home" + me);
                 lock (Server.State) Assert.True(Server.State.FindGuild("War" + other).Score == 1 && Server.State.FindGuild("War" + other).War == null);
-            }
+            });
         }
     }
 }
