@@ -68,9 +68,7 @@ namespace GameServer
             }
             else
             {
-                // The speaker and the players on the map who see the speaker.
-                to = Shown ? tcp.OnMap(Character.Map, this) : new List<GameSession>();
-                to.Add(this);
+                to = Seers();
             }
             string chat = ChatElement(line, 3, post);
             foreach (GameSession s in to)

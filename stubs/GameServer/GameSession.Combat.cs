@@ -140,10 +140,7 @@ namespace GameServer
             Character.RebornAt = DateTime.UtcNow.AddSeconds(3);
             string die = GamePacket.Element("10", "dt", AIndex.ToString());
             Send(die);
-            foreach (GameSession s in tcp.OnMap(Character.Map, this))
-            {
-                s.Send(die);
-            }
+            ToOthers(die);
         }
 
         // 221: this player's skill hit another player, which the client allows in PK mode and on the
@@ -175,17 +172,9 @@ namespace GameServer
             Character.Spent = 0;
             string reborn = GamePacket.Element("13", "dt", AIndex + " 1");
             Send(reborn);
-            foreach (GameSession s in tcp.OnMap(Character.Map, this))
-            {
-                s.Send(reborn);
-            }
-            Hide();
-            inView.Clear();
-            walking = false;
-            Character.Map = state.Start.Map;
-            Character.X = state.Start.X;
-            Character.Y = state.Start.Y;
-            Send(GamePacket.Element("5", "dt", Character.Map + " " + Character.X + " " + Character.Y), LifeElement());
+            ToOthers(reborn);
+            GoHome();
+            Send(LifeElement());
         }
 
         // 169: an attack starts; the others see the swing (`91c`: index, angle, speed) or the skill
@@ -199,10 +188,7 @@ namespace GameServer
             int skill = GamePacket.Short(p, 4);
             string start = skill == 0 ? GamePacket.Element("91c", "dt", AIndex + " " + GamePacket.Short(p, 12) + " 0")
                 : GamePacket.Element("91a", "dt", AIndex + " " + GamePacket.Short(p, 16) + " 0 " + skill + " " + GamePacket.Short(p, 12) + " 1");
-            foreach (GameSession s in tcp.OnMap(Character.Map, this))
-            {
-                s.Send(start);
-            }
+            ToOthers(start);
         }
 
         // 175: skill 0 lands a normal attack on the monster clicked; another skill is cast and costs

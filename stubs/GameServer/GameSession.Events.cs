@@ -58,7 +58,7 @@ namespace GameServer
 
         private void RunEvent(CastleEvent e)
         {
-            List<GameSession> present = tcp.Sessions.FindAll(s => s.inEvent == e && s.Character != null && s.Character.Map == e.Map);
+            List<GameSession> present = Present(e);
             if (present.Count == 0)
             {
                 state.CloseEvent(e);
@@ -92,7 +92,7 @@ namespace GameServer
             }
             if (fell > 0)
             {
-                Tell(present, GamePacket.Element("infmoncc", "dat", Left(e) + ","));
+                Tell(present, GamePacket.Element("infmoncc", "dat", present.Count + e.Monsters.Count + ","));
             }
             if (now >= e.End)
             {
@@ -110,10 +110,15 @@ namespace GameServer
             }
         }
 
+        private List<GameSession> Present(CastleEvent e)
+        {
+            return tcp.Sessions.FindAll(s => s.inEvent == e && s.Character != null && s.Character.Map == e.Map);
+        }
+
         // The characters and monsters still in a Chaos Castle.
         private int Left(CastleEvent e)
         {
-            return tcp.Sessions.FindAll(s => s.inEvent == e && s.Character != null && s.Character.Map == e.Map).Count + e.Monsters.Count;
+            return Present(e).Count + e.Monsters.Count;
         }
 
         private static string RoundNotice(CastleEvent e)

@@ -121,13 +121,8 @@ namespace GameServer
             }
         }
 
-        private void GuildCommand(int kind, int ai)
+        private void GuildCommand(int kind, GameSession s)
         {
-            GameSession s = tcp.InWorld(ai);
-            if (Character == null || s == null || s == this || kind < 4 || kind > 6)
-            {
-                return;
-            }
             Guild mine = state.GuildOf(Character);
             Guild theirs = state.GuildOf(s.Character);
             string why = null;

@@ -45,10 +45,8 @@ namespace GameServer
                 return;
             }
             pkOn = pkOn == Character ? null : Character;
-            List<GameSession> to = Shown ? tcp.OnMap(Character.Map, this) : new List<GameSession>();
-            to.Add(this);
             string efe = GamePacket.Element("efe", "dt", AIndex + "," + (pkOn == Character ? 1 : 0));
-            foreach (GameSession s in to)
+            foreach (GameSession s in Seers())
             {
                 s.Send(efe);
             }
@@ -88,7 +86,7 @@ namespace GameServer
                 c.Cmd += n;
                 break;
             }
-            Send(StatsElement(), GamePacket.Element("cup", "data", c.Money + ";0;0"));
+            Send(StatsElement(), MoneyElement());
         }
 
         // gamerClass.getOpition: dt is point str agi vit ene cmd, damage min and max, defence, speed,

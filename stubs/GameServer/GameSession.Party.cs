@@ -64,6 +64,14 @@ namespace GameServer
             {
                 AskTrade(s);
             }
+            else if (kind == 1)
+            {
+                AskShop(s);
+            }
+            else if (kind >= 4 && kind <= 6)
+            {
+                GuildCommand(kind, s);
+            }
         }
 
         private void InviteToParty(GameSession s)

@@ -84,13 +84,8 @@ namespace GameServer
             return string.Join("|", r);
         }
 
-        private void AskShop(int kind, int ai)
+        private void AskShop(GameSession s)
         {
-            GameSession s = tcp.InWorld(ai);
-            if (Character == null || kind != 1 || s == null || s == this)
-            {
-                return;
-            }
             if (!s.Character.ShopOpen)
             {
                 Notice(s.Character.Name + " has no shop open");

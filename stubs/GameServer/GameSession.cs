@@ -239,8 +239,6 @@ namespace GameServer
                 break;
             case 249:
                 Command(p[4], GamePacket.Short(p, 6));
-                GuildCommand(p[4], GamePacket.Short(p, 6));
-                AskShop(p[4], GamePacket.Short(p, 6));
                 break;
             case 18:
                 CreateGuild(GamePacket.Text(p, 6, 12));
@@ -452,14 +450,7 @@ namespace GameServer
         private void Hide()
         {
             Apart();
-            if (!Shown)
-            {
-                return;
-            }
-            foreach (GameSession s in tcp.OnMap(Character.Map, this))
-            {
-                s.Send(GamePacket.Element("9", "aIndex", AIndex));
-            }
+            ToOthers(GamePacket.Element("9", "aIndex", AIndex));
             Shown = false;
         }
 
@@ -496,10 +487,7 @@ namespace GameServer
                 return;
             }
             string to = AIndex + ";" + Character.X + ";" + Character.Y + ";" + x + ";" + y;
-            foreach (GameSession s in tcp.OnMap(Character.Map, this))
-            {
-                s.Send(GamePacket.Element("8", "to", to));
-            }
+            ToOthers(GamePacket.Element("8", "to", to));
             walking = x != Character.X || y != Character.Y;
             walkX = x;
             walkY = y;
@@ -522,12 +510,9 @@ namespace GameServer
                 walking = x != walkX || y != walkY;
                 return;
             }
-            if (Shown && (x != fromX || y != fromY))
+            if (x != fromX || y != fromY)
             {
-                foreach (GameSession s in tcp.OnMap(Character.Map, this))
-                {
-                    s.Send(GamePacket.Element("nMove", "ai", AIndex, "data", fromX + "," + fromY + "," + x + "," + y));
-                }
+                ToOthers(GamePacket.Element("nMove", "ai", AIndex, "data", fromX + "," + fromY + "," + x + "," + y));
             }
         }
 

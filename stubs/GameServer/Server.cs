@@ -16,7 +16,6 @@ namespace GameServer
             server.WebPort = webPort;
             server.Tcp = GameTcp.Start(server);
             server.Web = WebSite.Start(server);
-            WebReset.Start(server);
             return server;
         }
     }

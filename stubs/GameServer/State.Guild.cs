@@ -44,12 +44,7 @@ namespace GameServer
         // The master first, then the others in the order they came.
         public List<Character> Members(Guild g)
         {
-            List<Character> all = new List<Character>();
-            foreach (Account a in Accounts)
-            {
-                all.AddRange(a.Characters.FindAll(c => c.Guild == g.Name));
-            }
-            return all.OrderByDescending(c => c.GuildLevel == 1).ToList();
+            return AllCharacters.Where(c => c.Guild == g.Name).OrderByDescending(c => c.GuildLevel == 1).ToList();
         }
 
         // messguild code: 1 made, 2 the name is refused (length, a sign that is no letter or digit, or
@@ -60,7 +55,7 @@ namespace GameServer
             {
                 return 3;
             }
-            if (name.Length < MinGuildName || name.Length > MaxGuildName || !Array.TrueForAll(name.ToCharArray(), char.IsLetterOrDigit) || FindGuild(name) != null)
+            if (!NameOk(name, MinGuildName, MaxGuildName) || FindGuild(name) != null)
             {
                 return 2;
             }

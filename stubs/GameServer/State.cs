@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace GameServer
 {
@@ -174,30 +175,19 @@ namespace GameServer
             return Accounts.Find(a => a.Id == id);
         }
 
+        public IEnumerable<Character> AllCharacters
+        {
+            get { return Accounts.SelectMany(a => a.Characters); }
+        }
+
         public Character FindCharacter(string name)
         {
-            foreach (Account a in Accounts)
-            {
-                Character c = a.Characters.Find(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
+            return AllCharacters.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
         public Character FindCharacter(int cid)
         {
-            foreach (Account a in Accounts)
-            {
-                Character c = a.Characters.Find(x => x.Cid == cid);
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
+            return AllCharacters.FirstOrDefault(x => x.Cid == cid);
         }
 
         // The character with that id, if it belongs to the account a.
@@ -212,6 +202,12 @@ namespace GameServer
             return Accounts.Find(a => a.Characters.Contains(c));
         }
 
+        // A character's or a guild's name: min to max letters or digits.
+        public static bool NameOk(string name, int min, int max)
+        {
+            return name.Length >= min && name.Length <= max && Array.TrueForAll(name.ToCharArray(), char.IsLetterOrDigit);
+        }
+
         // Null when the name and class are fine; otherwise the reason, for the player to read.
         public string CheckNewCharacter(Account a, string name, int cls)
         {
@@ -223,16 +219,9 @@ namespace GameServer
             {
                 return "Unknown class";
             }
-            if (name.Length < MinNameLength || name.Length > MaxNameLength)
+            if (!NameOk(name, MinNameLength, MaxNameLength))
             {
                 return "The name must have " + MinNameLength + " to " + MaxNameLength + " letters or digits";
-            }
-            foreach (char ch in name)
-            {
-                if (!char.IsLetterOrDigit(ch))
-                {
-                    return "The name must have " + MinNameLength + " to " + MaxNameLength + " letters or digits";
-                }
             }
             if (FindCharacter(name) != null)
             {
@@ -269,25 +258,13 @@ namespace GameServer
             return ResetTiers.Find(t => c.Reset >= t.From && c.Reset < t.To);
         }
 
-        public bool CanReset(Character c)
+        public void DoReset(Character c, ResetTier t)
         {
-            ResetTier t = TierFor(c);
-            return t != null && c.Level >= t.Level && c.Money >= t.Zen;
-        }
-
-        public bool DoReset(Character c)
-        {
-            if (!CanReset(c))
-            {
-                return false;
-            }
-            ResetTier t = TierFor(c);
             c.Money -= t.Zen;
             c.Points += t.Points;
             c.Reset++;
             c.Level = 1;
             c.Exp = 0;
-            return true;
         }
     }
 }

@@ -4,7 +4,6 @@
 // the market), from the State of the game server stand-in.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace GameServer
@@ -61,7 +60,7 @@ namespace GameServer
                 if (a == null) return PageReply.Error(404, "No such account");
                 Bank b = State.BankOf(a);
                 List<string> f = new List<string> { "0" };
-                for (int i = 0; i < 3; i++) f.Add(i < Banners.Count ? "1;" + Site.Site + "/img/" + Banners[i] + ";" + Size(Banners[i]) : "0");
+                for (int i = 0; i < 3; i++) f.Add(i < Banners.Count ? "1;" + Site.Site + "/img/" + Banners[i] + ";" + string.Join(";", Site.PngSize(Banners[i])) : "0");
                 f.Add(b.Shelf);
                 f.Add(Balances(b));
                 return PageReply.Text(string.Join("|", f));
@@ -81,13 +80,6 @@ namespace GameServer
                 rows.Add(o.Item.Gr + "," + o.Item.Id + "," + o.Id + ";" + data + ";" + o.Name + "," + o.Seller + "," + o.Price + "," + o.Currency);
             }
             return PageReply.Text(string.Join("|", rows));
-        }
-
-        // width;height from the PNG header.
-        string Size(string file)
-        {
-            byte[] png = File.ReadAllBytes(Path.Combine(Site.DataFolder, "img", file));
-            return ((png[18] << 8) | png[19]) + ";" + ((png[22] << 8) | png[23]);
         }
     }
 }

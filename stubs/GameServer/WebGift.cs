@@ -2,7 +2,6 @@
 // nhanthuong's menus, lists and claims, newUIByVelvevel.checkWeb's buttons and banner and the click on
 // it) and the game's commands (wprocess.php, xulyweb), from the State of the game server stand-in.
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace GameServer
@@ -47,11 +46,11 @@ namespace GameServer
             case "gift":
                 return PageReply.Text("msg;" + Claim(c, q.GetInt("idthuong", -1)));
             case "get":
-                return PageReply.Text((State.WebEvents.Count > 0 ? "1" : "0") + ";1;" + (Banners.Count > 0 ? "1;" + BannerUrl(0) + ";" + BannerSeconds + ";" + Size(0) : "0"));
+                return PageReply.Text((State.WebEvents.Count > 0 ? "1" : "0") + ";1;" + (Banners.Count > 0 ? "1;" + BannerUrl(0) + ";" + BannerSeconds + ";" + string.Join(";", Site.PngSize(Banners[0])) : "0"));
             case "clickto":
                 int next = (bannerAt.ContainsKey(c.Cid) ? bannerAt[c.Cid] : 0) + 1;
                 bannerAt[c.Cid] = next;
-                return PageReply.Text(next < Banners.Count ? "1;" + Size(next) + ";" + BannerUrl(next) : "0");
+                return PageReply.Text(next < Banners.Count ? "1;" + string.Join(";", Site.PngSize(Banners[next])) + ";" + BannerUrl(next) : "0");
             default:
                 return PageReply.Text("Events");
             }
@@ -98,13 +97,6 @@ namespace GameServer
         string BannerUrl(int i)
         {
             return Site.Site + "/img/" + Banners[i];
-        }
-
-        // width;height from the PNG's header.
-        string Size(int i)
-        {
-            byte[] png = File.ReadAllBytes(Path.Combine(Site.DataFolder, "img", Banners[i]));
-            return ((png[18] << 8) | png[19]) + ";" + ((png[22] << 8) | png[23]);
         }
 
         // xulyweb.proweb reads "command|1|id|group|grant" (an item to ask the game server for) or a

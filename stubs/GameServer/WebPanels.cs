@@ -2,7 +2,6 @@
 // stand-in, and the support desk (linkprocessurl/support.php), its guides and the tickets the players send, kept in memory.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace GameServer
@@ -60,13 +59,13 @@ namespace GameServer
         {
             int load = q.GetInt("load", 0);
             int page = Math.Max(1, q.GetInt("page", 1));
-            List<Character> all = Site.Server.State.Accounts.SelectMany(a => a.Characters).ToList();
+            List<Character> all = Site.Server.State.AllCharacters.ToList();
             IEnumerable<string> rows;
             if (load == 3)
             {
                 rows = all.Where(c => c.Guild != string.Empty).GroupBy(c => c.Guild)
                     .OrderByDescending(g => g.Sum(c => c.Level)).ThenByDescending(g => g.Count())
-                    .Select(g => g.Key + ";" + g.Count() + ";" + g.Sum(c => c.Level) + ";" + g.OrderByDescending(c => c.GuildLevel).First().Name);
+                    .Select(g => g.Key + ";" + g.Count() + ";" + g.Sum(c => c.Level) + ";" + g.OrderByDescending(c => c.GuildLevel == 1).First().Name);
             }
             else if (load == 9)
             {
@@ -135,8 +134,7 @@ namespace GameServer
             WebArticle a = Articles.Find(x => x.Id == id);
             if (a == null) return "msg;No such page.";
             if (a.Image == null) return "1;" + a.Id + ";" + a.Topic + ";" + a.Title + ";" + a.Text;
-            byte[] png = File.ReadAllBytes(Path.Combine(Site.DataFolder, "img", a.Image));
-            return "2;" + ((png[18] << 8) | png[19]) + ";" + ((png[22] << 8) | png[23]) + ";" + a.Title + ";" + Site.Site + "/img/" + a.Image;
+            return "2;" + string.Join(";", Site.PngSize(a.Image)) + ";" + a.Title + ";" + Site.Site + "/img/" + a.Image;
         }
 
         // The answers are split on ';' and '|': a player's text keeps neither.

@@ -11,10 +11,10 @@ namespace GameServer
 
         public State State;
 
-        public static void Start(Server server)
+        public static void Start(WebSite site)
         {
-            WebReset reset = new WebReset { State = server.State };
-            server.Web.Http.Routes["/reset.php"] = reset.Page;
+            WebReset reset = new WebReset { State = site.Server.State };
+            site.Http.Routes["/reset.php"] = reset.Page;
         }
 
         PageReply Page(PageRequest q)
@@ -45,7 +45,7 @@ namespace GameServer
             if (t == null) return "No reset for " + c.Reset + " resets";
             if (c.Level < t.Level) return "Level " + t.Level + " is needed to reset, " + c.Name + " is level " + c.Level;
             if (c.Money < t.Zen) return t.Zen + " zen is needed to reset";
-            State.DoReset(c);
+            State.DoReset(c, t);
             return c.Name + " is reset: " + c.Reset + " resets, level 1, " + t.Points + " points more";
         }
     }

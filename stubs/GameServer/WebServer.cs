@@ -11,7 +11,6 @@ namespace GameServer
     public class PageRequest
     {
         public string Method;
-        public string Host;
         public string Path;
         public Dictionary<string, string> Query = new Dictionary<string, string>();
         public Dictionary<string, string> Form = new Dictionary<string, string>();
@@ -73,11 +72,6 @@ namespace GameServer
             Port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
             Thread accept = new Thread(AcceptLoop) { IsBackground = true, Name = "web accept" };
             accept.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
         }
 
         void AcceptLoop()
@@ -156,12 +150,10 @@ namespace GameServer
                 if (colon > 0) headers[lines[i].Substring(0, colon).Trim()] = lines[i].Substring(colon + 1).Trim();
             }
             string target = first[1];
-            headers.TryGetValue("Host", out request.Host);
             int scheme = target.IndexOf("://", StringComparison.Ordinal);
             if (scheme >= 0)
             {
                 int slash = target.IndexOf('/', scheme + 3);
-                request.Host = slash < 0 ? target.Substring(scheme + 3) : target.Substring(scheme + 3, slash - scheme - 3);
                 target = slash < 0 ? "/" : target.Substring(slash);
             }
             int mark = target.IndexOf('?');

@@ -53,6 +53,13 @@ namespace GameServer
         public List<WebZone> Zones = new List<WebZone>();
         public List<WebNews> News = new List<WebNews>();
 
+        // Width and height from the PNG header of an image of the data's img folder.
+        public int[] PngSize(string file)
+        {
+            byte[] head = File.ReadAllBytes(Path.Combine(DataFolder, "img", file));
+            return new[] { (head[16] << 24) | (head[17] << 16) | (head[18] << 8) | head[19], (head[20] << 24) | (head[21] << 16) | (head[22] << 8) | head[23] };
+        }
+
         public static WebSite Start(Server server)
         {
             WebSite site = new WebSite();
@@ -72,6 +79,7 @@ namespace GameServer
             WebGift.Start(site);
             WebGuild.Start(site);
             WebBank.Start(site);
+            WebReset.Start(site);
             site.Http.Start();
             server.WebPort = site.Http.Port;
             return site;
@@ -185,10 +193,8 @@ namespace GameServer
                 Array.Sort(files, StringComparer.Ordinal);
                 foreach (string file in files)
                 {
-                    byte[] head = File.ReadAllBytes(file);
-                    int w = (head[16] << 24) | (head[17] << 16) | (head[18] << 8) | head[19];
-                    int h = (head[20] << 24) | (head[21] << 16) | (head[22] << 8) | head[23];
-                    parts.Add(Site + "/img/" + Path.GetFileName(file) + ";" + w + "x" + h + ";" + BannerSeconds);
+                    int[] size = PngSize(Path.GetFileName(file));
+                    parts.Add(Site + "/img/" + Path.GetFileName(file) + ";" + size[0] + "x" + size[1] + ";" + BannerSeconds);
                 }
             }
             return string.Join(";", parts);
