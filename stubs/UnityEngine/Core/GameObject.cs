@@ -140,10 +140,8 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            }
+            Component found = Existing(type);
+            if ((object)found != null) return found;
             if (authored && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
             return null;
         }
@@ -184,7 +182,7 @@ namespace UnityEngine
             {
                 for (int pass = 0; pass < 2; pass++)
                 {
-                    foreach (GameObject go in live.ToArray())
+                    foreach (GameObject go in live)
                     {
                         bool root = (object)go.m_transform.m_parent == null;
                         if (!go.destroyed && root == (pass == 0) && go.name == name && go.activeInHierarchy) return go;
@@ -204,7 +202,7 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag)
         {
-            foreach (GameObject go in PlayerLoop.objects.ToArray())
+            foreach (GameObject go in PlayerLoop.objects)
             {
                 if (!go.destroyed && go.tag == tag && go.activeInHierarchy) return go;
             }

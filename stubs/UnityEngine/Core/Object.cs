@@ -159,8 +159,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if ((object)obj == null || obj.destroyed) return;
-            PlayerLoop.QueueDestroy(obj, 0);
+            Destroy(obj, 0f);
         }
 
         public static void Destroy(Object obj, float t)

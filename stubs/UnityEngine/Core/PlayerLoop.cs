@@ -53,7 +53,6 @@ namespace UnityEngine.StandIn
                 IEnumerator routine = Send(b, "Start") as IEnumerator;
                 if (routine != null) StartCoroutine(b, routine);
             }
-            all = behaviours.ToArray();
             while (fixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 fixedTime += Time.fixedDeltaTime;
@@ -63,8 +62,8 @@ namespace UnityEngine.StandIn
             }
             Broadcast(all, "Update");
             StepCoroutines(false);
-            Broadcast(behaviours.ToArray(), "LateUpdate");
-            Broadcast(behaviours.ToArray(), "OnGUI");
+            Broadcast(all, "LateUpdate");
+            Broadcast(all, "OnGUI");
             GuiClicks.EndFrame();
             StepCoroutines(true);
             RunDestroys();
@@ -277,12 +276,14 @@ namespace UnityEngine.StandIn
 
         internal static void ActiveChanged(GameObject go, bool active)
         {
-            foreach (Component c in go.components.ToArray())
+            if (active) Awaken(go);
+            else
             {
-                MonoBehaviour b = c as MonoBehaviour;
-                if ((object)b == null || b.destroyed) continue;
-                if (active) Activate(b);
-                else Deactivate(b);
+                foreach (Component c in go.components.ToArray())
+                {
+                    MonoBehaviour b = c as MonoBehaviour;
+                    if ((object)b != null && !b.destroyed) Deactivate(b);
+                }
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
@@ -374,7 +375,7 @@ namespace UnityEngine.StandIn
 
         static void RunDestroys()
         {
-            KeyValuePair<Object, double>[] due = destroys.FindAll(d => d.Value <= Time.time).ToArray();
+            List<KeyValuePair<Object, double>> due = destroys.FindAll(d => d.Value <= Time.time);
             destroys.RemoveAll(d => d.Value <= Time.time);
             foreach (KeyValuePair<Object, double> d in due)
             {

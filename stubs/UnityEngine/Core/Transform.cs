@@ -69,10 +69,12 @@ namespace UnityEngine
         {
             if ((object)m_parent != null) point = m_parent.InverseTransformPoint(point);
             Vector3 p = Quaternion.Inverse(m_localRotation) * (point - localPosition);
-            return new Vector3(Divide(p.x, m_localScale.x), Divide(p.y, m_localScale.y), Divide(p.z, m_localScale.z));
+            return Divide(p, m_localScale);
         }
 
         static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
+
+        static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(Divide(a.x, b.x), Divide(a.y, b.y), Divide(a.z, b.z)); }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
@@ -150,7 +152,7 @@ namespace UnityEngine
                 position = worldPosition;
                 rotation = worldRotation;
                 Vector3 parentScale = (object)m_parent == null ? Vector3.one : m_parent.LossyScale();
-                m_localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+                m_localScale = Divide(worldScale, parentScale);
             }
             else localPosition = localPos;
             bool nowActive = m_gameObject.activeInHierarchy;

@@ -36,8 +36,6 @@ namespace UnityEngine
             lock (rng) return rng.NextDouble();
         }
 
-        public static float value { get { return (float)Next(); } }
-
         public static float Range(float min, float max) { return min + (max - min) * (float)Next(); }
 
         public static int Range(int min, int max)

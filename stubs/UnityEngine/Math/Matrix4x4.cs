@@ -59,15 +59,6 @@ namespace UnityEngine
             }
         }
 
-        public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
-        {
-            float[] a = lhs.ToArray(), b = rhs.ToArray(), r = new float[16];
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 4; j++)
-                    r[i * 4 + j] = a[i * 4] * b[j] + a[i * 4 + 1] * b[4 + j] + a[i * 4 + 2] * b[8 + j] + a[i * 4 + 3] * b[12 + j];
-            return FromArray(r);
-        }
-
         public Vector3 MultiplyPoint(Vector3 p)
         {
             Vector3 v = MultiplyPoint3x4(p);

@@ -43,10 +43,6 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-
-    public class MeshFilter : Component { }
-
     public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
 
     public static class RenderSettings
@@ -170,13 +166,11 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        Color[] pixels;
-
         internal Texture2D() { }
 
         public Texture2D(int width, int height) { w = width; h = height; name = string.Empty; }
 
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
+        public void SetPixels(Color[] colors) { }
 
         public void Apply() { }
 
@@ -184,7 +178,6 @@ namespace UnityEngine
         {
             w = width;
             h = height;
-            pixels = null;
         }
     }
 
@@ -326,21 +319,12 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        Dictionary<string, float> floats = new Dictionary<string, float>();
-        string state;
-
         public RuntimeAnimatorController runtimeAnimatorController;
         public float speed = 1f;
         public AnimatorCullingMode cullingMode;
         public bool applyRootMotion;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { state = stateName; }
-        public void SetFloat(string name, float value) { floats[name] = value; }
-
-        internal override void ResetCopy(GameObject go)
-        {
-            base.ResetCopy(go);
-            floats = new Dictionary<string, float>(floats);
-        }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+        public void SetFloat(string name, float value) { }
     }
 }
