@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Harness;
 
@@ -10,11 +9,6 @@ namespace Game.Tests
     public class AutoTests
     {
         const string Window = "newUIByVelvevel/autowindow/";
-
-        static void Press(string path)
-        {
-            Find(path).GetComponent<Button>().onClick.Invoke();
-        }
 
         // The auto settings, auto play and the locks back as the game starts them, for the tests
         // after (a test's own spider goes without the client being told).
@@ -48,7 +42,7 @@ namespace Game.Tests
 
             Press("newUIByVelvevel/otherUI/newmaumana/bommau");
             Press("newUIByVelvevel/otherUI/newmaumana/bommau");
-            Until(() => Array.Exists(chatclass.dNotice, n => n.active && n.str.Contains("no potion")));
+            Noticed("no potion");
             Assert.False(ItemsClass.myArrayItem[20].active);
             Assert.Equal(0, newUIByVelvevel.soluongbinhmau);
         }
@@ -81,9 +75,7 @@ namespace Game.Tests
                 Click("newUIByVelvevel/otherUI/esc");
                 Click("newUIByVelvevel/config/mainmenu/doinv");
                 Until(() => Application.loadedLevelName == "chonnhanvat" && Config.buildList == 0 && Shown("chonnhanvat/nhanvat0"));
-                Click("chonnhanvat/nhanvat" + Array.FindIndex(Config.dSelect, s => s.active && s.name == "Knight"));
-                Click("chonnhanvat/vaogame");
-                Until(() => Application.loadedLevelName == "MuWorld" && Config.loadInfoDone && WorldTests.Me() != null);
+                WorldTests.EnterGame("Knight");
                 Frames(2);
                 Assert.Equal(!zen, Config.autonhatzen);
                 Assert.Equal(2, Config.bangskillauto[1]);
@@ -102,16 +94,12 @@ namespace Game.Tests
             try
             {
                 WorldTests.EnterWorld();
-                using (WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard"))
+                using (WorldTests.RawClient wizard = WorldTests.Wizard("Knight"))
                 {
-                    wizard.Until("p=\"7\" dt=\"Knight;");
-                    Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard"));
-                    MuPlayer.Character other = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == "Wizard").obj;
-                    wizard.Send(204, 0, 0, 0, (byte)'h', (byte)'i', 0, 0);
-                    Until(() => other.textnameGO != null && other.textnameGO.activeInHierarchy);
-                    other.textnameGO.GetComponent<Button>().onClick.Invoke();
+                    MuPlayer.Character other = WorldTests.Avatar("Wizard");
+                    WorldTests.LockOnSpeaker(wizard, other);
                     Click("newUIByVelvevel/nutchat");
-                    Find("newUIByVelvevel/chatin/chattext").GetComponent<InputField>().text = "/follow";
+                    Type("newUIByVelvevel/chatin/chattext", "/follow");
                     Click("newUIByVelvevel/chatin/send");
                     wizard.Send(194, 0, 140, 0, 124);
                     Until(() => other.Coord.x == 140 && Math.Abs(WorldTests.Me().Coord.x - 140) <= 1 && Math.Abs(WorldTests.Me().Coord.y - 124) <= 1);
@@ -153,15 +141,16 @@ namespace Game.Tests
                 }
                 m = new GameServer.Monster { Sid = Server.State.Monsters.Count, Id = 0, Map = 0, HomeX = 123, HomeY = 126, X = 123, Y = 126, Level = 1, Life = 25 };
                 Server.State.Monsters.Add(m);
-                GameServer.Character c = Server.State.CreateCharacter(Server.State.AddAccount(name.ToLower(), "auto123"), name, cls);
-                c.X = 127;
-                c.Y = 126;
-                set(c);
             }
             Defaults();
             try
             {
-                WorldTests.EnterWorld(name.ToLower(), "auto123", name);
+                WorldTests.EnterNew(name, cls, c =>
+                {
+                    c.X = 127;
+                    c.Y = 126;
+                    set(c);
+                });
                 play(m);
             }
             finally

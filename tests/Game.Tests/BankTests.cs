@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,34 +14,29 @@ namespace Game.Tests
         // A new account's character with this zen, its bank set by the test, in the world.
         static GameServer.Character Player(long zen, long bankGold = 0, long bankDcoins = 0)
         {
-            string account = CharacterSelectTests.NewAccount(400);
-            GameServer.Character c;
-            lock (Server.State)
+            return Enter(c =>
             {
-                GameServer.Account a = Server.State.FindAccount(account);
-                c = a.Characters[0];
+                GameServer.Account a = Server.State.OwnerOf(c);
                 c.Money = zen;
                 Server.State.BankOf(a).Gold = bankGold;
                 Server.State.BankOf(a).Dcoins = bankDcoins;
-            }
-            Enter(c, account);
-            return c;
+            });
         }
 
-        // Into the world with no tooltip open and the click clocks before the start (the stand-in's
-        // time starts again with each test, the game's statics stay).
-        static void Enter(GameServer.Character c, string account)
+        // A new account's level 400 knight (set changes it further) into the world with no tooltip
+        // open and the click clocks before the start (the stand-in's time starts again with each
+        // test, the game's statics stay).
+        static GameServer.Character Enter(Action<GameServer.Character> set)
         {
             newUIByVelvevel.itemClickTipTop = -1;
             newUIByVelvevel.timeCheck = -1000f;
             newUIByVelvevel.lastclick = -1;
             newUIByVelvevel.lastClickTime = -1000f;
-            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), c.Name);
-        }
-
-        static void Type(string path, string text)
-        {
-            Find(path).GetComponent<InputField>().text = text;
+            return WorldTests.EnterNew(CharacterSelectTests.NewName(), 16, c =>
+            {
+                c.Level = 400;
+                set(c);
+            });
         }
 
         static string Notice()
@@ -142,25 +138,13 @@ namespace Game.Tests
         [Fact]
         public void AnItemPutUpForSaleLeavesTheBagAndShowsInTheMarketForOthers()
         {
-            string account = CharacterSelectTests.NewAccount(400);
-            GameServer.Character c;
-            lock (Server.State)
-            {
-                c = Server.State.FindAccount(account).Characters[0];
-                c.Items[20] = new GameServer.Item { Gr = 7, Id = 0 };
-            }
-            Enter(c, account);
+            GameServer.Character c = Enter(p => p.Items[20] = new GameServer.Item { Gr = 7, Id = 0 });
             Click(Ui + "otherUI/invenbutton");
             Until(() => ItemsClass.myArrayItem[20].active);
             ItemTests.Tip(20);
             ItemTests.Press(0, 144);
             Assert.True(person.chontien.activeSelf);
-            while (person.kieutien != 3)
-            {
-                person.chontien.transform.Find("chontien").GetComponent<Button>().onClick.Invoke();
-            }
-            person.chontien.transform.Find("tien").GetComponent<InputField>().text = "25";
-            person.chontien.transform.Find("nutoke1").GetComponent<Button>().onClick.Invoke();
+            ShopTests.Price(3, "25", 0);
             Until(() => Notice() == "Your item is on the market." && !ItemsClass.myArrayItem[20].active);
             lock (Server.State) Assert.False(c.Items.ContainsKey(20));
 

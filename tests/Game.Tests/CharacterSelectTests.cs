@@ -1,7 +1,6 @@
 using System;
 using GameServer;
 using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Harness;
@@ -56,7 +55,7 @@ namespace Game.Tests
         {
             Click("chonnhanvat/taonhanvat");
             Click("chonnhanvat/bangtaonv/lop" + classButton);
-            Find("chonnhanvat/bangtaonv/ten").GetComponent<InputField>().text = name;
+            Type("chonnhanvat/bangtaonv/ten", name);
             Click("chonnhanvat/bangtaonv/tao");
         }
 
@@ -181,10 +180,8 @@ namespace Game.Tests
         public void QuitEndsTheGame()
         {
             LoginTests.ToCharacterSelect("test", "test123");
-            Find("chonnhanvat/op/thoatgame").GetComponent<Button>().onClick.Invoke();
-            int frame = Time.frameCount;
-            Assert.False(PlayerLoop.RunUntil(() => Time.frameCount > frame + 600, 60));
-            Assert.Equal(frame, Time.frameCount);
+            Press("chonnhanvat/op/thoatgame");
+            AssertQuit();
         }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Linq;
-using System.Text;
-using MuPlayer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,19 +15,9 @@ namespace Game.Tests
             {
                 Click("newUIByVelvevel/nutchat");
             }
-            Find("newUIByVelvevel/chatin/nguoichat").GetComponent<InputField>().text = to;
-            Find("newUIByVelvevel/chatin/chattext").GetComponent<InputField>().text = line;
+            Type("newUIByVelvevel/chatin/nguoichat", to);
+            Type("newUIByVelvevel/chatin/chattext", line);
             Click("newUIByVelvevel/chatin/send");
-        }
-
-        // The raw client's chat packet (204): channel, then the line; a whisper has the name first.
-        static void Say(WorldTests.RawClient raw, int channel, string line, string to = "")
-        {
-            byte[] f = new byte[to == string.Empty ? 3 + Encoding.UTF8.GetByteCount(line) : 16 + Encoding.UTF8.GetByteCount(line)];
-            f[0] = (byte)channel;
-            Encoding.UTF8.GetBytes(to, 0, to.Length, f, 3);
-            Encoding.UTF8.GetBytes(line, 0, line.Length, f, to == string.Empty ? 3 : 16);
-            raw.Send(204, f);
         }
 
         static string ChatLine(int i)
@@ -38,24 +25,11 @@ namespace Game.Tests
             return Text("newUIByVelvevel/TotalChat/Chat" + i + "/Text");
         }
 
-        static Character Avatar(string name)
-        {
-            return Array.Find(World.arr, a => a.obj != null && a.obj.tennv == name).obj;
-        }
-
-        static WorldTests.RawClient Wizard()
-        {
-            WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard");
-            wizard.Until("p=\"7\" dt=\"Knight;");
-            Until(() => Avatar("Wizard") != null);
-            return wizard;
-        }
-
         [Fact]
         public void PublicChatReachesThePlayersNearbyMaskedAndOverTheSpeakersHead()
         {
             WorldTests.EnterWorld();
-            using (WorldTests.RawClient wizard = Wizard())
+            using (WorldTests.RawClient wizard = WorldTests.Wizard("Knight"))
             {
                 Say(string.Empty);
                 Say("hello stupid world");
@@ -64,9 +38,9 @@ namespace Game.Tests
                 Assert.NotEqual("Knight : ", ChatLine(1));
                 Assert.Contains(WorldTests.Me().dChat, c => c.active && c.str == "hello ****** world");
 
-                Say(wizard, 0, "hi there");
+                wizard.Say(0, "hi there");
                 Until(() => ChatLine(0) == "Wizard : hi there");
-                Assert.Contains(Avatar("Wizard").dChat, c => c.active && c.str == "hi there");
+                Assert.Contains(WorldTests.Avatar("Wizard").dChat, c => c.active && c.str == "hi there");
             }
         }
 
@@ -74,14 +48,14 @@ namespace Game.Tests
         public void AWhisperReachesThatPlayerAlone()
         {
             WorldTests.EnterWorld();
-            using (WorldTests.RawClient wizard = Wizard())
+            using (WorldTests.RawClient wizard = WorldTests.Wizard("Knight"))
             {
                 Say("psst", "Wizard");
                 wizard.Until("str=\"psst\" n=\"Knight\" g=\"\" d=\"8;0;");
-                Say(wizard, 99, "hey", "Knight");
+                wizard.Say(99, "hey", "Knight");
                 Until(() => ChatLine(0) == "[Wizard]: hey");
                 Assert.DoesNotContain(chatclass.myChatTextArr, c => c.str == "Knight : psst");
-                Assert.DoesNotContain(Avatar("Wizard").dChat, c => c.active && c.str == "hey");
+                Assert.DoesNotContain(WorldTests.Avatar("Wizard").dChat, c => c.active && c.str == "hey");
 
                 Say("anyone", "Nobody");
                 Until(() => ChatLine(0) == "System : Nobody is not in the game");
@@ -102,7 +76,7 @@ namespace Game.Tests
             try
             {
                 WorldTests.EnterWorld();
-                using (WorldTests.RawClient raw = Wizard())
+                using (WorldTests.RawClient raw = WorldTests.Wizard("Knight"))
                 {
                     Say("@party talk");
                     Until(() => ChatLine(0) == "Error: You are not in a party");
@@ -125,9 +99,9 @@ namespace Game.Tests
                         Server.State.Parties.Remove(party);
                         wizard.Guild = "Blue";
                     }
-                    Say(raw, 1, "party gone");
-                    Say(raw, 2, "blue talk");
-                    Say(raw, 0, "after blue");
+                    raw.Say(1, "party gone");
+                    raw.Say(2, "blue talk");
+                    raw.Say(0, "after blue");
                     Until(() => ChatLine(0) == "Wizard : after blue");
                     Assert.Equal("Knight : alliance talk", ChatLine(1));
 
@@ -161,13 +135,11 @@ namespace Game.Tests
             try
             {
                 WorldTests.EnterWorld();
-                using (WorldTests.RawClient wizard = Wizard())
+                using (WorldTests.RawClient wizard = WorldTests.Wizard("Knight"))
                 {
-                    Say(wizard, 0, "trade with me");
-                    Button tag = null;
-                    Until(() => (tag = Config.PlayerUI.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == "Wizard")) != null);
-                    tag.onClick.Invoke();
-                    Assert.Equal(Avatar("Wizard").aIndex, Config.lockPlayer);
+                    wizard.Say(0, "trade with me");
+                    WorldTests.LockOn("Wizard");
+                    Assert.Equal(WorldTests.Avatar("Wizard").aIndex, Config.lockPlayer);
                     Say("/trade");
                     Until(() => ChatLine(0) == "Request sent.");
                     Assert.DoesNotContain(chatclass.myChatTextArr, c => c.str == "Knight : /trade");
@@ -191,9 +163,9 @@ namespace Game.Tests
         public void ServerNoticesShowAndExpire()
         {
             WorldTests.EnterWorld();
-            using (WorldTests.RawClient wizard = Wizard())
+            using (WorldTests.RawClient wizard = WorldTests.Wizard("Knight"))
             {
-                Say(wizard, 0, "/notice Server restarts soon");
+                wizard.Say(0, "/notice Server restarts soon");
                 int slot = -1;
                 Until(() => (slot = Array.FindIndex(chatclass.dNotice, n => n.active && n.str == "<b>Server restarts soon</b>")) >= 0);
                 Assert.True(chatclass.textNotice[slot].activeSelf);

@@ -16,17 +16,15 @@ namespace Game.Tests
         // logged into the world.
         static void EnterAs(string name, int cls, int x, int y, Action<Fighter> set = null)
         {
-            lock (Server.State)
+            WorldTests.EnterNew(name, cls, c =>
             {
-                Fighter c = Server.State.CreateCharacter(Server.State.AddAccount(name.ToLower(), "fight123"), name, cls);
                 c.X = x;
                 c.Y = y;
                 if (set != null)
                 {
                     set(c);
                 }
-            }
-            WorldTests.EnterWorld(name.ToLower(), "fight123", name);
+            });
         }
 
         // The spider (sid 0) back home with full life, whatever earlier tests did to it; a still one
@@ -156,7 +154,7 @@ namespace Game.Tests
                 Assert.Equal(30, Server.State.FindCharacter("Hunter5").Spent);
             }
 
-            WorldTests.EnterWorld("hunter5", "fight123", "Hunter5");
+            WorldTests.EnterWorld("hunter5", WorldTests.NewPassword, "Hunter5");
             Until(() => Config.velvevelSkillClass.dShotCutSkill[1].sID == 56);
         }
 
@@ -173,8 +171,8 @@ namespace Game.Tests
             using (WorldTests.RawClient rival = new WorldTests.RawClient("rival7", "fight123", "Rival7"))
             {
                 rival.Until("p=\"7\" dt=\"Hunter7;");
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Rival7"));
-                MuPlayer.Character other = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == "Rival7").obj;
+                Until(() => WorldTests.Avatar("Rival7") != null);
+                MuPlayer.Character other = WorldTests.Avatar("Rival7");
                 rival.Send(191);
                 Until(() => other.pkstatus == 1);
                 rival.Send(221, (byte)(Config._aIndex >> 8), (byte)Config._aIndex, 0, 0);

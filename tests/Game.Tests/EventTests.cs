@@ -14,9 +14,8 @@ namespace Game.Tests
             lock (Server.State)
             {
                 (castle == "BloodCastle" ? Server.State.BloodCastle : Server.State.ChaosCastle).Seconds = seconds;
-                Server.State.CreateCharacter(Server.State.AddAccount(name.ToLower(), "event123"), name, 16).Level = 400;
             }
-            WorldTests.EnterWorld(name.ToLower(), "event123", name);
+            WorldTests.EnterNew(name, 16, c => c.Level = 400);
             Click("newUIByVelvevel/otherUI/mapbutton");
             Click("newUIByVelvevel/mapUI/panel/" + castle);
         }

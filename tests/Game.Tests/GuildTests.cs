@@ -21,14 +21,6 @@ namespace Game.Tests
             return account;
         }
 
-        static string EnterNew()
-        {
-            string name;
-            string account = NewAccount(out name);
-            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), name);
-            return name;
-        }
-
         static WorldTests.RawClient RawNew(out string name)
         {
             string account = NewAccount(out name);
@@ -48,7 +40,7 @@ namespace Game.Tests
             WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
             using (WorldTests.RawClient raw = new WorldTests.RawClient(otherAccount, CharacterSelectTests.Password(otherAccount), other))
             {
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == other));
+                Until(() => WorldTests.Avatar(other) != null);
                 play(me, other, raw);
             }
         }
@@ -87,11 +79,6 @@ namespace Game.Tests
             return list.ToArray();
         }
 
-        static void Press(Transform t)
-        {
-            t.GetComponent<Button>().onClick.Invoke();
-        }
-
         static void OpenPanel()
         {
             Click(Ui + "otherUI/guildbutton");
@@ -101,7 +88,7 @@ namespace Game.Tests
         [Fact]
         public void TheGuildMasterMakesAGuildWithAPaintedLogoAndRefusesShortOrTakenNames()
         {
-            string me = EnterNew();
+            string me = WorldTests.EnterNew(CharacterSelectTests.NewName(), 16, c => c.Level = 50).Name;
             string taken = "Taken" + me;
             lock (Server.State) Server.State.CreateGuild(Server.State.CreateCharacter(Server.State.AddAccount("g" + me, "x"), "G" + me, 16), taken);
             int sid;
@@ -169,7 +156,7 @@ namespace Game.Tests
                 Assert.False(Shown(Ui + "guild/membermain/items3"));
 
                 Click(Ui + "guild/thongtinguild");
-                Find(Ui + "guild/mainthongtinguild/thongbao").GetComponent<InputField>().text = "Meet at noon";
+                Type(Ui + "guild/mainthongtinguild/thongbao", "Meet at noon");
                 Click(Ui + "guild/mainthongtinguild/thongbaonut");
                 raw.Until("str=\"Meet at noon\" n=\"" + me + "\" g=\"" + made + "\"");
                 lock (Server.State) Assert.Equal("Meet at noon", Server.State.FindGuild(made).Notice);
@@ -193,11 +180,11 @@ namespace Game.Tests
             using (WorldTests.RawClient raw = RawNew(out member))
             {
                 int ai = Config._aIndex;
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == member));
+                Until(() => WorldTests.Avatar(member) != null);
                 Func<GameServer.Character> m = () => Server.State.FindCharacter(member);
                 Action ask = () =>
                 {
-                    raw.Send(249, 4, 0, (byte)(ai >> 8), (byte)ai);
+                    raw.ToPlayer(249, 4, ai);
                     Until(() => PartyTests.Popup() != null);
                     PartyTests.Answer("nutok");
                     Until(() => { lock (Server.State) return m().Guild == made; });
@@ -222,8 +209,7 @@ namespace Game.Tests
                 lock (Server.State) Assert.Equal(-1, m().GuildLevel);
 
                 ask();
-                byte[] leave = new byte[] { 0, 0, 0 }.Concat(System.Text.Encoding.UTF8.GetBytes("/thoatguild")).ToArray();
-                raw.Send(204, leave);
+                raw.Say(0, "/thoatguild");
                 Until(() => { lock (Server.State) return m().Guild == string.Empty; });
                 // The panel never listed the member who came back, so its leaving closes it.
                 Until(() => !Shown(Ui + "guild"));
@@ -243,8 +229,8 @@ namespace Game.Tests
             Masters("Ally", "Foe", (me, other, raw) =>
             {
                 int ai = Config._aIndex;
-                int foe = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == other).obj.aIndex;
-                raw.Send(249, 5, 0, (byte)(ai >> 8), (byte)ai);
+                int foe = WorldTests.Avatar(other).aIndex;
+                raw.ToPlayer(249, 5, ai);
                 Until(() => PartyTests.Popup() != null);
                 Assert.EndsWith(other + " Guild:Foe" + other, PartyTests.Popup().Find("Text").GetComponent<Text>().text);
                 PartyTests.Answer("nutok");
@@ -255,7 +241,7 @@ namespace Game.Tests
                 Click(Ui + "guild/lienminhmain/bolienminh");
                 Until(() => { lock (Server.State) return Server.State.FindGuild("Foe" + other).Allies.Count == 0; });
 
-                raw.Send(249, 6, 0, (byte)(ai >> 8), (byte)ai);
+                raw.ToPlayer(249, 6, ai);
                 Until(() => PartyTests.Popup() != null);
                 PartyTests.Answer("nutok");
                 raw.Until("p=\"ddnoti\" d=\"Ally" + me + ";1\"");
@@ -276,7 +262,7 @@ namespace Game.Tests
             {
                 int ai = Config._aIndex;
                 Func<string, bool> noticed = text => Array.Exists(chatclass.dNotice, n => n.active && n.str == "<b>" + text + "</b>");
-                raw.Send(204, new byte[] { 0, 0, 0 }.Concat(System.Text.Encoding.UTF8.GetBytes("/war Home" + me)).ToArray());
+                raw.Say(0, "/war Home" + me);
                 Until(() => PartyTests.Popup() != null);
                 Assert.Equal(textGame.arrThongBao[494].msg + "[<b>War" + other + "</b>]", PartyTests.Popup().Find("Text").GetComponent<Text>().text);
                 PartyTests.Answer("nutok");

@@ -67,10 +67,26 @@ namespace Game.Tests
             return go;
         }
 
-        public static void Click(string path)
+        // Invokes the button's click, as Click does but with no frame after it.
+        public static void Press(string path)
         {
             Find(path).GetComponent<Button>().onClick.Invoke();
+        }
+
+        public static void Press(Transform t)
+        {
+            t.GetComponent<Button>().onClick.Invoke();
+        }
+
+        public static void Click(string path)
+        {
+            Press(path);
             Frames(2);
+        }
+
+        public static void Type(string path, string text)
+        {
+            Find(path).GetComponent<InputField>().text = text;
         }
 
         public static string Text(string path)
@@ -82,6 +98,20 @@ namespace Game.Tests
         {
             GameObject go = GameObject.Find(path);
             return go != null && go.activeInHierarchy;
+        }
+
+        // Waits for a shown notice that has this text in it.
+        public static void Noticed(string text)
+        {
+            Until(() => Array.Exists(chatclass.dNotice, n => n.active && n.str.Contains(text)));
+        }
+
+        // The game has quit: not one more frame runs.
+        public static void AssertQuit()
+        {
+            int frame = Time.frameCount;
+            Assert.False(PlayerLoop.RunUntil(() => Time.frameCount > frame, 60));
+            Assert.Equal(frame, Time.frameCount);
         }
     }
 }

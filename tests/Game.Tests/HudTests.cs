@@ -1,7 +1,6 @@
 using System;
 using MuPlayer;
 using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Harness;
@@ -10,39 +9,20 @@ namespace Game.Tests
 {
     public class HudTests
     {
-        // A new account with one character of this level, that character in the world.
+        // A new account with one character of this level, that character in the world; returns
+        // its name.
         static string EnterNew(int level, int points = 0)
         {
-            string account = CharacterSelectTests.NewAccount(level);
-            lock (Server.State)
-            {
-                Server.State.FindAccount(account).Characters[0].Points = points;
-            }
-            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), NameOf(account));
-            return account;
+            return WorldTests.EnterNew(CharacterSelectTests.NewName(), 16, c => { c.Level = level; c.Points = points; }).Name;
         }
 
-        static string NameOf(string account)
-        {
-            lock (Server.State)
-            {
-                return Server.State.FindAccount(account).Characters[0].Name;
-            }
-        }
-
-        static void Relogin(string account)
+        // From the login screen back into the game with the character EnterNew made.
+        static void Relogin(string name)
         {
             Until(() => Application.loadedLevelName == "loginToGame" && Config.duclogintogame != null);
-            LoginTests.LogIn(account, CharacterSelectTests.Password(account));
+            LoginTests.LogIn(name.ToLower(), WorldTests.NewPassword);
             Until(() => Application.loadedLevelName == "chonnhanvat" && Config.buildList == 0 && Shown("chonnhanvat/nhanvat0"));
-            Enter(NameOf(account));
-        }
-
-        static void Enter(string name)
-        {
-            Click("chonnhanvat/nhanvat" + Array.FindIndex(Config.dSelect, s => s.active && s.name == name));
-            Click("chonnhanvat/vaogame");
-            Until(() => Application.loadedLevelName == "MuWorld" && Config.loadInfoDone && WorldTests.Me() != null);
+            WorldTests.EnterGame(name);
         }
 
         static void Menu(string button)
@@ -75,8 +55,7 @@ namespace Game.Tests
         [Fact]
         public void TheEscMenuClosesChangesCharacterOrServerAndQuits()
         {
-            string account = EnterNew(7);
-            string name = NameOf(account);
+            string name = EnterNew(7);
             Click("newUIByVelvevel/otherUI/esc");
             Assert.True(Shown("newUIByVelvevel/config/mainmenu"));
             Click("newUIByVelvevel/config/mainmenu/ok");
@@ -86,22 +65,20 @@ namespace Game.Tests
             Until(() => Application.loadedLevelName == "chonnhanvat" && Config.buildList == 0 && Shown("chonnhanvat/nhanvat0"));
             Assert.Equal(name + "\nLv.7", Text("chonnhanvat/nhanvat0/Text"));
             Assert.Null(Playing(name));
-            Enter(name);
+            WorldTests.EnterGame(name);
 
             Menu("doisv");
-            Relogin(account);
+            Relogin(name);
 
             Click("newUIByVelvevel/otherUI/esc");
-            Find("newUIByVelvevel/config/mainmenu/thoatgame").GetComponent<Button>().onClick.Invoke();
-            int frame = Time.frameCount;
-            Assert.False(PlayerLoop.RunUntil(() => Time.frameCount > frame, 5));
+            Press("newUIByVelvevel/config/mainmenu/thoatgame");
+            AssertQuit();
         }
 
         [Fact]
         public void ADroppedConnectionCountsDownReconnectsOrGoesToTheLogin()
         {
-            string account = EnterNew(7);
-            string name = NameOf(account);
+            string name = EnterNew(7);
             Drop(name);
             Assert.StartsWith(textGame.arrThongBao[429].msg + " [1]", Text("newUIByVelvevel/autoreconnect/msg"));
             Assert.Equal(1, disconnectfromserver.disconnectint);
@@ -111,12 +88,11 @@ namespace Game.Tests
 
             Drop(name);
             Click("newUIByVelvevel/autoreconnect/doisv");
-            Relogin(account);
+            Relogin(name);
 
             Drop(name);
-            Find("newUIByVelvevel/autoreconnect/closede").GetComponent<Button>().onClick.Invoke();
-            int frame = Time.frameCount;
-            Assert.False(PlayerLoop.RunUntil(() => Time.frameCount > frame, 5));
+            Press("newUIByVelvevel/autoreconnect/closede");
+            AssertQuit();
         }
 
         [Fact]
@@ -133,19 +109,19 @@ namespace Game.Tests
         [Fact]
         public void FreePointsGoIntoStatsAndMoreAreRefused()
         {
-            string name = NameOf(EnterNew(50, 10));
+            string name = EnterNew(50, 10);
             Click("newUIByVelvevel/otherUI/cinfobutton");
             Assert.True(Shown("newUIByVelvevel/characterinfo"));
             Assert.Equal("10", Text("newUIByVelvevel/characterinfo/text/point"));
-            Find("newUIByVelvevel/characterinfo/nutbam/stradd").GetComponent<InputField>().text = "4";
+            Type("newUIByVelvevel/characterinfo/nutbam/stradd", "4");
             Click("newUIByVelvevel/characterinfo/nutbam/congstr");
             Until(() => Text("newUIByVelvevel/characterinfo/text/strength") == "24 + (0)");
             Assert.Equal("6", Text("newUIByVelvevel/characterinfo/text/point"));
 
-            Find("newUIByVelvevel/characterinfo/nutbam/cmdadd").GetComponent<InputField>().text = "7";
+            Type("newUIByVelvevel/characterinfo/nutbam/cmdadd", "7");
             Click("newUIByVelvevel/characterinfo/nutbam/congcmd");
             Until(() => Text("newUIByVelvevel/TotalChat/Chat0/Text").EndsWith("You have 6 free points, not 7"));
-            Find("newUIByVelvevel/characterinfo/nutbam/vitadd").GetComponent<InputField>().text = "6";
+            Type("newUIByVelvevel/characterinfo/nutbam/vitadd", "6");
             Click("newUIByVelvevel/characterinfo/nutbam/congvit");
             Until(() => Text("newUIByVelvevel/characterinfo/text/vitility") == "26 + (0)");
             Assert.False(Shown("newUIByVelvevel/characterinfo/nutbam/congstr"));
@@ -155,7 +131,7 @@ namespace Game.Tests
         [Fact]
         public void TheScreenOffOverlayShowsTimeCharacterAndPlace()
         {
-            string name = NameOf(EnterNew(7));
+            string name = EnterNew(7);
             Click("newUIByVelvevel/otherUI/batden");
             Until(() => Text("newUIByVelvevel/tatmanhinh/Text").EndsWith(name + " lv.7 rs.0 rl.0...|...Lorencia(134:127)"));
             Assert.StartsWith("Time:" + DateTime.UtcNow.ToString("HH:"), Text("newUIByVelvevel/tatmanhinh/Text"));
@@ -202,13 +178,10 @@ namespace Game.Tests
         public void ANameTagLocksThePlayerAndOpensTheCommandWindow()
         {
             EnterNew(7);
-            using (WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard"))
+            using (WorldTests.RawClient wizard = WorldTests.Wizard())
             {
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard"));
-                Character other = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == "Wizard").obj;
-                wizard.Send(204, 0, 0, 0, (byte)'h', (byte)'i', 0, 0);
-                Until(() => other.textnameGO != null && other.textnameGO.activeInHierarchy);
-                other.textnameGO.GetComponent<Button>().onClick.Invoke();
+                Character other = WorldTests.Avatar("Wizard");
+                WorldTests.LockOnSpeaker(wizard, other);
                 Assert.Equal(other.aIndex, Config.lockPlayer);
                 Until(() => Shown("newUIByVelvevel/otherUI/titleplayer") && Text("newUIByVelvevel/otherUI/titleplayer/Text") == "Wizard");
                 Click("newUIByVelvevel/otherUI/titleplayer");

@@ -94,10 +94,9 @@ namespace Game.Tests
             Have("Knight", 0, 20, 0, 1, 0, "0100000", 22, 7, 0, 0, "", 24, 5, 0, 0, "1000000");
             Have("Wizard", 0, 20, 5, 0, 0, "1000000");
             Enter();
-            using (WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard"))
+            using (WorldTests.RawClient wizard = WorldTests.Wizard())
             {
-                Until(() => System.Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard"));
-                MuPlayer.Character other = System.Array.Find(World.arr, a => a.obj != null && a.obj.tennv == "Wizard").obj;
+                MuPlayer.Character other = WorldTests.Avatar("Wizard");
                 wizard.Send(225, 0, 20, 0, 0, 0, 0);
                 Until(() => other.ivkphai.active == 1);
 
@@ -151,7 +150,7 @@ namespace Game.Tests
             Until(() => ItemsClass.myArrayItem[21].active && ItemsClass.myArrayItem[21].gr == 6);
             Until(() => myPlayerStruct._pObject.money == 88);
             Buy(8);
-            Until(() => System.Array.Exists(chatclass.dNotice, n => n.active && n.str.Contains("Not enough zen")));
+            Noticed("Not enough zen");
             Assert.Equal(88, myPlayerStruct._pObject.money);
 
             Tip(20);

@@ -185,8 +185,7 @@ namespace Game.Tests
             List<string> urls = OpenedUrls();
             Click("laucher/tintuc/xemthem");
             Assert.Equal(new[] { Server.Web.Site + "/news.php?cmd=all" }, urls);
-            int frame = Time.frameCount;
-            Assert.False(PlayerLoop.RunUntil(() => Time.frameCount > frame, 1));
+            AssertQuit();
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Harness;
 
@@ -26,8 +25,8 @@ namespace Game.Tests
 
         public static void LogIn(string account, string password)
         {
-            Find("loginToGame/taikhoan").GetComponent<InputField>().text = account;
-            Find("loginToGame/matkhau").GetComponent<InputField>().text = password;
+            Type("loginToGame/taikhoan", account);
+            Type("loginToGame/matkhau", password);
             Click("loginToGame/dangnhap");
         }
 

@@ -15,17 +15,15 @@ namespace Game.Tests
         // set changes it further. Logs it into the world.
         static void Enter(string name, Action<GameServer.Character> set = null)
         {
-            lock (Server.State)
+            WorldTests.EnterNew(name, 16, c =>
             {
-                GameServer.Character c = Server.State.CreateCharacter(Server.State.AddAccount(name.ToLower(), "npc123"), name, 16);
                 c.Level = 20;
                 c.Money = 5000;
                 if (set != null)
                 {
                     set(c);
                 }
-            }
-            WorldTests.EnterWorld(name.ToLower(), "npc123", name);
+            });
         }
 
         // The Smith (242) talks, the Chaos Goblin (238) mixes.
@@ -37,11 +35,6 @@ namespace Game.Tests
                 sid = Server.State.Npcs.Find(n => n.Id == id).Sid;
             }
             ItemTests.Talk(sid);
-        }
-
-        static GameServer.Character OnServer(string name)
-        {
-            return Server.State.FindCharacter(name);
         }
 
         static bool Chatted(string text)
@@ -76,18 +69,18 @@ namespace Game.Tests
             Says("Reach level 410 and come back to me.");
             Option(3);
             Says("Come back at level 410.");
-            lock (Server.State) OnServer("Talker1").Level = 410;
+            lock (Server.State) CharacterSelectTests.OnServer("Talker1").Level = 410;
             Option(3);
             Says("Quest done: 50000 zen for you.");
             Until(() => myPlayerStruct._pObject.money == 51000);
 
-            lock (Server.State) OnServer("Talker1").Money = 1500;
+            lock (Server.State) CharacterSelectTests.OnServer("Talker1").Money = 1500;
             Option(2);
             Until(() => Shown(Ui + "smenu/view/ok"));
             Assert.Equal("Travel to Devias\n\nRequirements:\n- Needs <b>10</b> level\n- Needs <b>2,000</b> zen", Text(Ui + "smenu/view/view"));
             Click(Ui + "smenu/view/ok");
             Says("You need 2000 zen.");
-            lock (Server.State) OnServer("Talker1").Money = 5000;
+            lock (Server.State) CharacterSelectTests.OnServer("Talker1").Money = 5000;
             Option(2);
             Until(() => Shown(Ui + "smenu/view/ok"));
             Click(Ui + "smenu/view/ok");
@@ -129,7 +122,7 @@ namespace Game.Tests
             Click(Ui + "nhanthuong/listthuong/it1/nhan");
             Until(() => Shown(Ui + "noticenew") && Text(Ui + "noticenew/box/text") == "OK!");
             Until(() => ItemsClass.myArrayItem[20].active && ItemsClass.myArrayItem[20].id == 1 && !Shown(Ui + "nhanthuong/listthuong/it1/nhan"));
-            lock (Server.State) Server.State.Rewards.Find(r => r.Id == 2).Claimed.Add(OnServer("Gifter1").Cid);
+            lock (Server.State) Server.State.Rewards.Find(r => r.Id == 2).Claimed.Add(CharacterSelectTests.OnServer("Gifter1").Cid);
             Click(Ui + "nhanthuong/listthuong/it2/nhan");
             Until(() => Text(Ui + "noticenew/box/text") == "You cannot take this now.");
             Assert.False(ItemsClass.myArrayItem[21].active);
@@ -158,18 +151,13 @@ namespace Game.Tests
             Enter("Coder1");
             Option(4);
             Until(() => ItemsClass.myArrayItem[20].active && ItemsClass.myArrayItem[20].gr == 14 && ItemsClass.myArrayItem[20].id == 13);
-            lock (Server.State) Assert.Equal(13, OnServer("Coder1").Items[20].Id);
+            lock (Server.State) Assert.Equal(13, CharacterSelectTests.OnServer("Coder1").Items[20].Id);
 
             Click(Ui + "nutchat");
-            Find(Ui + "chatin/chattext").GetComponent<InputField>().text = "//mu code WELCOME";
+            Type(Ui + "chatin/chattext", "//mu code WELCOME");
             Click(Ui + "chatin/send");
             Until(() => Chatted("You have used the code WELCOME."));
             Assert.False(ItemsClass.myArrayItem[21].active);
-        }
-
-        static void Noticed(string text)
-        {
-            Until(() => Array.Exists(chatclass.dNotice, n => n.active && n.str.Contains(text)));
         }
 
         static void SetMix(int rate, long money)
@@ -177,7 +165,7 @@ namespace Game.Tests
             lock (Server.State)
             {
                 Server.State.Mixes.Find(m => m.Id == 0).Rate = rate;
-                OnServer("Mixer1").Money = money;
+                CharacterSelectTests.OnServer("Mixer1").Money = money;
             }
         }
 
@@ -213,7 +201,7 @@ namespace Game.Tests
             Click(Ui + "golbin/xoay");
             Until(() => ItemsClass.myArrayItem[116].active && ItemsClass.myArrayItem[116].id == 2 && !ItemsClass.myArrayItem[117].active);
             Noticed("The mix succeeded");
-            lock (Server.State) Assert.True(OnServer("Mixer1").Money == 50000 && OnServer("Mixer1").Items.Count == 1);
+            lock (Server.State) Assert.True(CharacterSelectTests.OnServer("Mixer1").Money == 50000 && CharacterSelectTests.OnServer("Mixer1").Items.Count == 1);
         }
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Linq;
-using MuPlayer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,30 +28,15 @@ namespace Game.Tests
             Frames(2);
         }
 
-        static Character Avatar(string name)
-        {
-            return Array.Find(World.arr, a => a.obj != null && a.obj.tennv == name).obj;
-        }
-
         // Knight in the world, Wizard beside it on a raw connection; Wizard speaks, and Knight locks on
         // through the name tag that shows over a speaker.
         static WorldTests.RawClient Wizard()
         {
             WorldTests.EnterWorld();
-            WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard");
-            Button tag = null;
-            Until(() => Avatar("Wizard") != null);
-            byte[] hi = { 0, 0, 0, (byte)'h', (byte)'i' };
-            wizard.Send(204, hi);
-            Until(() => (tag = Config.PlayerUI.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == "Wizard")) != null);
-            tag.onClick.Invoke();
+            WorldTests.RawClient wizard = WorldTests.Wizard();
+            wizard.Say(0, "hi");
+            WorldTests.LockOn("Wizard");
             return wizard;
-        }
-
-        // A packet whose byte 4 is a kind and bytes 6-7 a player's index.
-        static void Send(WorldTests.RawClient raw, byte type, int kind, int ai)
-        {
-            raw.Send(type, (byte)kind, 0, (byte)(ai >> 8), (byte)ai);
         }
 
         static void Command(string button)
@@ -68,7 +51,7 @@ namespace Game.Tests
             using (WorldTests.RawClient wizard = Wizard())
             {
                 int me = Config._aIndex;
-                Send(wizard, 249, 2, me);
+                wizard.ToPlayer(249, 2, me);
                 Until(() => Popup() != null);
                 Assert.Equal(textGame.arrThongBao[62].msg + "\n<b>Wizard</b>\n" + textGame.arrThongBao[63].msg, Popup().Find("Text").GetComponent<Text>().text);
                 Answer("nutx1");
@@ -77,13 +60,13 @@ namespace Game.Tests
                 Command("party");
                 wizard.Until("p=\"reprty\" dt=\"1," + me + "\"");
                 lock (Server.State) Assert.Empty(Server.State.Parties);
-                Send(wizard, 248, 1, me);
+                wizard.ToPlayer(248, 1, me);
                 Until(() => Shown("newUIByVelvevel/otherUI/party/char2"));
                 Assert.Equal("Knight lv.400", Text("newUIByVelvevel/otherUI/party/char1/Text"));
                 Assert.Equal("Wizard lv.1", Text("newUIByVelvevel/otherUI/party/char2/Text"));
                 Assert.True(Shown("newUIByVelvevel/otherUI/party/char1/flag") && !Shown("newUIByVelvevel/otherUI/party/char2/flag"));
                 wizard.Until("p=\"lparty\" dt=\"" + me + ";");
-                Assert.True(Avatar("Wizard").ptClas != null && Avatar("Wizard").needshowparty);
+                Assert.True(WorldTests.Avatar("Wizard").ptClas != null && WorldTests.Avatar("Wizard").needshowparty);
 
                 GameServer.Character w;
                 lock (Server.State) (w = Server.State.FindCharacter("Wizard")).Hurt += 25;
@@ -94,7 +77,7 @@ namespace Game.Tests
                 Click("newUIByVelvevel/otherUI/party/char2/nutclose");
                 wizard.Until("p=\"dparty\"");
                 Until(() => !Shown("newUIByVelvevel/otherUI/party/char1"));
-                Assert.True(Avatar("Wizard").ptClas == null && !Avatar("Wizard").needshowparty);
+                Assert.True(WorldTests.Avatar("Wizard").ptClas == null && !WorldTests.Avatar("Wizard").needshowparty);
                 lock (Server.State) Assert.Empty(Server.State.Parties);
             }
         }
@@ -105,8 +88,8 @@ namespace Game.Tests
             using (WorldTests.RawClient wizard = Wizard())
             {
                 int me = Config._aIndex;
-                int ai = Avatar("Wizard").aIndex;
-                Send(wizard, 249, 10, me);
+                int ai = WorldTests.Avatar("Wizard").aIndex;
+                wizard.ToPlayer(249, 10, me);
                 Until(() => Popup() != null);
                 Assert.Equal(textGame.arrThongBao[65].msg + "\n<b>Wizard</b>\n" + textGame.arrThongBao[63].msg, Popup().Find("Text").GetComponent<Text>().text);
                 Answer("nutok");
@@ -138,7 +121,7 @@ namespace Game.Tests
             {
                 const string T = "newUIByVelvevel/trade/";
                 int me = Config._aIndex;
-                Send(wizard, 249, 0, me);
+                wizard.ToPlayer(249, 0, me);
                 Until(() => Popup() != null);
                 Assert.Equal(textGame.arrThongBao[66].msg + "\n<b>Wizard</b>\n" + textGame.arrThongBao[63].msg, Popup().Find("Text").GetComponent<Text>().text);
                 Answer("nutok");
@@ -154,7 +137,7 @@ namespace Game.Tests
                 wizard.Send(225, 0, 20, 0, 0, 0, 150);
                 Until(() => trade.itemsPlayerTrade1[0].active && trade.itemsPlayerTrade1[0].gr == 5);
                 // Typed in the field, the amount shows in its label, which nuttien reads.
-                Find(T + "trade2/tien").GetComponent<InputField>().text = "123456789";
+                Type(T + "trade2/tien", "123456789");
                 Find(T + "trade2/tien/Text").GetComponent<Text>().text = "123456789";
                 Click(T + "trade2/nuttien");
                 wizard.Until("p=\"zenTrade\" data=\"99999999\"");
@@ -172,7 +155,7 @@ namespace Game.Tests
 
                 Command("trade");
                 wizard.Until("p=\"reTrade\" dt=\"" + me + "\"");
-                Send(wizard, 199, 0, me);
+                wizard.ToPlayer(199, 0, me);
                 wizard.Until("p=\"strade\" data=\"Knight;400\" it=\"150 0,5,");
                 Until(() => Shown(T + "trade1"));
                 Click(T + "trade2/huy");

@@ -20,12 +20,21 @@ namespace Game.Tests
             ItemTests.Tip(to);
             ItemTests.Press(0, 0);
             Assert.True(Shown(Ui + "personShop/addzen"));
-            while (person.kieutien != 1)
+            Price(1, price, 2);
+        }
+
+        // In the price window, turns the currency round to this one (1 zen, 2 gold, 3 dCoins),
+        // types the price and presses OK; the frames pass after each press.
+        public static void Price(int currency, string price, int frames)
+        {
+            while (person.kieutien != currency)
             {
-                Click(Ui + "personShop/addzen/chontien");
+                Press(Ui + "personShop/addzen/chontien");
+                Frames(frames);
             }
-            Find(Ui + "personShop/addzen/tien").GetComponent<InputField>().text = price;
-            Click(Ui + "personShop/addzen/nutoke1");
+            Type(Ui + "personShop/addzen/tien", price);
+            Press(Ui + "personShop/addzen/nutoke1");
+            Frames(frames);
         }
 
         // Clicks a cell of the other player's shop: its tooltip opens (the tooltip's clock kept
@@ -58,14 +67,14 @@ namespace Game.Tests
                 Assert.True(Shown(Ui + "personShop/person1"));
                 Put(20, 84, "300");
                 Put(22, 86, "0");
-                Find(Ui + "personShop/person1/ten").GetComponent<InputField>().text = "Armour";
+                Type(Ui + "personShop/person1/ten", "Armour");
                 Click(Ui + "personShop/person1/open");
                 wizard.Until("p=\"upshop\" data=\"" + me + "||1||Armour\"");
                 Until(() => WorldTests.Me().myOp.cuahang == "Armour");
 
                 string record;
                 lock (Server.State) record = "84 " + Server.State.Fields(ItemTests.OnServer("Knight", 84)) + " 0;0;0;0;0;0 300;1 ";
-                wizard.Send(249, 1, 0, (byte)(me >> 8), (byte)me);
+                wizard.ToPlayer(249, 1, me);
                 wizard.Until("p=\"recvBb\" ai=\"" + me + "\" title=\"Armour\" it=\"" + record + "\"");
 
                 Click(Ui + "inventory/bg/shoperson");
@@ -90,15 +99,12 @@ namespace Game.Tests
             }
             ItemTests.Enter();
             int me = Config._aIndex;
-            using (WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard"))
+            using (WorldTests.RawClient wizard = WorldTests.Wizard())
             {
-                Until(() => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard"));
                 wizard.Send(203, Name("Helms"));
-                Button sign = null;
-                Until(() => (sign = Config.PlayerUI.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == "Wizard")) != null);
-                sign.onClick.Invoke();
+                WorldTests.LockOn("Wizard");
                 Click(Ui + "nutchat");
-                Find(Ui + "chatin/chattext").GetComponent<InputField>().text = "/buy";
+                Type(Ui + "chatin/chattext", "/buy");
                 Click(Ui + "chatin/send");
                 Until(() => Text(Ui + "personShop/person2/tenshop") == "Helms" && Shown(Ui + "personShop/person2"));
                 Assert.True(person.itemOtherPerson[0].active && person.itemOtherPerson[2].active);
@@ -116,7 +122,7 @@ namespace Game.Tests
 
                 Pick(2);
                 ItemTests.Press(0, 0);
-                Until(() => Array.Exists(chatclass.dNotice, n => n.active && n.str.Contains("Not enough to buy it: 400 needed")));
+                Noticed("Not enough to buy it: 400 needed");
                 lock (Server.State) Assert.True(ItemTests.OnServer("Wizard", 86) != null && Server.State.FindCharacter("Knight").Money == 200);
             }
         }

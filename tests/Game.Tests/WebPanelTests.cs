@@ -11,11 +11,6 @@ namespace Game.Tests
     {
         const string Ui = "newUIByVelvevel/";
 
-        static void Type(string path, string text)
-        {
-            Find(path).GetComponent<InputField>().text = text;
-        }
-
         [Fact]
         public void TheRankingListsACategoryInOrderPagesAndCloses()
         {
@@ -93,11 +88,7 @@ namespace Game.Tests
         [Fact]
         public void TheInGameResetResetsTheCharacterAndThenRefusesWithTheSitesMessage()
         {
-            lock (Server.State)
-            {
-                Server.State.CreateCharacter(Server.State.AddAccount("resetter", "reset123"), "Phoenix", 48).Level = 400;
-            }
-            WorldTests.EnterWorld("resetter", "reset123", "Phoenix");
+            WorldTests.EnterNew("Phoenix", 48, c => c.Level = 400);
             Click(Ui + "otherUI/reset");
             Until(() => Text(Ui + "reset/msg").StartsWith("Phoenix: level 400, 0 resets"));
             Assert.Equal("0 - 100\n", Text(Ui + "reset/resetdieukien/muclevel"));

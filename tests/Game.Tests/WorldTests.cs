@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -17,14 +18,82 @@ namespace Game.Tests
         public static void EnterWorld(string account = "test", string password = "test123", string name = "Knight")
         {
             LoginTests.ToCharacterSelect(account, password);
+            EnterGame(name, true);
+        }
+
+        // On character select, picks the named character and enters the game: until the world is
+        // there with the avatar built (and the map loaded, when map is set).
+        public static void EnterGame(string name, bool map = false)
+        {
             Click("chonnhanvat/nhanvat" + Array.FindIndex(Config.dSelect, s => s.active && s.name == name));
             Click("chonnhanvat/vaogame");
-            Until(() => Application.loadedLevelName == "MuWorld" && Config.dangLoadMap && Config.loadInfoDone && Me() != null);
+            Until(() => Application.loadedLevelName == "MuWorld" && (!map || Config.dangLoadMap) && Config.loadInfoDone && Me() != null);
+        }
+
+        public const string NewPassword = "new123";
+
+        // A new account (the name in lower case, NewPassword) whose one character of this class
+        // stands at the start; set changes it further. Logs it into the world and returns it.
+        public static GameServer.Character EnterNew(string name, int cls, Action<GameServer.Character> set = null)
+        {
+            GameServer.Character c;
+            lock (Server.State)
+            {
+                c = Server.State.CreateCharacter(Server.State.AddAccount(name.ToLower(), NewPassword), name, cls);
+                if (set != null)
+                {
+                    set(c);
+                }
+            }
+            EnterWorld(name.ToLower(), NewPassword, name);
+            return c;
         }
 
         public static Character Me()
         {
             return World.arr == null || Config._aIndex < 0 ? null : World.arr[Config._aIndex].obj;
+        }
+
+        public static Character Avatar(string name)
+        {
+            return Array.Find(World.arr, a => a.obj != null && a.obj.tennv == name).obj;
+        }
+
+        // Wizard (test2) on a raw client beside me, its avatar shown; when told is given, after
+        // Wizard is told of that player first.
+        public static RawClient Wizard(string told = null)
+        {
+            RawClient wizard = new RawClient("test2", "test456", "Wizard");
+            try
+            {
+                if (told != null)
+                {
+                    wizard.Until("p=\"7\" dt=\"" + told + ";");
+                }
+                Until(() => Avatar("Wizard") != null);
+            }
+            catch
+            {
+                wizard.Dispose();
+                throw;
+            }
+            return wizard;
+        }
+
+        // Locks on the player through its name tag, the button named after it over its avatar.
+        public static void LockOn(string name)
+        {
+            Button tag = null;
+            Until(() => (tag = Config.PlayerUI.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == name)) != null);
+            tag.onClick.Invoke();
+        }
+
+        // The raw client's player says hi, and I lock on it through the name tag over the speaker.
+        public static void LockOnSpeaker(RawClient raw, Character other)
+        {
+            raw.Send(204, 0, 0, 0, (byte)'h', (byte)'i', 0, 0);
+            Until(() => other.textnameGO != null && other.textnameGO.activeInHierarchy);
+            other.textnameGO.GetComponent<Button>().onClick.Invoke();
         }
 
         // Holds the on-screen stick right of its centre, which walks one tile up and right a step
@@ -97,19 +166,16 @@ namespace Game.Tests
         public void PlayersOnOneMapSeeEachOtherAppearWalkAndLeave()
         {
             EnterWorld();
-            Func<bool> wizardShown = () => Array.Exists(World.arr, a => a.obj != null && a.obj.tennv == "Wizard");
-            using (RawClient wizard = new RawClient("test2", "test456", "Wizard"))
+            using (RawClient wizard = Wizard("Knight"))
             {
-                wizard.Until("p=\"7\" dt=\"Knight;");
-                Until(wizardShown);
-                Character other = Array.Find(World.arr, a => a.obj != null && a.obj.tennv == "Wizard").obj;
+                Character other = Avatar("Wizard");
                 wizard.Send(194, 0, 130, 0, 120);
                 Until(() => other.Coord.x == 130 && other.Coord.y == 120);
                 Stick(true);
                 wizard.Until("p=\"8\" to=\"" + Config._aIndex + ";");
                 Stick(false);
             }
-            Until(() => !wizardShown());
+            Until(() => Avatar("Wizard") == null);
             using (RawClient wizard = new RawClient("test2", "test456", "Wizard"))
             {
                 wizard.Until("p=\"7\" dt=\"Knight;");
@@ -198,6 +264,22 @@ namespace Game.Tests
                 Until("gt=\"3\"");
                 Send(4);
                 Send(226);
+            }
+
+            // The chat packet (204): channel, then the line; a whisper has the name first.
+            public void Say(int channel, string line, string to = "")
+            {
+                byte[] f = new byte[to == string.Empty ? 3 + Encoding.UTF8.GetByteCount(line) : 16 + Encoding.UTF8.GetByteCount(line)];
+                f[0] = (byte)channel;
+                Encoding.UTF8.GetBytes(to, 0, to.Length, f, 3);
+                Encoding.UTF8.GetBytes(line, 0, line.Length, f, to == string.Empty ? 3 : 16);
+                Send(204, f);
+            }
+
+            // A packet whose byte 4 is a kind and bytes 6-7 a player's index.
+            public void ToPlayer(byte type, int kind, int ai)
+            {
+                Send(type, (byte)kind, 0, (byte)(ai >> 8), (byte)ai);
             }
 
             public void Send(byte type, params byte[] fields)
