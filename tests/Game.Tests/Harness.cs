@@ -67,10 +67,11 @@ namespace Game.Tests
             return go;
         }
 
-        // Invokes the button's click, as Click does but with no frame after it.
+        // Taps the shown object through the host's input, as Click does but with no frame after it.
         public static void Press(string path)
         {
-            Find(path).GetComponent<Button>().onClick.Invoke();
+            Find(path);
+            Program.Do("click " + path);
         }
 
         public static void Press(Transform t)
@@ -86,7 +87,25 @@ namespace Game.Tests
 
         public static void Type(string path, string text)
         {
-            Find(path).GetComponent<InputField>().text = text;
+            Find(path);
+            Program.Do("type " + path + " " + text);
+        }
+
+        // What the host's "show PATH" prints: the shown texts under the path, one a line.
+        public static string Show(string path)
+        {
+            TextWriter console = Console.Out;
+            StringWriter shown = new StringWriter();
+            Console.SetOut(shown);
+            try
+            {
+                Program.Do("show " + path);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return shown.ToString();
         }
 
         public static string Text(string path)

@@ -109,7 +109,7 @@ namespace Game.Tests
                 Assert.True(ItemsClass.myArrayItem[45].active && !ItemsClass.myArrayItem[20].active);
 
                 Cell(45);
-                Cell(0);
+                Harness.Press("newUIByVelvevel/inventory/equit/equit-20\\/60");
                 Until(() => OnServer("Knight", 0) != null);
                 Assert.True(ItemsClass.myArrayItem[0].active && !ItemsClass.myArrayItem[45].active);
                 Assert.Equal(1, WorldTests.Me().ivkphai.active);

@@ -72,6 +72,9 @@ namespace Game.Tests
                 List<string> urls = OpenedUrls();
                 Until(() => Shown("laucher/nutupdate"));
                 Assert.StartsWith("Version 9.0.0 is out", Text("laucher/Text"));
+                Program.Do("click laucher/Button");
+                Frames(30);
+                Assert.Equal("laucher", Application.loadedLevelName);
                 Click("laucher/nutupdate");
                 Assert.Equal(new[] { web.Site + "/download.php?os=1" }, urls);
 

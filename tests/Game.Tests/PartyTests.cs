@@ -138,7 +138,6 @@ namespace Game.Tests
                 Until(() => trade.itemsPlayerTrade1[0].active && trade.itemsPlayerTrade1[0].gr == 5);
                 // Typed in the field, the amount shows in its label, which nuttien reads.
                 Type(T + "trade2/tien", "123456789");
-                Find(T + "trade2/tien/Text").GetComponent<Text>().text = "123456789";
                 Click(T + "trade2/nuttien");
                 wizard.Until("p=\"zenTrade\" data=\"99999999\"");
                 wizard.Send(196, 0, 0, 1, 244, 0, 0);

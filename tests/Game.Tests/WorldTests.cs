@@ -96,21 +96,11 @@ namespace Game.Tests
             other.textnameGO.GetComponent<Button>().onClick.Invoke();
         }
 
-        // Holds the on-screen stick right of its centre, which walks one tile up and right a step
-        // (the camera looks along the diagonal), or lets it go.
+        // Holds the on-screen stick right of its centre through the host's input, which walks one
+        // tile up and right a step (the camera looks along the diagonal), or lets it go.
         public static void Stick(bool held)
         {
-            joystick stick = Find("newUIByVelvevel/otherUI/joystick").GetComponent<joystick>();
-            PointerEventData ped = new PointerEventData(null) { position = new Vector2(100, 50) };
-            if (held)
-            {
-                stick.OnPointerDown(ped);
-                stick.OnDrag(ped);
-            }
-            else
-            {
-                stick.OnPointerUp(ped);
-            }
+            Program.Do(held ? "hold newUIByVelvevel/otherUI/joystick 100 50" : "release newUIByVelvevel/otherUI/joystick");
         }
 
         [Fact]
@@ -159,6 +149,7 @@ namespace Game.Tests
             Frames(60);
             Stick(false);
             Assert.True(Me().Coord.x == x + 2 && Me().Coord.y == y + 2);
+            Assert.Contains("newUIByVelvevel/minimap/infomap: Lorencia(" + (x + 2) + ":" + (y + 2) + ")", Show("newUIByVelvevel/minimap"));
             Until(() => { lock (Server.State) return Server.State.FindCharacter("Knight").X == x + 2 && Server.State.FindCharacter("Knight").Y == y + 2; });
         }
 

@@ -110,7 +110,18 @@ namespace UnityEngine.UI
     {
         string m_text = string.Empty;
 
-        public string text { get { return m_text; } set { m_text = value ?? string.Empty; } }
+        public Text textComponent;
+
+        public string text
+        {
+            get { return m_text; }
+            set
+            {
+                m_text = value ?? string.Empty;
+                if ((object)textComponent == null && gameObject.authored) textComponent = transform.Find("Text").GetComponent<Text>();
+                if ((object)textComponent != null) textComponent.text = m_text;
+            }
+        }
     }
 
     public class CanvasScaler : MonoBehaviour
