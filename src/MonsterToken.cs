@@ -649,6 +649,7 @@ public class MonsterToken : WorldScene
         tenmonster = Config.velvevelMonsterClass.arMon[idmon].name;
         myCord = dcoord;
         textnameObj = lorvotro.createImage(Config.myNewUI.transform.Find("MonsterUI"), 0, -20, 100, 20, myOp.sidMon, "000000", 0.5f, tenmonster, mymausaczz, 12);
+        textnameObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => gamerClass.xulyPlayer(myOp.sidMon));
         if (myOp.type != 3)
         {
             lorvotro.createHpBarMonster(textnameObj.transform, 100, Config.HpBarMonster.x, Config.HpBarMonster.y);

@@ -87,7 +87,7 @@ public class chonnhanvat : Scene {
 			nutnhanvat [i].SetActive (Config.dSelect [i].active);
 			nutnhanvat [i].transform.Find ("Text").GetComponent<Text> ().text = Config.dSelect [i].name + "\nLv." + Config.dSelect [i].level;
 			if (Config.chonnhanvatar [i] != null) {
-				Destroy (Config.chonnhanvatar [i].gameObject);
+				Config.chonnhanvatar [i].dieMe ();
 				Config.chonnhanvatar [i] = null;
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -100,6 +101,37 @@ namespace Game.Tests
             Until(() => !Shown("chonnhanvat/nhanvat1") && !Shown("chonnhanvat/nutquanlynhanvat"));
             Assert.True(Shown("chonnhanvat/nhanvat0"));
             Assert.Null(OnServer(name));
+        }
+
+        static int Tags(string name)
+        {
+            return Find("chonnhanvat").GetComponentsInChildren<Text>().Count(t => t.text.Contains(">" + name + "<"));
+        }
+
+        [Fact]
+        public void EachShownCharacterHasOneNameTag()
+        {
+            string account = NewAccount(1, 1);
+            LoginTests.ToCharacterSelect(account, Password(account));
+            string kept = Config.dSelect[0].name;
+            string gone = Config.dSelect[1].name;
+            Until(() => Tags(kept) == 1 && Tags(gone) == 1);
+            Pick(1);
+            Click("chonnhanvat/nutquanlynhanvat/xoanhanvat");
+            Until(() => !Shown("chonnhanvat/nhanvat1") && Config.buildList == 0);
+            Frames(5);
+            Assert.Equal(0, Tags(gone));
+            string made = NewName();
+            Create(made, 1);
+            Until(() => Shown("chonnhanvat/nhanvat1") && Tags(made) == 1);
+            Assert.Equal(1, Tags(kept));
+            WorldTests.EnterGame(kept);
+            Click("newUIByVelvevel/otherUI/esc");
+            Click("newUIByVelvevel/config/mainmenu/doinv");
+            Until(() => Application.loadedLevelName == "chonnhanvat" && Tags(kept) > 0 && Tags(made) > 0);
+            Frames(5);
+            Assert.Equal(1, Tags(kept));
+            Assert.Equal(1, Tags(made));
         }
 
         [Fact]

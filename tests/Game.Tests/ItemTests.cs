@@ -80,12 +80,11 @@ namespace Game.Tests
             Frames(25);
         }
 
-        // Opens the NPC as the game's click on a monster does (gamerClass.xulyPlayer, which no
-        // input of the scripts calls).
+        // Opens the NPC with a click on its name label, once the NPC is there.
         public static void Talk(int sid)
         {
             Until(() => Config.velvevelMonsterClass.velvevelMonster[sid].obj != null);
-            gamerClass.xulyPlayer(sid);
+            Click("newUIByVelvevel/MonsterUI/image" + sid);
         }
 
         [Fact]
