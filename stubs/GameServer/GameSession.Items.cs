@@ -3,9 +3,9 @@
 // and `24` when a worn item changes), the check before wearing (167: `retsdvk`), an NPC (207:
 // `shop` or `wh`), buying (252: `addItems`), selling (32: `bdo` to confirm, `xoaItems`), repairing
 // (24: `doben`), a jewel (222: `updateItems`), a potion drunk (250: `61`, `updateItems` or
-// `xoaItems`), closing the warehouse (179) and picking up a drop (236: `dit`, `addItems`); a
-// monster killed drops an item or zen (`idr`). Money goes in `cup`, refusals in a notice (`chat`
-// type 1).
+// `xoaItems`), a scroll read (250: `hskillEff`, `lSkill`, `xoaItems`), closing the warehouse (179)
+// and picking up a drop (236: `dit`, `addItems`); a monster killed drops an item or zen (`idr`).
+// Money goes in `cup`, refusals in a notice (`chat` type 1).
 using System.Collections.Generic;
 
 namespace GameServer
@@ -212,6 +212,11 @@ namespace GameServer
         private void UseItem(int pos)
         {
             Item it = Held(pos);
+            if (it != null && state.KindOf(it).Slot < 0 && state.KindOf(it).Skill > 0)
+            {
+                Learn(pos, it, state.KindOf(it).Skill);
+                return;
+            }
             if (it == null || it.Gr != 14 || (it.Id != 1 && it.Id != 2))
             {
                 return;
@@ -225,6 +230,18 @@ namespace GameServer
                 Character.Spent = 0;
             }
             Send(LifeElement(), TakeOne(pos, it));
+        }
+
+        // An item that is not worn and names a skill (a scroll) teaches it at level 1, once.
+        private void Learn(int pos, Item it, int skill)
+        {
+            if (State.FindSkill(Character, skill) != null)
+            {
+                Notice("That skill is already learned");
+                return;
+            }
+            Character.Skills = (Character.Skills + "," + skill + " 1 -1 20 30 30 1 0 3 4").TrimStart(',');
+            Send(GamePacket.Element("hskillEff", "d", AIndex + " " + skill), GamePacket.Element("lSkill", "dt", Character.Skills), TakeOne(pos, it));
         }
 
         // One of a stack (its level counts it) is used up: what the client is told.

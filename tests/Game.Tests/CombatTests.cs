@@ -127,8 +127,16 @@ namespace Game.Tests
             // Fire Slash lands up to about two tiles off the spider it aims at: range 3 reaches it.
             SpiderAtHome(true);
             Config.lockPlayer = -1;
-            EnterAs("Hunter5", 16, 144, 122, c => c.Skills = "56 1 -1 20 30 30 1 0 3 4");
-            Until(() => Config.velvevelSkillClass.dListSkill[0].active);
+            EnterAs("Hunter5", 16, 144, 122, c => { c.Items[20] = new GameServer.Item { Gr = 15 }; c.Items[21] = new GameServer.Item { Gr = 15 }; });
+            Click("newUIByVelvevel/otherUI/invenbutton");
+            Until(() => ItemsClass.myArrayItem[21].active);
+            ItemTests.Tip(20);
+            ItemTests.Press(0, 0);
+            Until(() => NpcTests.Chatted("Add Skill [Fire Slash]") && Config.velvevelSkillClass.dListSkill[0].active && !ItemsClass.myArrayItem[20].active);
+            ItemTests.Tip(21);
+            ItemTests.Press(0, 0);
+            Noticed("That skill is already learned");
+            Assert.True(ItemsClass.myArrayItem[21].active);
             GameObject icon = Config.velvevelSkillClass.dListSkill[0].icon;
             Assert.Equal("Fire Slash Lv.1", icon.transform.Find("sName").GetComponent<Text>().text);
             icon.GetComponent<Button>().onClick.Invoke();

@@ -37,7 +37,7 @@ namespace Game.Tests
             ItemTests.Talk(sid);
         }
 
-        static bool Chatted(string text)
+        public static bool Chatted(string text)
         {
             return chatclass.myChatTextArr != null && Array.Exists(chatclass.myChatTextArr, l => l.str == text);
         }
