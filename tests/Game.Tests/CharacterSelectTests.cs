@@ -105,7 +105,7 @@ namespace Game.Tests
 
         static int Tags(string name)
         {
-            return Find("chonnhanvat").GetComponentsInChildren<Text>().Count(t => t.text.Contains(">" + name + "<"));
+            return Show("chonnhanvat").Split('\n').Count(line => line.Contains(">" + name + "<"));
         }
 
         [Fact]
