@@ -4,8 +4,8 @@
 // attack it (`90` to the onlookers, `92` with the damage to the one hit), or come back after dying.
 // Attacks the client reports (169 starts a normal attack, 175 lands one or casts a skill, 173 a
 // skill's hit on a monster) answer `93`, `mdie`, `exp` and `xplv`; 221 a hit on a player in PK mode;
-// 246 puts a skill on a hotkey. A character at no life dies (`10`) and is reborn at the start
-// (`13`, then `5`).
+// 246 puts a skill on a hotkey. Worn items wear down in a fight (`doben`). A character at no life
+// dies (`10`) and is reborn at the start (`13`, then `5`).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -127,7 +127,22 @@ namespace GameServer
             int damage = State.Damage(m);
             Character.Hurt = Math.Min(Character.Life, Character.Hurt + damage);
             Send(GamePacket.Element("92", "dt", m.Sid + " " + AIndex + " " + damage + " " + (Character.Life - Character.Hurt) + " 0 0"));
+            Wear(false);
             DieAtNoLife();
+        }
+
+        // Now and then a worn weapon (slots 0-1, groups 0-5) loses durability as it hits, the armour
+        // (the other slots below 7) as it is hit (`doben`: slot, durability, most).
+        private void Wear(bool weapon)
+        {
+            foreach (KeyValuePair<int, Item> o in Character.Items)
+            {
+                if (o.Key < 7 && (o.Key < 2 && o.Value.Gr < 6) == weapon && o.Value.Durability > 0 && random.Next(3) == 0)
+                {
+                    o.Value.Durability--;
+                    Send(GamePacket.Element("doben", "d", o.Key + " " + o.Value.Durability + " " + o.Value.MaxDurability));
+                }
+            }
         }
 
         private void DieAtNoLife()
@@ -258,6 +273,7 @@ namespace GameServer
         // details, skill, sleep.
         private void Hit(Monster m, int damage, int skill)
         {
+            Wear(true);
             m.Life = Math.Max(0, m.Life - damage);
             List<GameSession> onlookers = Onlookers(m);
             string hit = GamePacket.Element("93", "dt", m.Sid + " " + m.MaxLife + " " + m.Life + " " + damage + " " + AIndex + " " + (m.Life == 0 ? 1 : 0) + " 0 0 0 0 0 0 " + skill + " 0");
@@ -280,8 +296,14 @@ namespace GameServer
             Send(GamePacket.Element("exp", "data", Character.Exp + " " + 50L * m.Level));
             if (up)
             {
-                Send(GamePacket.Element("xplv", "dt", Character.Exp + " " + state.NextExp(Character) + " " + Character.Level + " " + Character.Points + " " + Character.Reset + " " + Character.Relife, "aIndex", AIndex));
+                Send(LevelElement());
             }
+        }
+
+        // gamerClass.showExpLevelPoint: dt is exp, next exp, level, points, resets, relifes.
+        public string LevelElement()
+        {
+            return GamePacket.Element("xplv", "dt", Character.Exp + " " + state.NextExp(Character) + " " + Character.Level + " " + Character.Points + " " + Character.Reset + " " + Character.Relife, "aIndex", AIndex);
         }
     }
 }

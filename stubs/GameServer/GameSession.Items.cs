@@ -16,7 +16,7 @@ namespace GameServer
 
         private void SendItems()
         {
-            List<string> e = new List<string> { GamePacket.Element("mit", "a", AIndex, "d", state.Records(Character, 0, 84)), SetsElement(), LifeElement() };
+            List<string> e = new List<string> { GamePacket.Element("mit", "a", AIndex, "d", state.Records(Character, 0, 250)), SetsElement(), LifeElement() };
             foreach (Npc n in state.Npcs)
             {
                 if (n.Map == Character.Map)

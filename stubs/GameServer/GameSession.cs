@@ -155,7 +155,7 @@ namespace GameServer
                 Send(GamePacket.Element("ppii", "td", GamePacket.Short(p, 6)));
                 break;
             case 5:
-                MoveToGate(p[4]);
+                MoveToGate(p[4], true);
                 break;
             case 204:
                 Chat(p);
@@ -393,6 +393,13 @@ namespace GameServer
                 Send(GamePacket.Element("noticnv", "dt", why));
                 return;
             }
+            // The event maps are not entered directly: one who left the game on one is at the start.
+            if (state.CastleOf(c.Map) != null)
+            {
+                c.Map = state.Start.Map;
+                c.X = state.Start.X;
+                c.Y = state.Start.Y;
+            }
             Character = c;
             AIndex = ai;
             Shown = false;
@@ -516,10 +523,11 @@ namespace GameServer
             }
         }
 
-        private void MoveToGate(int gate)
+        // The map window's trip (paid) costs data/move.xml's fee for the gate; an NPC's takes its own.
+        private void MoveToGate(int gate, bool paid = false)
         {
             Gate g = state.FindGate(gate);
-            if (Character == null || g == null)
+            if (Character == null || g == null || paid && Character.Money < g.Fee)
             {
                 return;
             }
@@ -528,7 +536,8 @@ namespace GameServer
             Character.Map = g.Map;
             Character.X = g.X;
             Character.Y = g.Y;
-            Send(GamePacket.Element("5", "dt", g.Map + " " + g.X + " " + g.Y));
+            Character.Money -= paid ? g.Fee : 0;
+            Send(GamePacket.Element("5", "dt", g.Map + " " + g.X + " " + g.Y), MoneyElement());
         }
 
         // chonnhanvat.addPlayer: dt is slot;name;level;class;pk;cid;guild level;guild, it the items.

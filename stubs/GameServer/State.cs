@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 
 namespace GameServer
 {
@@ -50,6 +51,8 @@ namespace GameServer
         public int Map;
         public int X;
         public int Y;
+        // data/move.xml's money for the gate: the map window's price.
+        public long Fee;
     }
 
     public class ResetTier
@@ -75,6 +78,8 @@ namespace GameServer
         public List<Account> Accounts = new List<Account>();
         public List<Gate> Gates = new List<Gate>();
         public List<ResetTier> ResetTiers = new List<ResetTier>();
+        // The web site's lines (site, zone, game), which WebSite.Start reads.
+        public List<string> SiteLines = new List<string>();
         private int nextCid = 1;
 
         public State()
@@ -120,7 +125,7 @@ namespace GameServer
                     Start = new Gate { Map = int.Parse(w[1]), X = int.Parse(w[2]), Y = int.Parse(w[3]) };
                     break;
                 case "gate":
-                    Gates.Add(new Gate { Id = int.Parse(w[1]), Map = int.Parse(w[2]), X = int.Parse(w[3]), Y = int.Parse(w[4]) });
+                    Gates.Add(new Gate { Id = int.Parse(w[1]), Map = int.Parse(w[2]), X = int.Parse(w[3]), Y = int.Parse(w[4]), Fee = MoveFee(int.Parse(w[1])) });
                     break;
                 case "reset":
                     ResetTiers.Add(new ResetTier { From = int.Parse(w[1]), To = int.Parse(w[2]), Level = int.Parse(w[3]), Zen = long.Parse(w[4]), Points = int.Parse(w[5]) });
@@ -142,6 +147,9 @@ namespace GameServer
                     break;
                 case "offer":
                     AddOfferLine(w);
+                    break;
+                case "site": case "zone": case "game":
+                    SiteLines.Add(line.Trim());
                     break;
                 case "account":
                     AddAccount(w[1], w[2]);
@@ -240,6 +248,14 @@ namespace GameServer
             Character c = new Character { Cid = nextCid++, Slot = slot, Name = name, Class = cls, Map = Start.Map, X = Start.X, Y = Start.Y };
             a.Characters.Add(c);
             return c;
+        }
+
+        private static long MoveFee(int gate)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(AppContext.BaseDirectory, "data", "move.xml"));
+            XmlElement e = (XmlElement)doc.SelectSingleNode("//move[@gate='" + gate + "']");
+            return e == null ? 0 : long.Parse(e.GetAttribute("money"));
         }
 
         public Gate FindGate(int id)

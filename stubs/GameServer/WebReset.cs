@@ -1,5 +1,6 @@
 // Stand-in for the game's web site: the reset page (Config.linkreset), which shows a character's reset rule
-// (?loadinfo) and resets it (?cmd=reset) from the character's state in the game server stand-in.
+// (?loadinfo) and resets it (?cmd=reset) from the character's state in the game server stand-in; the
+// character's game session, if it plays, tells the client the new level and points (`xplv`).
 using System.Collections.Generic;
 
 namespace GameServer
@@ -10,10 +11,11 @@ namespace GameServer
         public const int NormalReset = 1;
 
         public State State;
+        public GameTcp Tcp;
 
         public static void Start(WebSite site)
         {
-            WebReset reset = new WebReset { State = site.Server.State };
+            WebReset reset = new WebReset { State = site.Server.State, Tcp = site.Server.Tcp };
             site.Http.Routes["/reset.php"] = reset.Page;
         }
 
@@ -46,6 +48,8 @@ namespace GameServer
             if (c.Level < t.Level) return "Level " + t.Level + " is needed to reset, " + c.Name + " is level " + c.Level;
             if (c.Money < t.Zen) return t.Zen + " zen is needed to reset";
             State.DoReset(c, t);
+            GameSession s = Tcp.Playing(c);
+            if (s != null) s.Send(s.LevelElement());
             return c.Name + " is reset: " + c.Reset + " resets, level 1, " + t.Points + " points more";
         }
     }

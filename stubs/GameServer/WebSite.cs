@@ -64,8 +64,7 @@ namespace GameServer
         {
             WebSite site = new WebSite();
             site.Server = server;
-            site.Zones.Add(new WebZone { Id = 0, Name = "Main", Icon = site.Site + "/img/logo.png" });
-            site.Zones[0].Games.Add(site.NewGame("Test Server", "The test server on this machine."));
+            foreach (string line in server.State.SiteLines) site.Set(line.Split(new char[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries));
             site.News.Add(new WebNews { Id = 1, Title = "Welcome", Text = "Welcome to the test server." });
             site.News.Add(new WebNews { Id = 2, Title = "Maintenance times", Text = "The server restarts at 4:00 each day." });
             site.News.Add(new WebNews { Id = 3, Title = "New event", Text = "A new event opens every two hours." });
@@ -83,6 +82,19 @@ namespace GameServer
             site.Http.Start();
             server.WebPort = site.Http.Port;
             return site;
+        }
+
+        // site version V | site maintenance TEXT | site offline | site device-check 0|1 | site ipv6 0|1 |
+        // zone NAME, then its games: game NAME TEXT.
+        void Set(string[] w)
+        {
+            if (w[0] == "zone") Zones.Add(new WebZone { Id = Zones.Count, Name = w[1], Icon = Site + "/img/logo.png" });
+            else if (w[0] == "game") Zones[Zones.Count - 1].Games.Add(NewGame(w[1], w.Length > 2 ? w[2] : string.Empty));
+            else if (w[1] == "version") Version = w[2];
+            else if (w[1] == "maintenance") Maintenance = w[2];
+            else if (w[1] == "offline") Offline = true;
+            else if (w[1] == "device-check") DeviceCheck = int.Parse(w[2]);
+            else if (w[1] == "ipv6") Ipv6 = int.Parse(w[2]);
         }
 
         public WebGame NewGame(string title, string info)

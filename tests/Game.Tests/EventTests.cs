@@ -78,5 +78,12 @@ namespace Game.Tests
             Assert.False(Shown("World/mapchaos"));
             Assert.True(WorldTests.Me().agentagent == null);
         }
+
+        [Fact]
+        public void ACharacterThatQuitInChaosCastleEntersAtTheStart()
+        {
+            WorldTests.EnterNew("Quitter", 16, c => c.Map = 30);
+            Assert.True(Config.myMapId == 0 && WorldTests.Me().Coord.x == 134 && WorldTests.Me().Coord.y == 127);
+        }
     }
 }

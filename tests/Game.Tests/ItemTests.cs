@@ -193,6 +193,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AReceivedTradeItemIsInTheTradeCellsOnTheNextEntryAndMovesToTheBag()
+        {
+            Have("Knight", 0, 150, 5, 0, 0, "");
+            Enter();
+            Until(() => ItemsClass.myArrayItem[150].active && ItemsClass.myArrayItem[150].gr == 5);
+            Cell(150);
+            Cell(30);
+            Until(() => OnServer("Knight", 30) != null && OnServer("Knight", 150) == null);
+        }
+
+        [Fact]
         public void DropsOfKilledMonstersArePickedUpIntoTheBagUnlessItIsFull()
         {
             object[] helms = new object[80];

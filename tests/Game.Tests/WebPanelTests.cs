@@ -95,6 +95,7 @@ namespace Game.Tests
             Assert.Equal("Normal reset", Text(Ui + "reset/loaireset/Text"));
             Click(Ui + "reset/reset");
             Until(() => Shown(Ui + "reset/reset") && Text(Ui + "reset/msg").StartsWith("Phoenix is reset"));
+            Until(() => Text(Ui + "characterinfo/text/rsrllevel") == "1 / 1 / 0" && Text(Ui + "characterinfo/text/point") == "500");
             lock (Server.State)
             {
                 Assert.Equal(1, Server.State.FindCharacter("Phoenix").Level);
