@@ -80,6 +80,8 @@ namespace GameServer
         public List<ResetTier> ResetTiers = new List<ResetTier>();
         // The web site's lines (site, zone, game), which WebSite.Start reads.
         public List<string> SiteLines = new List<string>();
+        // data/move.xml, read once for the gates' fees.
+        private XmlDocument moves;
         private int nextCid = 1;
 
         public State()
@@ -250,11 +252,14 @@ namespace GameServer
             return c;
         }
 
-        private static long MoveFee(int gate)
+        private long MoveFee(int gate)
         {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(Path.Combine(AppContext.BaseDirectory, "data", "move.xml"));
-            XmlElement e = (XmlElement)doc.SelectSingleNode("//move[@gate='" + gate + "']");
+            if (moves == null)
+            {
+                moves = new XmlDocument();
+                moves.Load(Path.Combine(AppContext.BaseDirectory, "data", "move.xml"));
+            }
+            XmlElement e = (XmlElement)moves.SelectSingleNode("//move[@gate='" + gate + "']");
             return e == null ? 0 : long.Parse(e.GetAttribute("money"));
         }
 
