@@ -135,6 +135,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WornItemsAreBuiltAtTheFirstSelectAfterAStart()
+        {
+            string account = NewAccount(50);
+            lock (Harness.Server.State)
+            {
+                Character c = Harness.Server.State.FindAccount(account).Characters[0];
+                c.Items[0] = new Item { Gr = 0, Id = 1 };
+                c.Items[3] = new Item { Gr = 8, Id = 0 };
+            }
+            LoginTests.ToCharacterSelect(account, Password(account));
+            Until(() => Config.chonnhanvatar[0] != null && Config.chonnhanvatar[0]._armor_item != null);
+            Assert.Equal(1, Config.chonnhanvatar[0].ivkphai.active);
+        }
+
+        [Fact]
         public void EnteringTheGameLoadsTheWorldOfTheCharactersMap()
         {
             string account = NewAccount(50);

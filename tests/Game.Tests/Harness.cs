@@ -40,8 +40,9 @@ namespace Game.Tests
             }
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", persistent);
             PlayerLoop.Reset();
-            // A new start has no notices and no locked target, whatever the game's statics kept.
+            // A new start has no notices, no locked target and no item catalogue, whatever the game's statics kept.
             Array.Clear(chatclass.dNotice, 0, chatclass.dNotice.Length);
+            Array.Clear(ItemsClass.itemAr, 0, ItemsClass.itemAr.Length);
             Config.lockPlayer = -1;
             Config.lockMonster = -1;
             PlayerLoop.LoadFirstScene("laucher");
