@@ -139,7 +139,7 @@ namespace Game.Tests
             Assert.True(ItemsClass.myArrayItem[21].active);
             GameObject icon = Config.velvevelSkillClass.dListSkill[0].icon;
             Assert.Equal("Fire Slash Lv.1", icon.transform.Find("sName").GetComponent<Text>().text);
-            icon.GetComponent<Button>().onClick.Invoke();
+            Press(icon.transform);
             Frames(2);
             Assert.True(Shown("newUIByVelvevel/panelSkills/shortcut"));
             Click("newUIByVelvevel/panelSkills/shortcut/phim2");

@@ -95,11 +95,10 @@ namespace Game.Tests
             lock (Server.State) sid = Server.State.Npcs.Find(n => n.Id == 243).Sid;
             ItemTests.Talk(sid);
             Until(() => Shown(Ui + "guildcreate/taoguild"));
-            InputField name = Find(Ui + "guildcreate/taoguild/tenguild").GetComponent<InputField>();
-            name.text = "Abc";
+            Type(Ui + "guildcreate/taoguild/tenguild", "Abc");
             Click(Ui + "guildcreate/taoguild/next");
             Assert.Equal(textGame.arrThongBao[417].msg, Text(Ui + "guildcreate/taoguild/error"));
-            name.text = taken.ToUpper();
+            Type(Ui + "guildcreate/taoguild/tenguild", taken.ToUpper());
             Click(Ui + "guildcreate/taoguild/next");
             Until(() => Shown(Ui + "guildcreate/thongtinguild") && Text(Ui + "guildcreate/thongtinguild/msg") == textGame.arrThongBao[138].msg);
 
@@ -112,7 +111,7 @@ namespace Game.Tests
             Press(cells[9]);
             Assert.Equal(guild.colorGuildPixel[4], cells[9].Find("color1").GetComponent<Image>().color);
             string made = "Guild" + me;
-            name.text = made;
+            Type(Ui + "guildcreate/taoguild/tenguild", made);
             Click(Ui + "guildcreate/taoguild/next");
             Until(() => Shown(Ui + "guildcreate/thongtinguild") && Text(Ui + "guildcreate/thongtinguild/msg") == textGame.arrThongBao[137].msg);
             Assert.Equal(made, myPlayerStruct._pObject.guild);

@@ -71,13 +71,18 @@ namespace Game.Tests
         // Taps the shown object through the host's input, as Click does but with no frame after it.
         public static void Press(string path)
         {
-            Find(path);
-            Program.Do("click " + path);
+            Host("click " + path);
         }
 
-        public static void Press(Transform t)
+        // Taps the object at the path that the host's "show" gives it.
+        public static void Press(Component c)
         {
-            t.GetComponent<Button>().onClick.Invoke();
+            Press(Program.PathOf(c.transform));
+        }
+
+        public static void Host(string line)
+        {
+            Assert.True(Program.Do(line), line + ": not found");
         }
 
         public static void Click(string path)
@@ -88,25 +93,30 @@ namespace Game.Tests
 
         public static void Type(string path, string text)
         {
-            Find(path);
-            Program.Do("type " + path + " " + text);
+            Host("type " + path + " " + text);
         }
 
         // What the host's "show PATH" prints: the shown texts under the path, one a line.
         public static string Show(string path)
         {
+            return Printed(() => Program.Do("show " + path));
+        }
+
+        // What the game and the host print to the console while the action runs.
+        public static string Printed(Action action)
+        {
             TextWriter console = Console.Out;
-            StringWriter shown = new StringWriter();
-            Console.SetOut(shown);
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
             try
             {
-                Program.Do("show " + path);
+                action();
             }
             finally
             {
                 Console.SetOut(console);
             }
-            return shown.ToString();
+            return printed.ToString();
         }
 
         public static string Text(string path)

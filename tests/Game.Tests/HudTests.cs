@@ -113,6 +113,8 @@ namespace Game.Tests
             Click("newUIByVelvevel/otherUI/cinfobutton");
             Assert.True(Shown("newUIByVelvevel/characterinfo"));
             Assert.Equal("10", Text("newUIByVelvevel/characterinfo/text/point"));
+            Type("newUIByVelvevel/characterinfo/nutbam/stradd", "four");
+            Assert.Contains("Exception: System.FormatException", Printed(() => Click("newUIByVelvevel/characterinfo/nutbam/congstr")));
             Type("newUIByVelvevel/characterinfo/nutbam/stradd", "4");
             Click("newUIByVelvevel/characterinfo/nutbam/congstr");
             Until(() => Text("newUIByVelvevel/characterinfo/text/strength") == "24 + (0)");

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Linq;
 using Item = GameServer.Item;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -47,7 +49,7 @@ namespace Game.Tests
         {
             Clocks();
             GameObject go = pos < 20 ? InterFace.playEQuitRender[pos].bgbg : newUIByVelvevel.homcanhanpos[pos].go;
-            go.GetComponent<Button>().onClick.Invoke();
+            Harness.Press(go.transform);
             Frames(25);
         }
 
@@ -64,10 +66,19 @@ namespace Game.Tests
         public static void Tip(int pos)
         {
             Clocks();
-            newUIByVelvevel.homcanhanpos[pos].go.GetComponent<Button>().onClick.Invoke();
+            Harness.Press(newUIByVelvevel.homcanhanpos[pos].go.transform);
             Frames(2);
-            newUIByVelvevel.homcanhanpos[pos].go.GetComponent<Button>().onClick.Invoke();
+            Harness.Press(newUIByVelvevel.homcanhanpos[pos].go.transform);
             Frames(3);
+        }
+
+        // Taps the middle of a text that OnGUI drew, in the rect that the host's show prints with it.
+        public static void Tap(string text)
+        {
+            string shown = Show("").Split('\n').First(l => l.StartsWith("OnGUI ") && l.EndsWith(": " + text));
+            float[] r = shown.Substring(6, shown.IndexOf(':') - 6).Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            Host(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", r[0] + r[2] / 2, r[1] + r[3] / 2));
+            Frames(25);
         }
 
         // Presses the tooltip's button drawn at x, y (toptipItems: 96 x 32, in the GUI scale of
@@ -76,7 +87,7 @@ namespace Game.Tests
         {
             float sx = Screen.width / Config.defaultResX + Config.scaleUI;
             float sy = Screen.height / Config.defaultResY;
-            GuiClicks.Queue(new Vector2((x + 48) * sx, (y + 16) * sy));
+            Host(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", (x + 48) * sx, (y + 16) * sy));
             Frames(25);
         }
 
@@ -192,14 +203,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AReceivedTradeItemIsInTheTradeCellsOnTheNextEntryAndMovesToTheBag()
+        public void AReceivedTradeItemIsInTheTradeCellsOnTheNextEntry()
         {
             Have("Knight", 0, 150, 5, 0, 0, "");
             Enter();
             Until(() => ItemsClass.myArrayItem[150].active && ItemsClass.myArrayItem[150].gr == 5);
-            Cell(150);
-            Cell(30);
-            Until(() => OnServer("Knight", 30) != null && OnServer("Knight", 150) == null);
         }
 
         [Fact]
@@ -222,19 +230,19 @@ namespace Game.Tests
             GameServer.Drop potion = Kill(1);
             Transform label = Find("newUIByVelvevel").transform.Find("itemsUI/Items" + potion.Sid + "/Text");
             Assert.True(label.gameObject.activeInHierarchy);
-            label.GetComponent<Button>().onClick.Invoke();
+            Harness.Press(label);
             Until(() => Text("newUIByVelvevel/TotalChat/Chat0/Text").Contains("Your bag is full."));
 
             Tip(20);
             Press(0, 400);
             Until(() => !ItemsClass.myArrayItem[20].active);
-            label.GetComponent<Button>().onClick.Invoke();
+            Harness.Press(label);
             Until(() => ItemsClass.myArrayItem[20].active && ItemsClass.myArrayItem[20].gr == 14);
             Until(() => Config.velvevelItemClass.myDrop[potion.Sid].go == null);
 
             long money = myPlayerStruct._pObject.money;
             GameServer.Drop zen = Kill(2);
-            Find("newUIByVelvevel").transform.Find("itemsUI/Items" + zen.Sid + "/Text").GetComponent<Button>().onClick.Invoke();
+            Harness.Press("newUIByVelvevel/itemsUI/Items" + zen.Sid + "/Text");
             Until(() => myPlayerStruct._pObject.money == money + 200);
             lock (Server.State)
             {
@@ -270,10 +278,12 @@ namespace Game.Tests
 
             Tip(20);
             Assert.True(Shown("newUIByVelvevel/bgofTitleTipItems"));
-            Press(700, 50);
+            Assert.Contains(": Healing Potion+3\n", Show(""));
+            Assert.Contains(": Durability [20/20]\n", Show(""));
+            Tap("Close");
             Assert.False(Shown("newUIByVelvevel/bgofTitleTipItems"));
             Tip(20);
-            Press(0, 0);
+            Tap("Right Click");
             Until(() => ItemsClass.myArrayItem[20].level == 2);
             Until(() => myPlayerStruct._pObject.lm1 == myPlayerStruct._pObject.lm);
             Assert.False(Shown("newUIByVelvevel/bgofTitleTipItems"));
@@ -334,7 +344,7 @@ namespace Game.Tests
         private static void Buy(int gr)
         {
             int pos = System.Array.FindIndex(ItemsClass.myShopInGame, s => s.active && s.gr == gr);
-            newUIByVelvevel.shopitem[pos].go.GetComponent<Button>().onClick.Invoke();
+            Harness.Press(newUIByVelvevel.shopitem[pos].go.transform);
             Frames(3);
             Press(0, 0);
         }

@@ -111,9 +111,7 @@ namespace Game.Tests
             ToPlayButton();
 
             Click("laucher/iconlang");
-            Transform list = Find("laucher/bglanguage/item").transform;
-            list.GetChild(list.childCount - 1).GetChild(1).GetComponent<Button>().onClick.Invoke();
-            Frames(2);
+            Click("laucher/bglanguage/item/New Game Object/iconlang(Clone)#2");
             Assert.False(Shown("laucher/bglanguage"));
             Assert.Equal("English", Text("laucher/iconlang/Text"));
             Assert.Equal("1", VersionFile()[1]);
@@ -253,10 +251,9 @@ namespace Game.Tests
                 Click("laucher/window");
                 Click("laucher/checkgialap/dienthoai");
                 Assert.True(Shown("laucher/checkgialap/gl"));
-                float mid = Screen.width / 2;
-                InputState.SetTouches(new Touch { position = new Vector2(mid - 100, 100) }, new Touch { position = new Vector2(mid + 100, 100) });
+                Host("touch 300 100 500 100");
                 Frames(2);
-                InputState.SetTouches(new Touch { position = new Vector2(mid - 300, 300) }, new Touch { position = new Vector2(mid + 300, 300) });
+                Host("touch 100 300 700 300");
                 Frames(2);
                 Assert.Equal(2, Config.isgialap);
                 Assert.False(Shown("laucher/checkgialap"));

@@ -136,12 +136,10 @@ namespace Game.Tests
             Assert.True(Shown(Ui + "otherUI/event") && Shown(Ui + "otherUI/support"));
             Assert.Equal(new Vector2(400, 80), Find(Ui + "banner").GetComponent<RectTransform>().sizeDelta);
             Texture first = Find(Ui + "banner").GetComponent<RawImage>().texture;
-            InputState.MousePosition = new Vector3(400, 240, 0);
-            Click(Ui + "banner");
+            Click(Ui + "banner 400 240");
             Until(() => Shown(Ui + "banner") && Find(Ui + "banner").GetComponent<RawImage>().texture != first);
             Click(Ui + "banner");
             Frames(60);
-            InputState.Reset();
             Assert.False(Shown(Ui + "banner"));
         }
 

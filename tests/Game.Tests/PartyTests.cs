@@ -24,7 +24,7 @@ namespace Game.Tests
 
         public static void Answer(string button)
         {
-            Popup().Find(button).GetComponent<Button>().onClick.Invoke();
+            Press(Popup().Find(button));
             Frames(2);
         }
 

@@ -42,7 +42,7 @@ namespace Game.Tests
         static void Pick(int i)
         {
             newUIByVelvevel.timeCheck = Math.Min(newUIByVelvevel.timeCheck, UnityEngine.Time.time - 1);
-            newUIByVelvevel.personitem[i].go.GetComponent<Button>().onClick.Invoke();
+            Press(newUIByVelvevel.personitem[i].go.transform);
             Frames(3);
         }
 

@@ -85,7 +85,7 @@ namespace Game.Tests
         {
             Button tag = null;
             Until(() => (tag = Config.PlayerUI.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == name)) != null);
-            tag.onClick.Invoke();
+            Press(tag);
         }
 
         // The raw client's player says hi, and I lock on it through the name tag over the speaker.
@@ -93,7 +93,7 @@ namespace Game.Tests
         {
             raw.Send(204, 0, 0, 0, (byte)'h', (byte)'i', 0, 0);
             Until(() => other.textnameGO != null && other.textnameGO.activeInHierarchy);
-            other.textnameGO.GetComponent<Button>().onClick.Invoke();
+            Press(other.textnameGO.transform);
         }
 
         // Holds the on-screen stick right of its centre through the host's input, which walks one

@@ -23,13 +23,13 @@ namespace UnityEngine
             set { defaultSkin = value; }
         }
 
-        public static bool Button(Rect position, string text) { return DoButton(position, null); }
-        public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(position, null); }
+        public static bool Button(Rect position, string text) { return DoButton(position, new GUIContent(text)); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(position, new GUIContent(text)); }
         public static bool Button(Rect position, Texture image, GUIStyle style) { return DoButton(position, null); }
         public static bool Button(Rect position, GUIContent content, GUIStyle style) { return DoButton(position, content); }
 
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Label(Rect position, string text) { GuiClicks.Draw(position, text); }
+        public static void Label(Rect position, string text, GUIStyle style) { GuiClicks.Draw(position, text); }
 
         public static void DrawTexture(Rect position, Texture image) { }
 
@@ -50,6 +50,7 @@ namespace UnityEngine
                 Vector3 mouse = Input.mousePosition;
                 if (Holds(position, new Vector2(mouse.x, Screen.height - mouse.y))) tooltip = content.tooltip;
             }
+            if (content != null) GuiClicks.Draw(position, content.text);
             return GuiClicks.Take(position);
         }
     }
@@ -122,6 +123,19 @@ namespace UnityEngine.StandIn
     public static class GuiClicks
     {
         private static readonly List<Vector2> queued = new List<Vector2>();
+        private static readonly List<KeyValuePair<Rect, string>> drawing = new List<KeyValuePair<Rect, string>>();
+        private static KeyValuePair<Rect, string>[] drawn = new KeyValuePair<Rect, string>[0];
+
+        // The texts that the last frame's OnGUI drew (labels and buttons), each with its screen rect.
+        public static KeyValuePair<Rect, string>[] Drawn { get { lock (queued) return drawn; } }
+
+        internal static void Draw(Rect position, string text)
+        {
+            if (string.IsNullOrEmpty(text)) return;
+            Vector3 min = GUI.matrix.MultiplyPoint(new Vector3(position.x, position.y, 0f));
+            Vector3 max = GUI.matrix.MultiplyPoint(new Vector3(position.xMax, position.yMax, 0f));
+            lock (queued) drawing.Add(new KeyValuePair<Rect, string>(new Rect(min.x, min.y, max.x - min.x, max.y - min.y), text));
+        }
 
         public static void Queue(Vector2 screenPoint) { lock (queued) queued.Add(screenPoint); }
 
@@ -145,7 +159,12 @@ namespace UnityEngine.StandIn
 
         public static void EndFrame()
         {
-            lock (queued) queued.Clear();
+            lock (queued)
+            {
+                queued.Clear();
+                drawn = drawing.ToArray();
+                drawing.Clear();
+            }
             GUI.tooltip = string.Empty;
         }
     }
