@@ -165,7 +165,7 @@ namespace GameServer
             long price = state.Value(it) / 3;
             if (how == 1)
             {
-                Send(GamePacket.Element("bdo", "d", "0;" + pos + ";" + state.KindOf(it).Name + " +" + it.Level + ": " + price + " zen"));
+                Send(GamePacket.Element("bdo", "d", "0;" + pos + ";" + price));
                 return;
             }
             Character.Items.Remove(pos);
@@ -232,9 +232,15 @@ namespace GameServer
             Send(LifeElement(), TakeOne(pos, it));
         }
 
-        // An item that is not worn and names a skill (a scroll) teaches it at level 1, once.
+        // An item that is not worn and names a skill (a scroll) teaches it at level 1, once, to a class
+        // that may use it.
         private void Learn(int pos, Item it, int skill)
         {
+            if (!State.MayUse(Character, it))
+            {
+                Notice("That scroll is not for your class");
+                return;
+            }
             if (State.FindSkill(Character, skill) != null)
             {
                 Notice("That skill is already learned");

@@ -216,6 +216,7 @@ namespace GameServer
             if (Character.Money < m.Fee)
             {
                 Notice("Not enough zen: " + m.Fee + " needed");
+                MixInfo(id);
                 return;
             }
             Character.Money -= m.Fee;

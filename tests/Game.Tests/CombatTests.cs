@@ -127,7 +127,7 @@ namespace Game.Tests
             // Fire Slash lands up to about two tiles off the spider it aims at: range 3 reaches it.
             SpiderAtHome(true);
             Config.lockPlayer = -1;
-            EnterAs("Hunter5", 16, 144, 122, c => { c.Items[20] = new GameServer.Item { Gr = 15 }; c.Items[21] = new GameServer.Item { Gr = 15 }; });
+            EnterAs("Hunter5", 16, 144, 122, c => { c.Items[20] = new GameServer.Item { Gr = 15 }; c.Items[21] = new GameServer.Item { Gr = 15 }; c.Items[22] = new GameServer.Item { Gr = 15, Classes = "1000000" }; });
             Click("newUIByVelvevel/otherUI/invenbutton");
             Until(() => ItemsClass.myArrayItem[21].active);
             ItemTests.Tip(20);
@@ -137,6 +137,10 @@ namespace Game.Tests
             ItemTests.Press(0, 0);
             Noticed("That skill is already learned");
             Assert.True(ItemsClass.myArrayItem[21].active);
+            ItemTests.Tip(22);
+            ItemTests.Press(0, 0);
+            Noticed("That scroll is not for your class");
+            Assert.True(ItemsClass.myArrayItem[22].active && ItemTests.OnServer("Hunter5", 22) != null);
             GameObject icon = Config.velvevelSkillClass.dListSkill[0].icon;
             Assert.Equal("Fire Slash Lv.1", icon.transform.Find("sName").GetComponent<Text>().text);
             icon.GetComponent<Button>().onClick.Invoke();

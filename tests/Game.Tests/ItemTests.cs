@@ -129,7 +129,7 @@ namespace Game.Tests
         [Fact]
         public void TheMerchantRepairsSellsAndBuysOnlyForTheZenThereIs()
         {
-            Have("Knight", 600, 20, 0, 0, 0, "0100000");
+            Have("Knight", 600, 20, 0, 0, 0, "0100000", 24, 7, 0, 5, "");
             lock (Server.State)
             {
                 Server.State.FindCharacter("Knight").Map = 0;
@@ -161,6 +161,13 @@ namespace Game.Tests
                 Assert.Equal(188, Server.State.FindCharacter("Knight").Money);
                 Assert.True(OnServer("Knight", 20) == null && OnServer("Knight", 21).Gr == 6);
             }
+
+            Tip(24);
+            Press(0, 400);
+            Until(() => PartyTests.Popup() != null);
+            Assert.Equal(textGame.arrThongBao[425].msg + "\n<color='#FFFFFF'>Leather Helm+5</color> [4800 zen]", PartyTests.Popup().Find("Text").GetComponent<Text>().text);
+            PartyTests.Answer("nutok");
+            Until(() => !ItemsClass.myArrayItem[24].active && myPlayerStruct._pObject.money == 4988);
         }
 
         [Fact]

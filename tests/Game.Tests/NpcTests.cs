@@ -186,7 +186,6 @@ namespace Game.Tests
             Noticed("Not enough zen: 100000 needed");
 
             SetMix(0, 250000);
-            TalkTo(238);
             Until(() => Shown(Ui + "golbin/xoay"));
             Click(Ui + "golbin/xoay");
             Noticed("The mix failed");
