@@ -285,8 +285,9 @@ namespace Game.Tests
 
             Tip(20);
             Assert.True(Shown("newUIByVelvevel/bgofTitleTipItems"));
-            Assert.Contains(": Healing Potion+3\n", Show(""));
-            Assert.Contains(": Durability [20/20]\n", Show(""));
+            string tip = Show("");
+            Assert.Contains(": Healing Potion+3\n", tip);
+            Assert.Contains(": Durability [20/20]\n", tip);
             Tap("Close");
             Assert.False(Shown("newUIByVelvevel/bgofTitleTipItems"));
             Tip(20);
