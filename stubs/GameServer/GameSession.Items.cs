@@ -3,9 +3,10 @@
 // and `24` when a worn item changes), the check before wearing (167: `retsdvk`), an NPC (207:
 // `shop` or `wh`), buying (252: `addItems`), selling (32: `bdo` to confirm, `xoaItems`), repairing
 // (24: `doben`), a jewel (222: `updateItems`), a potion drunk (250: `61`, `updateItems` or
-// `xoaItems`), a scroll read (250: `hskillEff`, `lSkill`, `xoaItems`), closing the warehouse (179)
-// and picking up a drop (236: `dit`, `addItems`); a monster killed drops an item or zen (`idr`).
-// Money goes in `cup`, refusals in a notice (`chat` type 1).
+// `xoaItems`), a scroll read (250: `hskillEff`, `lSkill`, `xoaItems`), an item taken off or worn by
+// Right Click (250: `mit`), closing the warehouse (179) and picking up a drop (236: `dit`,
+// `addItems`); a monster killed drops an item or zen (`idr`). Money goes in `cup`, refusals in a
+// notice (`chat` type 1).
 using System.Collections.Generic;
 
 namespace GameServer
@@ -16,7 +17,7 @@ namespace GameServer
 
         private void SendItems()
         {
-            List<string> e = new List<string> { GamePacket.Element("mit", "a", AIndex, "d", state.Records(Character, 0, 250)), SetsElement(), LifeElement() };
+            List<string> e = new List<string> { ItemsElement(), SetsElement(), LifeElement() };
             foreach (Npc n in state.Npcs)
             {
                 if (n.Map == Character.Map)
@@ -25,6 +26,11 @@ namespace GameServer
                 }
             }
             Send(e.ToArray());
+        }
+
+        private string ItemsElement()
+        {
+            return GamePacket.Element("mit", "a", AIndex, "d", state.Records(Character, 0, 250));
         }
 
         // The character's figures (`24`) with the sets it wears; as they count full life and mana, the
@@ -208,10 +214,23 @@ namespace GameServer
         }
     
 
-        // A life or mana potion (14:1, 14:2) fills life or mana; the stack loses one.
-        private void UseItem(int pos)
+        // Right Click (newUIByVelvevel.BamChuotPhaiVaoItems): a worn item goes to the bag cell the
+        // client found free (255 for none), one of the bag that is worn to its slot; the client is
+        // told as the others are (`11`: it takes its own worn item off by it) and gets its items
+        // again. A life or mana potion (14:1, 14:2) fills life or mana; the stack loses one.
+        private void UseItem(int pos, int free)
         {
             Item it = Held(pos);
+            if (it != null && pos < 84 && (pos < 20 ? free < 84 : state.KindOf(it).Slot >= 0))
+            {
+                int to = pos < 20 ? free : state.KindOf(it).Slot;
+                MoveItem(pos, to);
+                if (Held(to) == it)
+                {
+                    Send(ItemsElement(), GamePacket.Element("11", "aIndex", AIndex, "pos", System.Math.Min(pos, to), "type", pos < 20 ? 0 : 1, "data", state.Fields(it)));
+                }
+                return;
+            }
             if (it != null && state.KindOf(it).Slot < 0 && state.KindOf(it).Skill > 0)
             {
                 Learn(pos, it, state.KindOf(it).Skill);

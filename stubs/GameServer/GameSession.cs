@@ -208,7 +208,7 @@ namespace GameServer
                 PickUp(GamePacket.Short(p, 4), p[10]);
                 break;
             case 250:
-                UseItem(GamePacket.Short(p, 4));
+                UseItem(GamePacket.Short(p, 4), p[8]);
                 break;
             case 220:
                 DrinkPotion(p[4]);

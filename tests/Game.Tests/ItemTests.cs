@@ -48,9 +48,13 @@ namespace Game.Tests
         public static void Cell(int pos)
         {
             Clocks();
-            GameObject go = pos < 20 ? InterFace.playEQuitRender[pos].bgbg : newUIByVelvevel.homcanhanpos[pos].go;
-            Harness.Press(go.transform);
+            Harness.Press(Slot(pos));
             Frames(25);
+        }
+
+        private static Transform Slot(int pos)
+        {
+            return (pos < 20 ? InterFace.playEQuitRender[pos].bgbg : newUIByVelvevel.homcanhanpos[pos].go).transform;
         }
 
         private static void Clocks()
@@ -62,13 +66,13 @@ namespace Game.Tests
             }
         }
 
-        // Double-clicks an item of the bag: its tooltip opens.
+        // Double-clicks a worn item or one of the bag: its tooltip opens.
         public static void Tip(int pos)
         {
             Clocks();
-            Harness.Press(newUIByVelvevel.homcanhanpos[pos].go.transform);
+            Harness.Press(Slot(pos));
             Frames(2);
-            Harness.Press(newUIByVelvevel.homcanhanpos[pos].go.transform);
+            Harness.Press(Slot(pos));
             Frames(3);
         }
 
@@ -299,6 +303,25 @@ namespace Game.Tests
             {
                 Assert.Equal(2, OnServer("Knight", 20).Level);
             }
+        }
+
+        [Fact]
+        public void RightClickTakesOffTheWornSwordAndWearsItAgain()
+        {
+            Have("Knight", 0, 0, 0, 1, 0, "0100000");
+            Enter();
+            Click("newUIByVelvevel/otherUI/invenbutton");
+            Until(() => ItemsClass.myArrayItem[0].active && WorldTests.Me().ivkphai.active == 1);
+
+            Tip(0);
+            Tap("Right Click");
+            Until(() => ItemsClass.myArrayItem[20].active && !ItemsClass.myArrayItem[0].active);
+            Assert.True(OnServer("Knight", 20) != null && OnServer("Knight", 0) == null);
+            Assert.NotEqual(1, WorldTests.Me().ivkphai.active);
+            Tip(20);
+            Tap("Right Click");
+            Until(() => ItemsClass.myArrayItem[0].active && !ItemsClass.myArrayItem[20].active);
+            Assert.True(OnServer("Knight", 0) != null && OnServer("Knight", 20) == null);
         }
 
         [Fact]
