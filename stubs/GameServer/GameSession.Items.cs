@@ -56,9 +56,14 @@ namespace GameServer
         {
             foreach (GameSession s in tcp.OnMap(Character.Map, this))
             {
-                s.Send(GamePacket.Element("11", "aIndex", AIndex, "pos", slot, "type", type, "data", state.Fields(it)));
+                s.Send(WornElement(slot, it, type));
             }
             Send(SetsElement(), LifeElement());
+        }
+
+        private string WornElement(int slot, Item it, int type)
+        {
+            return GamePacket.Element("11", "aIndex", AIndex, "pos", slot, "type", type, "data", state.Fields(it));
         }
 
         private Item Held(int pos)
@@ -227,7 +232,7 @@ namespace GameServer
                 MoveItem(pos, to);
                 if (Held(to) == it)
                 {
-                    Send(ItemsElement(), GamePacket.Element("11", "aIndex", AIndex, "pos", System.Math.Min(pos, to), "type", pos < 20 ? 0 : 1, "data", state.Fields(it)));
+                    Send(ItemsElement(), WornElement(System.Math.Min(pos, to), it, pos < 20 ? 0 : 1));
                 }
                 return;
             }
