@@ -12,20 +12,20 @@ public class FPSDisplayScript: MonoBehaviour
 	
 	void Start()
 	{		
-		timeA = Time.timeSinceLevelLoad;
+		timeA = Time.time;
 		DontDestroyOnLoad(this);
 	}
 	void Update()
 	{
 		
 		
-		if(Time.timeSinceLevelLoad - timeA <= 1)
+		if(Time.time - timeA <= 1)
 		{
 			fps++;
 		}else{
 			// Adds one because the frame that closes the window is not counted in fps.
 			lastFPS = fps+1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 	}
