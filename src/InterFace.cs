@@ -611,7 +611,7 @@ public class InterFace : WorldScene {
 			
 			buildBgItemsPos(pos,_x,_y,Signal,shopCaNhanInventoryPos.x,shopCaNhanInventoryPos.y);
 			checkTitleLevelItems(_id,_gr,_level,shopCaNhanInventoryPos.x+(homcanhanpos[pos].x*32), shopCaNhanInventoryPos.y+(homcanhanpos[pos].y*32));
-		}else if(!closeWarehouse){
+		}else if(pos>=116 && !closeWarehouse){
 			GUI.DrawTexture(new Rect(shopInventoryPos.x+(homcanhanpos[pos].x*32), shopInventoryPos.y+(homcanhanpos[pos].y*32), _x*32,_y*32), ItemsClass.itemAr[_gr].itGr[_id].IconText);
 			buildBgItemsPos(pos,_x,_y,Signal,shopInventoryPos.x,shopInventoryPos.y);
 			checkTitleLevelItems(_id,_gr,_level,shopInventoryPos.x+(homcanhanpos[pos].x*32), shopInventoryPos.y+(homcanhanpos[pos].y*32));
@@ -737,10 +737,13 @@ public class InterFace : WorldScene {
 			int newY = _y+cao;
 			int maxX = 8;
 			int maxY = 8;
-			// The warehouse block (250 and up) is 14 rows tall; the other grids are 8.
+			// The warehouse block (250 and up) is 14 rows tall; the personal shop (84-115) is 4;
+			// the other grids are 8.
 			if(pos>=250){
 				maxX = 8;
 				maxY = 14;
+			}else if(pos>=84 && pos<116){
+				maxY = 4;
 			}
 			if(newX>maxX || newY>maxY){
 				lastClick = -1;

@@ -2597,7 +2597,8 @@ public class newUIByVelvevel : Scene
 								
 								if(true){
 									// Footprint end plus drop column/row is checked against the
-									// grid size: 8x8 for the inventory and 8x14 for the warehouse.
+									// grid size: 8x8 for the inventory, 8x4 for the personal shop
+									// and 8x14 for the warehouse.
 									// With x = 2 and j = 7, xx = 9 > 8, so the drop is refused.
 									// Because the check uses > rather than >=, an end exactly on
 									// the edge still passes to
@@ -2610,6 +2611,8 @@ public class newUIByVelvevel : Scene
 									if(fro >= 250){
 										scx = 8;
 										scy = 14;
+									}else if(fro >= 84 && fro < 116){
+										scy = 4;
 									}
 									if(fro >= 20){
 										if(xx > scx || yy > scy){
