@@ -508,8 +508,8 @@ public class Monster : WorldScene
 	
 	/// <summary>
 	/// "dt" fields: 0 monster slot, 1-3 hp values (3 is the damage), 4 attacker, 5 "1" when killed,
-	/// 6-11 hit details (11 optional), 12 optional skill, 13 sleep time. Field 13 is read without a
-	/// length check.
+	/// 6-11 hit details (11 optional), 12 optional skill, 13 optional sleep time, which is 0 when
+	/// left out.
 	/// </summary>
 	public void PlayerAttackTrungMonster (XmlAttributeCollection p)
 	{
@@ -525,7 +525,7 @@ public class Monster : WorldScene
 		gamerClass.hpobj item = new gamerClass.hpobj ();
 		item.indexPlayer = -1;
 		item.indexMon = -1;
-		int sleepTime = int.Parse (data [13]);
+		int sleepTime = data.Length > 13 ? int.Parse (data [13]) : 0;
 		int luongmau = int.Parse (data [3]);
 		
 		// Only the local player's hits carry full hit details into the hp popup list. Other
@@ -597,7 +597,7 @@ public class Monster : WorldScene
 		
 	}
 	/// <summary>
-	/// "dt": 0 monster slot, 1 target player, 2 damage, 3 the local player's hp left, 5 "1" for a
+	/// "dt": 0 monster slot, 1 target player, 2 damage, 3 the target's hp left, 5 "1" for a
 	/// dodge. Only cuaai == -1 is handled.
 	/// </summary>
 	public void showResultMonsterAttack (XmlAttributeCollection p, int cuaai = -1)
@@ -629,14 +629,16 @@ public class Monster : WorldScene
 						item.luongmau = 0;
 					} else {
 						item.luongmau = int.Parse (data [2]);
-						// The hp in field 3 is written to the local player whoever the target is.
+						// The hp in field 3 is written to the local player only when it is the target.
 						// A negative value clamps to 0 and kills the local player.
-						myPlayerStruct._pObject.lm1 = int.Parse (data [3]);
-						if (myPlayerStruct._pObject.lm1 < 0) {
-							myPlayerStruct._pObject.lm1 = 0;
-							World.arr [Config._aIndex].obj.dieByMonster ();
+						if (Config._aIndex == mindex) {
+							myPlayerStruct._pObject.lm1 = int.Parse (data [3]);
+							if (myPlayerStruct._pObject.lm1 < 0) {
+								myPlayerStruct._pObject.lm1 = 0;
+								World.arr [Config._aIndex].obj.dieByMonster ();
+							}
+							newUIByVelvevel.loadDataForUIMauMana ();
 						}
-						newUIByVelvevel.loadDataForUIMauMana ();
 					}
 				}
 				
