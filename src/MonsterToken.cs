@@ -78,7 +78,7 @@ public class MonsterToken : WorldScene
 
         // Model creation is queued onto the main thread because instantiating and parenting
         // objects must run there. Type 3 (NPC) is allowed to have no model; any other type removes
-        // this component when the model fails to load.
+        // the whole monster, with its label and server id, when the model fails to load.
         Loom.RunAsync(() =>
         {
             Loom.QueueOnMainThread(() =>
@@ -88,7 +88,7 @@ public class MonsterToken : WorldScene
                 {
                     if (modelMonsgo == null)
                     {
-                        Object.Destroy(this);
+                        deleteFocus();
                         return;
                     }
                     modelMonsgo.SetActive(Config.hienmonster);
@@ -323,7 +323,7 @@ public class MonsterToken : WorldScene
     {
 
         // Models are only created while stageState is 3. Any other state returns null, which makes
-        // a non-NPC destroy this component.
+        // a non-NPC remove the whole monster.
         if (Config.stageState != 3)
         {
             return null;
@@ -1022,7 +1022,7 @@ public class MonsterToken : WorldScene
     {
         Config.velvevelMonsterClass.removeToFreeLive(myOp.sidMon);
         UnityEngine.Object.Destroy(textnameObj);
-        UnityEngine.Object.Destroy(monObj.transform.parent.gameObject);
+        UnityEngine.Object.Destroy(monObj != null ? monObj.transform.parent.gameObject : gameObject);
         isDie = true;
         _isMove = false;
         Dispose();
