@@ -3784,12 +3784,13 @@ namespace MuPlayer
 
         private IEnumerator StartLuiLui()
         {
-            // This loop has no yield, so the whole push-back distance is applied within one frame
-            // at 400 units per second of frame time.
+            // The push-back distance is applied over successive frames at 400 units per second
+            // of frame time.
             while (State.totaldayxa > 0f)
             {
                 transform.Translate(0f, 0f, 400f * Time.deltaTime);
                 State.totaldayxa -= Time.deltaTime * 400f;
+                yield return null;
             }
             Vector3 V = base.transform.localPosition;
             // Tiles are 100 units; the new tile is the position divided by 100 and truncated.
