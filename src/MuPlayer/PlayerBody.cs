@@ -211,7 +211,8 @@ namespace MuPlayer
                     // as in sudungitems.
                     weapon.transform.parent = body.transform;
                     UnityEngine.Object.Destroy(arm);
-                    _armor = AttachDetail(body, "Armor", _sArmor);
+                    if (body.transform.FindChild("Armor") == null)
+                        _armor = AttachDetail(body, "Armor", _sArmor);
                     checkmeshBoneControll();
                 }
             }
@@ -227,7 +228,8 @@ namespace MuPlayer
                     GameObject pant = body.transform.FindChild("Pant_item").gameObject;
                     weapon.transform.parent = body.transform;
                     UnityEngine.Object.Destroy(pant);
-                    _pant = AttachDetail(body, "Pant", _sPant);
+                    if (body.transform.FindChild("Pant") == null)
+                        _pant = AttachDetail(body, "Pant", _sPant);
                     checkmeshBoneControll();
                 }
             }
@@ -267,7 +269,8 @@ namespace MuPlayer
                     iGlove.active = 0;
                     GameObject glove = body.transform.FindChild("Glove_item").gameObject;
                     UnityEngine.Object.Destroy(glove);
-                    _glove = AttachDetail(body, "Glove", _sGlove);
+                    if (body.transform.FindChild("Glove") == null)
+                        _glove = AttachDetail(body, "Glove", _sGlove);
                 }
             }
             else if (itemgi == "Boot")
@@ -281,7 +284,8 @@ namespace MuPlayer
                     iBoot.active = 0;
                     GameObject boot = body.transform.FindChild("Boot_item").gameObject;
                     UnityEngine.Object.Destroy(boot);
-                    _boot = AttachDetail(body, "Boot", _sBoot);
+                    if (body.transform.FindChild("Boot") == null)
+                        _boot = AttachDetail(body, "Boot", _sBoot);
                 }
             }
         }
@@ -923,7 +927,7 @@ namespace MuPlayer
                     State._vukhihaitay = false;
                 GameObject vukhitraigogo = AttachVukhi(vukhitaytrai, "vktraicon", ItemsClass.itemAr[ivktrai.gr].itGr[ivktrai.id].file, ivktrai.gr, ivktrai.id);
                 vukhitraigogogo = vukhitraigogo;
-                if (ItemsClass.itemAr[ivktrai.gr].itGr[ivktrai.id].itemeff.active && ItemsClass.itemAr[ivktrai.gr].itGr[ivktrai.id].itemeff.id >= 0) {
+                if (vukhitraigogo != null && ItemsClass.itemAr[ivktrai.gr].itGr[ivktrai.id].itemeff.active && ItemsClass.itemAr[ivktrai.gr].itGr[ivktrai.id].itemeff.id >= 0) {
 
                     effvktrai = new GameObject();
                     effvktrai.transform.SetParent(vukhitraigogo.transform);
@@ -967,7 +971,7 @@ namespace MuPlayer
                 }
                 GameObject vukhiphaigo = AttachVukhi(vukhitayphai, "vkphaicon", ItemsClass.itemAr[ivkphai.gr].itGr[ivkphai.id].file, ivkphai.gr, ivkphai.id);
                 vukhiphaigogogo = vukhiphaigo;
-                if (ItemsClass.itemAr[ivkphai.gr].itGr[ivkphai.id].itemeff.active && ItemsClass.itemAr[ivkphai.gr].itGr[ivkphai.id].itemeff.id >= 0) {
+                if (vukhiphaigo != null && ItemsClass.itemAr[ivkphai.gr].itGr[ivkphai.id].itemeff.active && ItemsClass.itemAr[ivkphai.gr].itGr[ivkphai.id].itemeff.id >= 0) {
                     effvkphai = new GameObject();
                     effvkphai.transform.SetParent(vukhiphaigo.transform);
                     effvkphai.transform.localEulerAngles = Vector3.zero;
@@ -1213,8 +1217,8 @@ namespace MuPlayer
             return _o;
         }
         /// <summary>
-        /// Returns null when the item's go is missing. The two branches below check lgo only, so a
-        /// right weapon whose rgo is null reaches sudungvukhiRF and gets null back. Those weapons
+        /// Returns null when the item's go is missing. The left branch below checks lgo and the
+        /// right branch checks rgo before building through sudungvukhiRF. Those weapons
         /// take their effect level from iPant.level.
         /// </summary>
         GameObject AttachVukhi(GameObject parent, string path, string file, int gr, int id)
@@ -1237,7 +1241,7 @@ namespace MuPlayer
             }
             else if (path == "vkphaicon")
             {
-                if (ItemsClass.itemAr[gr].itGr[id].lgo != null)
+                if (ItemsClass.itemAr[gr].itGr[id].rgo != null)
                 {
                     return sudungvukhiRF(body, "vkphaicon", ItemsClass.itemAr[gr].itGr[id].file, gr, id, iPant.level);
                 }
