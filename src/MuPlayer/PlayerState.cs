@@ -592,7 +592,7 @@ namespace MuPlayer
         }
         public bool isAttack
         {
-            get { return _isMove; }
+            get { return _isAttack; }
             set
             {
                 // Only clearing the flag re-runs the selection. Setting it leaves the current
