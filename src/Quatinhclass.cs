@@ -40,6 +40,7 @@ public class quatinhclass : MonoBehaviour
 		// Only the local player's spirit shows the HP bar and the spirit button.
 		if (aiai == Config._aIndex) {
 			ismememe = 1;
+			needupdatehpbar = true;
 			newUIByVelvevel.quatinh.SetActive (true);
 			updateBarHp ();
 			newUIByVelvevel.showHideQuaTinhButton (true);
@@ -509,7 +510,7 @@ public class quatinhclass : MonoBehaviour
 	
 	public void die ()
 	{	
-		if (Config.stageState == 3) {
+		if (Config.stageState == 3 && ismememe == 1) {
 			if (newUIByVelvevel.quatinh != null) {
 				newUIByVelvevel.quatinh.SetActive (false);
 			}
