@@ -67,6 +67,10 @@ public class banks : MonoBehaviour {
 		Config.mybanks = this;
 		gameObject.SetActive (false);
 	}
+	void OnDisable()
+	{
+		state = 0;
+	}
 	void closeme()
 	{
 		this.gameObject.SetActive(false);
