@@ -158,7 +158,7 @@ public class diachan : MonoBehaviour {
         {
 			if (tk.FindChild ("SMDImport") == null) {
 				// Children without an SMDImport child fade through their own renderer.
-				aoMaterial = tk.gameObject.renderer.materials; 
+				aoMaterial = tk.gameObject.renderer != null ? tk.gameObject.renderer.materials : null; 
 			}else{
 				aoMaterial=tk.FindChild("SMDImport").gameObject.renderer.materials; 
 			}
