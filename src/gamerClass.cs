@@ -319,8 +319,8 @@ public class gamerClass : WorldScene
                     }
                 }
 
-                // clsin2 already starts with '#', so the tag receives two '#' characters.
-                chatclass.addTextChat("<color='#" + clsin2 + "'>" + str2 + strg2 + "</color>", 1, 1);
+                // clsin2 already starts with '#', so the tag adds no '#' of its own.
+                chatclass.addTextChat("<color='" + clsin2 + "'>" + str2 + strg2 + "</color>", 1, 1);
                 break;
             // Type 999 needs callFrom to hold an integer. Records built in chatxxx leave it empty.
             case 999:
@@ -566,7 +566,7 @@ public class gamerClass : WorldScene
     }
 
     /// <summary>
-    /// "d" is index;value. The world object is not checked for null here.
+    /// "d" is index;value. A player whose world object is not loaded is skipped.
     /// </summary>
     public static void checkBuaHoMenh(XmlAttributeCollection ppp)
     {
@@ -574,6 +574,10 @@ public class gamerClass : WorldScene
         int ii = int.Parse(temparr[0]);
         int numShow = int.Parse(temparr[1]);
         if (ii < 0 || ii >= Config.maxPlayer)
+        {
+            return;
+        }
+        if (World.arr[ii].obj == null)
         {
             return;
         }
@@ -920,9 +924,8 @@ public class gamerClass : WorldScene
             string[] temparr = _pObj["opet"].Value.Split(new char[]{','});
             tempStr.petActive = 0;
             print("aaa:" + _pObj["opet"].Value);
-            // Split always returns at least one element, so this branch runs whenever "opet" is
-            // non-empty. Fewer than eight fields will throw.
-            if (temparr.Length > 0)
+            // The pet data is a comma list of at least eight values read up to index 7.
+            if (temparr.Length > 7)
             {
                 tempStr.petActive = 1;
                 tempStr.petLv = int.Parse(temparr[0]);
