@@ -611,7 +611,13 @@ public class guild : MonoBehaviour
 					if(po > 5 || po <0){
 						po=0;
 					}
-					datag[i].go.transform.Find("vitri").GetComponent<Text>().text=arpostion[po];
+					int row=0;
+					for(int k=0; k < i; k++){
+						if(guilddatatemp[k].active){
+							row++;
+						}
+					}
+					datag[row].go.transform.Find("vitri").GetComponent<Text>().text=arpostion[po];
 					return;
 				}
 			}
@@ -842,13 +848,21 @@ public class guild : MonoBehaviour
 
 	public static void showChonChucVu(int lastid){
 
+		int idx=lastid;
+		for(int k=0;k < guilddatatemp.Length;k++){
+			if(guilddatatemp[k].active && guilddatatemp[k].sid==datag[lastid].sid){
+				idx=k;
+				break;
+			}
+		}
+
 		// Members with rank 1 cannot be re-ranked from here.
-		if(guilddatatemp[lastid].status==1){
+		if(guilddatatemp[idx].status==1){
 			return;
 		}
 
 		chonchucvuGo.SetActive(true);
-		chuchientai=guilddatatemp[lastid].status;
+		chuchientai=guilddatatemp[idx].status;
 
 		settextchonchucvu();
 	}
