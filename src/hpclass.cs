@@ -2,13 +2,13 @@ using UnityEngine;
 using MuPlayer;
 
 /// <summary>
-/// An HP bar attached to this object, which shrinks as the percentage lost rises.
+/// An HP bar attached to this object, whose mask widens as the percentage left falls.
 /// </summary>
 public class hpClass : MonoBehaviour {
     private GameObject clmau;
     private RectTransform rect,rectmau;
     bool needdone;
-    float lastpt;
+    float lastpt = float.NaN;
     float temppt;
 	// Use this for initialization
 	void Start () {
@@ -24,8 +24,8 @@ public class hpClass : MonoBehaviour {
     }
 
     /// <summary>
-    /// The value pt is the percent lost. The width is 69 minus pt times 0.69, so 25 lost gives
-    /// 51.75. If this is called before Start, the value is saved and applied in Update.
+    /// The value pt is the percent left. The mask's width is 69 minus pt times 0.69, so 25 left
+    /// gives 51.75. If this is called before Start, the value is saved and applied in Update.
     /// </summary>
     public void updatehpbypt(float pt) {
         if (lastpt == pt) {
