@@ -460,7 +460,7 @@ public class laucher : Scene {
         string[] listgame = gi.Split(tacha,System.StringSplitOptions.None);
 
         string[] tachset = listgame [0].Split(new char[]{';'});
-        tongsotrang = int.Parse (tachset [1])/10;
+        tongsotrang = (int.Parse (tachset [1]) + 9)/10;
         bangchongame.transform.Find ("list/Text").GetComponent<Text> ().text = tranghientai + "/" + tongsotrang;
 
         bangchongame.transform.Find ("tieude").GetComponent<Text> ().text = tachset [0];
@@ -478,6 +478,7 @@ public class laucher : Scene {
                 ducgame [dem].logo = tachgame [0];
                 ducgame [dem].urlgame = tachgame[4];
 
+                ducgame [dem].language = string.Empty;
                 if(tachgame.Length > 5){
                     ducgame [dem].language = tachgame [5];
                 }
