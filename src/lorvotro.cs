@@ -679,6 +679,9 @@ public class lorvotro : MonoBehaviour {
 	/// </summary>
 	public static void changeAlpha(GameObject obj) {
 		Text img = obj.GetComponent<Text>();
+		if (img.material == img.defaultMaterial) {
+			img.material = new Material(img.material);
+		}
 		Color optColor = img.material.color;
 		optColor.a -= 0.1f;
 		if (optColor.a < 0) {

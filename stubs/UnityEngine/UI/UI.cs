@@ -7,6 +7,7 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
+        static Material s_defaultMaterial;
         Material m_material;
 
         public Color color = Color.white;
@@ -15,8 +16,13 @@ namespace UnityEngine.UI
 
         public virtual Material material
         {
-            get { return m_material ?? (m_material = new Material { name = "Default UI Material" }); }
+            get { return m_material ?? defaultMaterial; }
             set { m_material = value; }
+        }
+
+        public virtual Material defaultMaterial
+        {
+            get { return s_defaultMaterial ?? (s_defaultMaterial = new Material { name = "Default UI Material" }); }
         }
     }
 
