@@ -101,7 +101,7 @@ public class muasaobang : MonoBehaviour
         // The fall speed grows each frame, so the group falls faster and faster.
         mygo.transform.Translate(0, -tinhtien * 30 * Time.deltaTime, 0);
         // Once past the target, thoi counts frames up to 30 before the objects are removed.
-        if (thoi > 1)
+        if (thoi > 0)
         {
             thoi++;
             if (thoi > 30)
@@ -113,8 +113,8 @@ public class muasaobang : MonoBehaviour
             yield break;
 
         }
-        // The first frame below the target sets thoi to 1 and checks hits. The next frame sets it
-        // to 2, so two checks run.
+        // The first frame below the target sets thoi to 1 and checks hits. Later frames only
+        // count, so one check runs.
         if (mygo.transform.localPosition.y < dichla.transform.localPosition.y)
         {
             thoi++;
