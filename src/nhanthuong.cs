@@ -33,6 +33,7 @@ public class nhanthuong : MonoBehaviour {
     bool candisko = true;
     int currentPage = 1;
     int temgi;
+    int temtype;
     int tongpapapa;
     int maxPage;
 
@@ -177,6 +178,7 @@ public class nhanthuong : MonoBehaviour {
         // A new category always starts from page 0.
         currentPage = 0;
         temgi = gi;
+        temtype = ducmenu[gi].type;
         StartCoroutine(loadProcess(ducmenu[gi].type));
     }
     void closeme()
@@ -195,10 +197,14 @@ public class nhanthuong : MonoBehaviour {
 
         yield return www;
         // Only closes the loading notice while candisko is true; after a claim reply clears it,
-        // later loads leave that notice open.
+        // the next load leaves that notice open.
         if (candisko)
         {
             newUIByVelvevel.closeFocusNewNotice();
+        }
+        else
+        {
+            candisko = true;
         }
         // Failed requests are dropped silently, leaving the previous content on screen.
         if (www != null && www.error == null)
@@ -255,7 +261,7 @@ public class nhanthuong : MonoBehaviour {
         if (currentPage > maxPage) {
             currentPage = 0;
         }
-        StartCoroutine(loadProcess(ducmenu[temgi].type));
+        StartCoroutine(loadProcess(temtype));
     }
 
     /// <summary>

@@ -33,6 +33,8 @@ public class support : MonoBehaviour
 
 	private int temgi;
 
+	private int temtype;
+
 	/// <summary>
 	/// Five reward rows on screen. Each row remembers the server id of the entry it shows in
 	/// idthuong.
@@ -137,6 +139,7 @@ public class support : MonoBehaviour
 		// buttons.
 		currentPage = 0;
 		temgi = gi;
+		temtype = ducmenu[gi].type;
 		StartCoroutine(loadProcess(ducmenu[gi].type));
 	}
 
@@ -243,7 +246,7 @@ public class support : MonoBehaviour
 		}
 		// Reloads with the topic of the last clicked menu button, so clickmenu must have run
 		// first.
-		StartCoroutine(loadProcess(ducmenu[temgi].type));
+		StartCoroutine(loadProcess(temtype));
 	}
 
 	private void xulytrave(string str)
