@@ -117,7 +117,7 @@ public class partyClass : MonoBehaviour {
         int ai = int.Parse(kq[0]);
         for (int i = 0; i < velvevelParty.Length; i++)
         {
-            if (velvevelParty[i].aIndex == ai)
+            if (velvevelParty[i].active && velvevelParty[i].aIndex == ai)
             {
                 velvevelParty[i].pos.x = int.Parse(kq[1]);
                 velvevelParty[i].pos.y = int.Parse(kq[2]);
@@ -147,7 +147,7 @@ public class partyClass : MonoBehaviour {
     {
         for (int i = 0; i < velvevelParty.Length; i++)
         {
-            if (velvevelParty[i].aIndex == ai)
+            if (velvevelParty[i].active && velvevelParty[i].aIndex == ai)
             {
                 return i;
             }
