@@ -55,7 +55,7 @@ public class posion : MonoBehaviour
         // Depends on the item being named "skill" above.
         GameObject xgo = mygo.transform.Find("skill").gameObject;
 
-        if (xgo.animation["Take 001"])
+        if (xgo.animation != null && xgo.animation["Take 001"])
         {
             xgo.animation["Take 001"].wrapMode = WrapMode.Loop;
 
