@@ -785,6 +785,7 @@ public class skillClass : WorldScene
                 listphuchoiskill[i].sid = skill;
                 listphuchoiskill[i].thoigianconlai = sogiay;
                 listphuchoiskill[i].active = true;
+                needupdatephuchoiskill = true;
 
                 for (int j = 0; j < dShotCutSkill.Length; j++)
                 {
