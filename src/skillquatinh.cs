@@ -164,7 +164,7 @@ public class skillquatinh : MonoBehaviour
             // The first meteor below the target height allows checks for all of them.
             if (!cothecheckattack)
             {
-                if (myobj[i].transform.localPosition.y < pointdich.y)
+                if (transform.InverseTransformPoint(myobj[i].transform.position).y < pointdich.y)
                 {
                     cothecheckattack = true;
                 }
