@@ -27,8 +27,7 @@ public class smonro : MonoBehaviour
 	
 	public IEnumerator SmoothRotation(Transform body)
 	{
-		// Speed stays 0, so Slerp never moves the body and the loop runs every frame.
-		float Speed = 0;
+		float Speed = 10f;
 		// Exact comparison with 1: the loop stops only when the rotations match exactly.
 		while( Mathf.Abs(Quaternion.Dot(body.localRotation, Rotate)) != 1)
 		{
