@@ -113,7 +113,8 @@ public class songam : MonoBehaviour
 		Material[] aoMaterial = null;
 		// Fades at 5 per second, so alpha goes from 1 to 0 in about a fifth of a second.
 		al -= 5 * Time.deltaTime;
-		aoMaterial = myItem.transform.FindChild ("SMDImport").gameObject.renderer.materials;
+		Transform smd = myItem.transform.FindChild ("SMDImport");
+		aoMaterial = smd != null ? smd.gameObject.renderer.materials : new Material[0];
 		for (int i = 0; i < aoMaterial.Length; i++) {
 			aoMaterial [i].SetFloat ("_alphabase", al);
 		}
