@@ -75,8 +75,8 @@ public class tangsatthuongdl : MonoBehaviour
 		// Emission stops at 1.5 seconds so particles can fade before everything is destroyed at 2
 		// seconds; fixeff keeps it to one pass.
 		if (Time.time - lasttime >= 1.5 && !fixeff) {
-			for (int i = 0; i < soluongeff; i++) {
-				mygo.transform.Find (("eff" + i)).GetComponent<ParticleSystem> ().enableEmission = false;
+			for (int i = 0; i < mygo.transform.childCount; i++) {
+				mygo.transform.GetChild (i).GetComponent<ParticleSystem> ().enableEmission = false;
 			}
 			fixeff = true;
 		}
