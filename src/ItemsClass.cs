@@ -30,8 +30,8 @@ public class ItemsClass : World
 	public static string[] txtgiacuong = new string[200];
 
 	/// <summary>
-	/// Expects six hex digits after an optional "0x" or '#' prefix. Alpha is forced to byte 1 of
-	/// 255. Example: "#0077CC" gives (0,119,204,1).
+	/// Expects six hex digits after an optional "0x" or '#' prefix. Alpha is forced to byte 255 of
+	/// 255. Example: "#0077CC" gives (0,119,204,255).
 	/// </summary>
 	public Color32 Parse(string hexstring)
 	{
@@ -40,7 +40,7 @@ public class ItemsClass : World
 		byte r = Byte.Parse(hexstring.Substring(0, 2), NumberStyles.HexNumber);
 		byte g = Byte.Parse(hexstring.Substring(2, 2), NumberStyles.HexNumber);
 		byte b = Byte.Parse(hexstring.Substring(4, 2), NumberStyles.HexNumber);
-		Color32 color = new Color32(r, g, b, 0x01);
+		Color32 color = new Color32(r, g, b, 0xFF);
 		return color;
 	}
 

@@ -58,8 +58,8 @@ public class textGame : WorldScene
 		byte r = byte.Parse(hexstring.Substring(0, 2), NumberStyles.HexNumber);
 		byte g = byte.Parse(hexstring.Substring(2, 2), NumberStyles.HexNumber);
 		byte b = byte.Parse(hexstring.Substring(4, 2), NumberStyles.HexNumber);
-		// Alpha is the byte 1 out of 255, so the colour comes out almost fully transparent.
-		return new Color32(r, g, b, 1);
+		// Alpha is the byte 255 out of 255, so the colour comes out fully opaque.
+		return new Color32(r, g, b, 255);
 	}
 
 	public static void Start()
@@ -76,13 +76,12 @@ public class textGame : WorldScene
 				continue;
 			}
 			i = int.Parse(xmlDocument.DocumentElement.ChildNodes[nodeIndex].Attributes["id"].Value);
-			// Order matters: "font color" must be replaced before the plain "font" pass. The later
-			// "fontdam" and "endfontdam" passes can never match, because "font" in them has
-			// already been replaced.
-			string input = Regex.Replace(xmlDocument.DocumentElement.ChildNodes[nodeIndex].Attributes["msg"].Value, "font color", "<color");
-			input = Regex.Replace(input, "font", "</color>");
+			// Order matters: "endfontdam" must be replaced before "fontdam", and both before
+			// "font color", which must be replaced before the plain "font" pass.
+			string input = Regex.Replace(xmlDocument.DocumentElement.ChildNodes[nodeIndex].Attributes["msg"].Value, "endfontdam", "</b>");
 			input = Regex.Replace(input, "fontdam", "<b>");
-			input = Regex.Replace(input, "endfontdam", "</b>");
+			input = Regex.Replace(input, "font color", "<color");
+			input = Regex.Replace(input, "font", "</color>");
 			arrThongBao[i].msg = input;
 		}
 		int num = 0;
