@@ -714,6 +714,10 @@ public class toptipItems : WorldScene
 		// Uses the skin's shared Label style rather than a copy. Every property set here, and in
 		// addLabel, affects all Label drawing until it is reset at the end.
 		this.centerStyle = GUI.skin.GetStyle("Label");
+		TextAnchor prevAlignment = this.centerStyle.alignment;
+		int prevFontSize = this.centerStyle.fontSize;
+		Color prevTextColor = this.centerStyle.normal.textColor;
+		FontStyle prevFontStyle = this.centerStyle.fontStyle;
 		this.centerStyle.alignment = TextAnchor.UpperCenter;
 		this.centerStyle.fontSize = 12;
 		this.centerStyle.normal.textColor = Color.white;
@@ -771,8 +775,8 @@ public class toptipItems : WorldScene
 		}
 		if (iObj.nguoiban != null && iObj.nguoiban != string.Empty)
 		{
-			this.stt++;
 			this.addLabel(this.arrayColor[2], textGame.arrThongBao[233].msg + ": " + iObj.nguoiban, false, 0);
+			this.stt++;
 		}
 		if (chotroi && Config.chotroi.ducitshop[pos].tennv != string.Empty)
 		{
@@ -2086,7 +2090,10 @@ public class toptipItems : WorldScene
 		}
 		// Restores the shared Label style, because GUI.skin.GetStyle returns the skin's own
 		// instance, which other labels also use.
-		this.centerStyle.fontStyle = FontStyle.Normal;
+		this.centerStyle.fontStyle = prevFontStyle;
+		this.centerStyle.fontSize = prevFontSize;
+		this.centerStyle.alignment = prevAlignment;
+		this.centerStyle.normal.textColor = prevTextColor;
 		this.centerStyle.normal.background = null;
 	}
 
