@@ -53,7 +53,7 @@ public class trieuhoiparty : MonoBehaviour
 					lorvotro.effchecker (efid [i]);
 					GameObject eff = (GameObject)GameObject.Instantiate (Config.effnew [efid [i]]) as GameObject;
 					eff.transform.SetParent (this.mygo.transform);
-					eff.name = "eff" + i;
+					eff.name = "eff" + this.soluongeff;
 					
 					eff.transform.localPosition = Vector3.zero;
 					
@@ -104,8 +104,8 @@ public class trieuhoiparty : MonoBehaviour
 				// Emission is cut once at the start of the fade-out so particles die out with the
 				// model; fixa guards the single pass.
 				for (int i = 0; i < soluongeff; i++) {
-					// Depends on the effect names matching 0 to soluongeff-1, which holds only
-					// when no effect id was skipped.
+					// Depends on the effect names matching 0 to soluongeff-1, which holds
+					// because names are numbered by soluongeff.
 					mygo.transform.Find (("eff" + i)).GetComponent<ParticleSystem> ().enableEmission = false;
 				}
 				fixa = true;
