@@ -839,6 +839,14 @@ namespace MuPlayer
                             {
                                 this._pant_item.SetActive(true);
                             }
+                            if (this.Vukhitrai_rf != null)
+                            {
+                                this.Vukhitrai_rf.SetActive(true);
+                            }
+                            if (this.Vukhiphai_rf != null)
+                            {
+                                this.Vukhiphai_rf.SetActive(true);
+                            }
                         }
                     }
                 }
