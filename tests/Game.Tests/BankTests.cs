@@ -48,6 +48,8 @@ namespace Game.Tests
         public void TheBankTakesAndGivesBackZenAndGoldAndRefusesMoreThanThereIs()
         {
             GameServer.Character c = Player(5000, 50);
+            Press(Ui + "otherUI/banks");
+            Press(Ui + "otherUI/banks");
             Click(Ui + "otherUI/banks");
             Until(() => Text(Ui + "banks/soluong") == "00\n00\n50");
             Type(Ui + "banks/nhaprut", "2000");
