@@ -65,6 +65,9 @@ namespace Game.Tests
                 Until(() => ItemsClass.myArrayItem[20].active && ItemsClass.myArrayItem[22].active);
                 Click(Ui + "inventory/bg/shoperson");
                 Assert.True(Shown(Ui + "personShop/person1"));
+                ItemTests.Cell(20);
+                ItemTests.Cell(108);
+                Assert.True(ItemsClass.myArrayItem[20].active && !ItemsClass.myArrayItem[108].active);
                 Put(20, 84, "300");
                 Put(22, 86, "0");
                 Type(Ui + "personShop/person1/ten", "Armour");
