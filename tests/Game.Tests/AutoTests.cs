@@ -225,16 +225,28 @@ namespace Game.Tests
         [Fact]
         public void TheDarkSpiritShowsItsBarChangesModeAndAttacksWhereOthersSeeIt()
         {
-            Beside("Spirit1", 80, c => c.Items[1] = new GameServer.Item { Gr = 13, Id = 6 }, spider =>
+            Beside("Spirit1", 80, c => c.Items[1] = new GameServer.Item { Gr = 13, Id = 6, Durability = 10 }, spider =>
             {
                 Until(() => WorldTests.Me().State.quatinh != null);
                 Assert.True(Shown("newUIByVelvevel/otherUI/quatinh") && Shown("newUIByVelvevel/skills/quatinh"));
-                using (WorldTests.RawClient wizard = new WorldTests.RawClient("test2", "test456", "Wizard"))
+                Assert.Equal(24.5f, Find("newUIByVelvevel/otherUI/quatinh/mask").GetComponent<RectTransform>().sizeDelta.x, 2);
+                lock (Server.State) Server.State.FindCharacter("Wizard").Items[21] = new GameServer.Item { Gr = 13, Id = 6 };
+                try
                 {
-                    wizard.Until("p=\"7\" dt=\"Spirit1;");
-                    Click("newUIByVelvevel/skills/quatinh/qua2");
-                    wizard.Until("p=\"qtStatus\" data=\"" + Config._aIndex + ",2\"");
-                    wizard.Until("p=\"qAttack\" data=\"" + Config._aIndex + ",");
+                    using (WorldTests.RawClient wizard = WorldTests.Wizard("Spirit1"))
+                    {
+                        wizard.Send(225, 0, 21, 0, 0, 0, 1);
+                        Until(() => WorldTests.Avatar("Wizard").State.quatinh != null);
+                        Click("newUIByVelvevel/skills/quatinh/qua2");
+                        wizard.Until("p=\"qtStatus\" data=\"" + Config._aIndex + ",2\"");
+                        wizard.Until("p=\"qAttack\" data=\"" + Config._aIndex + ",");
+                    }
+                    Until(() => WorldTests.Avatar("Wizard") == null);
+                    Assert.True(Shown("newUIByVelvevel/otherUI/quatinh") && Shown("newUIByVelvevel/skills/quatinh"));
+                }
+                finally
+                {
+                    lock (Server.State) Server.State.FindCharacter("Wizard").Items.Remove(1);
                 }
             });
         }
