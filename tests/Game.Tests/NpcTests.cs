@@ -122,9 +122,13 @@ namespace Game.Tests
             Click(Ui + "nhanthuong/listthuong/it1/nhan");
             Until(() => Shown(Ui + "noticenew") && Text(Ui + "noticenew/box/text") == "OK!");
             Until(() => ItemsClass.myArrayItem[20].active && ItemsClass.myArrayItem[20].id == 1 && !Shown(Ui + "nhanthuong/listthuong/it1/nhan"));
+            Click(Ui + "nhanthuong/xuly");
+            Until(() => Shown(Ui + "nhanthuong/listtext") && !Shown(Ui + "noticenew"));
+            Click(Ui + "nhanthuong/menu1");
+            Until(() => Shown(Ui + "nhanthuong/listthuong/it2/nhan"));
             lock (Server.State) Server.State.Rewards.Find(r => r.Id == 2).Claimed.Add(CharacterSelectTests.OnServer("Gifter1").Cid);
             Click(Ui + "nhanthuong/listthuong/it2/nhan");
-            Until(() => Text(Ui + "noticenew/box/text") == "You cannot take this now.");
+            Until(() => Shown(Ui + "noticenew") && Text(Ui + "noticenew/box/text") == "You cannot take this now.");
             Assert.False(ItemsClass.myArrayItem[21].active);
         }
 
