@@ -223,6 +223,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterAKickTheMasterRanksTheMemberShownInTheFreedRow()
+        {
+            string me;
+            string account = NewAccount(out me);
+            string kicked;
+            NewAccount(out kicked);
+            string member;
+            NewAccount(out member);
+            MakeGuild(me, "Rank" + me, kicked, member);
+            WorldTests.EnterWorld(account, CharacterSelectTests.Password(account), me);
+            OpenPanel();
+            Click(Ui + "guild/member");
+            Assert.Equal(member, Text(Ui + "guild/membermain/items3/ten"));
+            Click(Ui + "guild/membermain/items2");
+            Click(Ui + "guild/membermain/chucvu");
+            Click(Ui + "guild/chucvu/chucvu");
+            Click(Ui + "guild/chucvu/nutoke1");
+            Until(() => Text(Ui + "guild/membermain/items2/vitri") == guild.arpostion[2]);
+            Click(Ui + "guild/membermain/kich");
+            PartyTests.Answer("nutok");
+            Until(() => !Shown(Ui + "guild/membermain/items3"));
+            Assert.Equal(member, Text(Ui + "guild/membermain/items2/ten"));
+
+            Click(Ui + "guild/membermain/items2");
+            Click(Ui + "guild/membermain/chucvu");
+            Assert.Equal(guild.arpostion[0], Text(Ui + "guild/chucvu/chucvu/Text"));
+            Click(Ui + "guild/chucvu/chucvu");
+            Click(Ui + "guild/chucvu/nutoke1");
+            Until(() => Text(Ui + "guild/membermain/items2/vitri") == guild.arpostion[2]);
+            lock (Server.State) Assert.Equal(2, Server.State.FindCharacter(member).GuildLevel);
+        }
+
+        [Fact]
         public void MastersMakeAndEndAnAllianceAndAHostility()
         {
             Masters("Ally", "Foe", (me, other, raw) =>
