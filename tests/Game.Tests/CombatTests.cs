@@ -227,5 +227,36 @@ namespace Game.Tests
             Console.Write(log);
             Assert.DoesNotContain("Exception: ", log.ToString());
         }
+
+        [Fact]
+        public void HiddenOwnSkillEffectsRunWithoutAnException()
+        {
+            SpiderAtHome(true);
+            EnterAs("Hunter6", 16, 146, 123, c => { c.Skills = "63 1 3 0 0 0 1 0 3 4,108 1 4 0 0 0 1 0 3 4,60 1 5 0 0 0 1 0 3 4"; c.Ene = 0; c.Items[0] = new GameServer.Item { Gr = 0, Id = 1 }; });
+            Until(() => Monster(0) != null && Monster(0).getReady());
+            try
+            {
+                Click("newUIByVelvevel/otherUI/configauto");
+                Click("newUIByVelvevel/autowindow/nutanhien");
+                Click("newUIByVelvevel/autowindow/anhien/showskillme");
+                Assert.False(Config.hienskillme);
+                string log = Printed(() =>
+                {
+                    foreach (int slot in new[] { 4, 5, 6 })
+                    {
+                        Click("newUIByVelvevel/skills/slot" + slot);
+                        Until(() => WorldTests.Me().State.isAttack);
+                        Until(() => !WorldTests.Me().State.isAttack);
+                    }
+                    Frames(60);
+                });
+                Console.Write(log);
+                Assert.DoesNotContain("Exception: ", log);
+            }
+            finally
+            {
+                Config.hienskillme = true;
+            }
+        }
     }
 }
