@@ -174,6 +174,12 @@ namespace Game.Tests
             Until(() => fps.lastFPS > 0);
             Frames(40);
             Assert.InRange(fps.lastFPS, Application.targetFrameRate / 2, Application.targetFrameRate + 1);
+
+            Frames(5 * Application.targetFrameRate);
+            Menu("doinv");
+            Until(() => Application.loadedLevelName == "chonnhanvat" && Config.buildList == 0 && Shown("chonnhanvat/nhanvat0"));
+            Until(() => fps.fps == 0, 3);
+            Assert.InRange(fps.lastFPS, Application.targetFrameRate / 2, Application.targetFrameRate + 1);
         }
 
         [Fact]
