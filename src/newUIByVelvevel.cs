@@ -832,20 +832,20 @@ public class newUIByVelvevel : Scene
 		Config.dProtocols.sendChat (xxx, 0, string.Empty);
 	}
 	public static void showhideaddpoint(){
-		bool xsxsxs = false;
+		bool hasPoints = false;
 		if(myPlayerStruct._pObject.point > 0){
-			xsxsxs = true;
+			hasPoints = true;
 		}
-		UIOfCharacterInfo.transform.Find ("nutbam/congstr").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/congagi").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/congvit").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/congene").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/congcmd").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/stradd").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/agiadd").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/eneadd").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/vitadd").gameObject.SetActive(xsxsxs);
-		UIOfCharacterInfo.transform.Find ("nutbam/cmdadd").gameObject.SetActive(xsxsxs);
+		UIOfCharacterInfo.transform.Find ("nutbam/congstr").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/congagi").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/congvit").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/congene").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/congcmd").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/stradd").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/agiadd").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/eneadd").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/vitadd").gameObject.SetActive(hasPoints);
+		UIOfCharacterInfo.transform.Find ("nutbam/cmdadd").gameObject.SetActive(hasPoints);
 	}
 	public static void trudiem(int gi){
 		print ("tru diem :" + gi);
@@ -870,23 +870,23 @@ public class newUIByVelvevel : Scene
 	void configmenuConfig(){
 		menushowconfig = this.transform.Find ("config").gameObject;
 		menushowconfig.SetActive (false);
-		GameObject hophophop = menushowconfig.transform.Find("mainmenu").gameObject;
-		hophophop.transform.Find ("ok").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
+		GameObject mainmenu = menushowconfig.transform.Find("mainmenu").gameObject;
+		mainmenu.transform.Find ("ok").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
 			menuclickbut("ok");
 		});
-		hophophop.transform.Find ("doisv").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
+		mainmenu.transform.Find ("doisv").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
 			menuclickbut("doisv");
 		});
-		hophophop.transform.Find ("doinv").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
+		mainmenu.transform.Find ("doinv").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
 			menuclickbut("doinv");
 		});
-		hophophop.transform.Find ("playerconfig").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
+		mainmenu.transform.Find ("playerconfig").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
 			menuclickbut("playerconfig");
 		});
-		hophophop.transform.Find ("hethong").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
+		mainmenu.transform.Find ("hethong").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
 			menuclickbut("hethong");
 		});
-		hophophop.transform.Find ("thoatgame").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
+		mainmenu.transform.Find ("thoatgame").gameObject.AddComponent<Button> ().onClick.AddListener (delegate() {
 			menuclickbut("thoatgame");
 		});
 	}
