@@ -268,7 +268,7 @@ public class protocols : WorldScene
 		sendData(proObj2);
 	}
 
-	public void sendChat(string str, int sendguild, string aiaiai = "")
+	public void sendChat(string str, int sendguild, string nguoichat = "")
 	{
 		if (sendguild == 2)
 		{
@@ -279,10 +279,10 @@ public class protocols : WorldScene
 		proObj2.type = 204;
 		proObj2.string1 = new byte[System.Text.Encoding.UTF8.GetByteCount(str)];
 		proObj2.string1 = System.Text.Encoding.UTF8.GetBytes(str);
-		if (aiaiai != string.Empty)
+		if (nguoichat != string.Empty)
 		{
-			proObj2.string2 = new byte[System.Text.Encoding.UTF8.GetByteCount(aiaiai)];
-			proObj2.string2 = System.Text.Encoding.UTF8.GetBytes(aiaiai);
+			proObj2.string2 = new byte[System.Text.Encoding.UTF8.GetByteCount(nguoichat)];
+			proObj2.string2 = System.Text.Encoding.UTF8.GetBytes(nguoichat);
 		}
 		proObj2.int1 = sendguild;
 		sendData(proObj2);
