@@ -154,7 +154,7 @@ public class World : WorldScene {
         Config.dangLoadMap = true;
         newUIByVelvevel.loadForNewMap();
         soundmusic.checkSoundForIntoMap();
-        lorvotro.freemememe();
+        lorvotro.freeMemory();
         Config.timeMap=Time.time;
         Config.duclogomap.setupLogoMap();
         yield break;
@@ -219,7 +219,7 @@ public class World : WorldScene {
         StartCoroutine("xLoadStartNew");
 
         soundmusic.checkSoundForIntoMap();
-        lorvotro.freemememe();
+        lorvotro.freeMemory();
         Config.duclogomap.setupLogoMap();
     }
 

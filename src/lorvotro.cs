@@ -128,7 +128,7 @@ public class lorvotro : MonoBehaviour {
 		if (Config.needFree) {
 			if (Config.timeForFreeM <= Time.time) {
 				Config.needFree = false;
-				freemememe();
+				freeMemory();
 			}
 		}
 	}
@@ -142,7 +142,7 @@ public class lorvotro : MonoBehaviour {
 		if (Config.needFree) {
 			if (Config.timeForFreeM <= Time.time) {
 				Config.needFree = false;
-				freemememe();
+				freeMemory();
 			}
 		} else {
 			Config.needFree = true;
@@ -988,7 +988,7 @@ public class lorvotro : MonoBehaviour {
 	/// Full garbage collection followed by unloading unreferenced assets. Both are costly, so
 	/// callers go through the timed checks above.
 	/// </summary>
-	public static void freemememe() {
+	public static void freeMemory() {
 		GC.Collect();
 		Resources.UnloadUnusedAssets();
 	}
