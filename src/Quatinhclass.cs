@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Spirit companion attached to a player object; only the local player's instance (ismememe == 1)
+/// Spirit companion attached to a player object; only the local player's instance (isMe == 1)
 /// drives the HP bar, the UI button, auto-hunting and attack packets.
 /// </summary>
 public class quatinhclass : MonoBehaviour
@@ -12,7 +12,7 @@ public class quatinhclass : MonoBehaviour
 	GameObject quatinh;
 	Animation boneMons;
 	Transform chodau;
-	int ismememe;
+	int isMe;
 	int state;
 	bool quatinhdone;
 	bool lastsafe;
@@ -39,7 +39,7 @@ public class quatinhclass : MonoBehaviour
 		aiai = ai;
 		// Only the local player's spirit shows the HP bar and the spirit button.
 		if (aiai == Config._aIndex) {
-			ismememe = 1;
+			isMe = 1;
 			needupdatehpbar = true;
 			newUIByVelvevel.quatinh.SetActive (true);
 			updateBarHp ();
@@ -139,7 +139,7 @@ public class quatinhclass : MonoBehaviour
 	/// </summary>
 	public void updateBarHp ()
 	{
-		if (ismememe != 1) {
+		if (isMe != 1) {
 			return;
 		}
 		if (!needupdatehpbar) {
@@ -240,7 +240,7 @@ public class quatinhclass : MonoBehaviour
 					
 				}
 				
-				if (ismememe == 1) {
+				if (isMe == 1) {
 					autoFindAndAttackMonster (); //Tu dong tim quai 
 				}
 
@@ -262,7 +262,7 @@ public class quatinhclass : MonoBehaviour
 		idquai = idmon;
 		AttackSkill (112, 1, Vector3.zero);
 		
-		if (ismememe == 1) {
+		if (isMe == 1) {
 			myPlayerStruct._pObject.posQuaTinh = lorvotro.getSimpleToaDo (quatinh.transform.localPosition.x, quatinh.transform.localPosition.z);
 			callAttackPacket (); //packet tan cong de cap nhat len sever vai attack qua tinh
 		}
@@ -359,7 +359,7 @@ public class quatinhclass : MonoBehaviour
 		}
 		obj.tocdo = 50;
 		obj.loaiSkill = id;
-		obj.isMe = ismememe;
+		obj.isMe = isMe;
 		obj.soluong = slskill;
 		obj.gocX = quatinh.transform.localEulerAngles.x;
 		obj.gocY = quatinh.transform.localEulerAngles.y;
@@ -510,7 +510,7 @@ public class quatinhclass : MonoBehaviour
 	
 	public void die ()
 	{	
-		if (Config.stageState == 3 && ismememe == 1) {
+		if (Config.stageState == 3 && isMe == 1) {
 			if (newUIByVelvevel.quatinh != null) {
 				newUIByVelvevel.quatinh.SetActive (false);
 			}
