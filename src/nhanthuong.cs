@@ -34,7 +34,7 @@ public class nhanthuong : MonoBehaviour {
     int currentPage = 1;
     int temgi;
     int temtype;
-    int tongpapapa;
+    int maxMenuPage;
     int maxPage;
 
 
@@ -220,7 +220,7 @@ public class nhanthuong : MonoBehaviour {
     }
 
     /// <summary>
-    /// Pages the category menu; ppmenu is held within 0..tongpapapa.
+    /// Pages the category menu; ppmenu is held within 0..maxMenuPage.
     /// </summary>
     void tienluiooo(int gi)
     {
@@ -236,9 +236,9 @@ public class nhanthuong : MonoBehaviour {
         {
             ppmenu = 0;
         }
-        if (ppmenu > tongpapapa)
+        if (ppmenu > maxMenuPage)
         {
-            ppmenu = tongpapapa;
+            ppmenu = maxMenuPage;
         }
         loadMenupp(ppmenu);
     }
@@ -455,7 +455,7 @@ public class nhanthuong : MonoBehaviour {
             ducmenu[jj].go.SetActive(true);
             jj++;
         }
-        transform.Find("page").GetComponent<Text>().text = ppmenu + "/" + tongpapapa;
+        transform.Find("page").GetComponent<Text>().text = ppmenu + "/" + maxMenuPage;
     }
 
     IEnumerator loadInfoNow()
@@ -478,9 +478,9 @@ public class nhanthuong : MonoBehaviour {
                     mymenu[aa] = ss[i];
                     aa++;
                 }
-                // Integer division: 10 entries gives tongpapapa 2, so the last page may be empty
+                // Integer division: 10 entries gives maxMenuPage 2, so the last page may be empty
                 // when the count is a multiple of five.
-                tongpapapa = aa / ducmenu.Length;
+                maxMenuPage = aa / ducmenu.Length;
                 loadMenupp(ppmenu);
             }
             else

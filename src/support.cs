@@ -45,7 +45,7 @@ public class support : MonoBehaviour
 
 	private int ppmenu;
 
-	private int tongpapapa;
+	private int maxMenuPage;
 
 	/// <summary>
 	/// Five topic buttons. Each holds the type id sent back to the server when it is clicked.
@@ -215,11 +215,11 @@ public class support : MonoBehaviour
 		{
 			ppmenu = 0;
 		}
-		// tongpapapa is the last page index (count / 5), so the menu page stays in the range
-		// 0..tongpapapa.
-		if (ppmenu > tongpapapa)
+		// maxMenuPage is the last page index (count / 5), so the menu page stays in the range
+		// 0..maxMenuPage.
+		if (ppmenu > maxMenuPage)
 		{
-			ppmenu = tongpapapa;
+			ppmenu = maxMenuPage;
 		}
 		loadMenupp(ppmenu);
 	}
@@ -430,7 +430,7 @@ public class support : MonoBehaviour
 			ducmenu[num3].go.SetActive(value: true);
 			num3++;
 		}
-		base.transform.Find("page").GetComponent<Text>().text = string.Empty + ppmenu + "/" + tongpapapa;
+		base.transform.Find("page").GetComponent<Text>().text = string.Empty + ppmenu + "/" + maxMenuPage;
 	}
 
 	private IEnumerator loadInfoNow()
@@ -457,7 +457,7 @@ public class support : MonoBehaviour
 			}
 			// Integer division gives the last page index. For example, 10 entries give 2, and that
 			// last page shows no buttons.
-			tongpapapa = num / 5;
+			maxMenuPage = num / 5;
 			loadMenupp(ppmenu);
 		}
 		else
