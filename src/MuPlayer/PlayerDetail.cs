@@ -10,7 +10,7 @@ namespace MuPlayer
         public Animator animator;
         public string bonestr = string.Empty;
         public Animation ani;
-        private bool isisis;
+        private bool isWornPart;
         bool isShow = false;
         float endSleepTIme;
 
@@ -19,8 +19,8 @@ namespace MuPlayer
         /// </summary>
         public void Init(RuntimeAnimatorController controller, int item = 0)
         {
-            if (item == 1) { isisis = true; }
-            else { isisis = false; }
+            if (item == 1) { isWornPart = true; }
+            else { isWornPart = false; }
             gameObject.layer = 9;
             gameObject.transform.localPosition = Config.PlayerCenter;
             gameObject.transform.localRotation = Quaternion.identity;
@@ -40,7 +40,7 @@ namespace MuPlayer
 
         void Update()
         {
-            if (!isisis) { return; }
+            if (!isWornPart) { return; }
             if (!animator.enabled)
             {
                 if (Time.time > endSleepTIme) { animator.enabled = true; }
