@@ -128,7 +128,7 @@ public class lorvotro : MonoBehaviour {
 		if (Config.needFree) {
 			if (Config.timeForFreeM <= Time.time) {
 				Config.needFree = false;
-				freemememe();
+				freeMemory();
 			}
 		}
 	}
@@ -142,7 +142,7 @@ public class lorvotro : MonoBehaviour {
 		if (Config.needFree) {
 			if (Config.timeForFreeM <= Time.time) {
 				Config.needFree = false;
-				freemememe();
+				freeMemory();
 			}
 		} else {
 			Config.needFree = true;
@@ -679,6 +679,9 @@ public class lorvotro : MonoBehaviour {
 	/// </summary>
 	public static void changeAlpha(GameObject obj) {
 		Text img = obj.GetComponent<Text>();
+		if (img.material == img.defaultMaterial) {
+			img.material = new Material(img.material);
+		}
 		Color optColor = img.material.color;
 		optColor.a -= 0.1f;
 		if (optColor.a < 0) {
@@ -985,7 +988,7 @@ public class lorvotro : MonoBehaviour {
 	/// Full garbage collection followed by unloading unreferenced assets. Both are costly, so
 	/// callers go through the timed checks above.
 	/// </summary>
-	public static void freemememe() {
+	public static void freeMemory() {
 		GC.Collect();
 		Resources.UnloadUnusedAssets();
 	}

@@ -33,7 +33,8 @@ public class nhanthuong : MonoBehaviour {
     bool candisko = true;
     int currentPage = 1;
     int temgi;
-    int tongpapapa;
+    int temtype;
+    int maxMenuPage;
     int maxPage;
 
 
@@ -177,6 +178,7 @@ public class nhanthuong : MonoBehaviour {
         // A new category always starts from page 0.
         currentPage = 0;
         temgi = gi;
+        temtype = ducmenu[gi].type;
         StartCoroutine(loadProcess(ducmenu[gi].type));
     }
     void closeme()
@@ -195,10 +197,14 @@ public class nhanthuong : MonoBehaviour {
 
         yield return www;
         // Only closes the loading notice while candisko is true; after a claim reply clears it,
-        // later loads leave that notice open.
+        // the next load leaves that notice open.
         if (candisko)
         {
             newUIByVelvevel.closeFocusNewNotice();
+        }
+        else
+        {
+            candisko = true;
         }
         // Failed requests are dropped silently, leaving the previous content on screen.
         if (www != null && www.error == null)
@@ -214,7 +220,7 @@ public class nhanthuong : MonoBehaviour {
     }
 
     /// <summary>
-    /// Pages the category menu; ppmenu is held within 0..tongpapapa.
+    /// Pages the category menu; ppmenu is held within 0..maxMenuPage.
     /// </summary>
     void tienluiooo(int gi)
     {
@@ -230,9 +236,9 @@ public class nhanthuong : MonoBehaviour {
         {
             ppmenu = 0;
         }
-        if (ppmenu > tongpapapa)
+        if (ppmenu > maxMenuPage)
         {
-            ppmenu = tongpapapa;
+            ppmenu = maxMenuPage;
         }
         loadMenupp(ppmenu);
     }
@@ -255,7 +261,7 @@ public class nhanthuong : MonoBehaviour {
         if (currentPage > maxPage) {
             currentPage = 0;
         }
-        StartCoroutine(loadProcess(ducmenu[temgi].type));
+        StartCoroutine(loadProcess(temtype));
     }
 
     /// <summary>
@@ -449,7 +455,7 @@ public class nhanthuong : MonoBehaviour {
             ducmenu[jj].go.SetActive(true);
             jj++;
         }
-        transform.Find("page").GetComponent<Text>().text = ppmenu + "/" + tongpapapa;
+        transform.Find("page").GetComponent<Text>().text = ppmenu + "/" + maxMenuPage;
     }
 
     IEnumerator loadInfoNow()
@@ -472,9 +478,9 @@ public class nhanthuong : MonoBehaviour {
                     mymenu[aa] = ss[i];
                     aa++;
                 }
-                // Integer division: 10 entries gives tongpapapa 2, so the last page may be empty
+                // Integer division: 10 entries gives maxMenuPage 2, so the last page may be empty
                 // when the count is a multiple of five.
-                tongpapapa = aa / ducmenu.Length;
+                maxMenuPage = aa / ducmenu.Length;
                 loadMenupp(ppmenu);
             }
             else
