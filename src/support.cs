@@ -31,8 +31,6 @@ public class support : MonoBehaviour
 
 	private int maxPage;
 
-	private int temgi;
-
 	private int temtype;
 
 	/// <summary>
@@ -135,10 +133,9 @@ public class support : MonoBehaviour
 	private void clickmenu(int gi)
 	{
 		MonoBehaviour.print("gi:" + gi);
-		// Paging starts again from page 0 for each new topic. temgi keeps the topic for the page
-		// buttons.
+		// Paging starts again from page 0 for each new topic. temtype keeps the topic's type for
+		// the page buttons.
 		currentPage = 0;
-		temgi = gi;
 		temtype = ducmenu[gi].type;
 		StartCoroutine(loadProcess(ducmenu[gi].type));
 	}
