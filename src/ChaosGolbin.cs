@@ -398,16 +398,15 @@ public class chaosGolbin : MonoBehaviour
 								}
 
 							
-								// This overrides the level check above: for any exact-id match,
-								// oppkk ends up as soup1 == soup2 alone. For ordinary items both
-								// are 0, so the level test has no effect; for group 14 ids 16/17
-								// the recipe needs level+1 and one bag item supplies its own
-								// level+1 (recipe level 2 matches a bag item of level 2, 3 == 3).
+								// For group 14 ids 16/17 oppkk is soup1 == soup2 alone: the recipe
+								// needs level+1 and one bag item supplies its own level+1 (recipe
+								// level 2 matches a bag item of level 2, 3 == 3). Other items keep
+								// the level check above.
 								if (soup1 != soup2) {
 								
 									oppkk = false;
 								
-								} else {
+								} else if (i1 == 14 && (i2 == 16 || i2 == 17)) {
 								
 									oppkk = true;
 								}

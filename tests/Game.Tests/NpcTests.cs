@@ -174,12 +174,17 @@ namespace Game.Tests
         [Fact]
         public void TheChaosGoblinMixesAsTheRateDecidesAndRefusesWithoutTheFee()
         {
-            Enter("Mixer1", c => ItemTests.Have("Mixer1", 0, 20, 0, 1, 4, "", 21, 0, 1, 4, "", 22, 14, 13, 0, "", 23, 14, 13, 0, ""));
+            Enter("Mixer1", c => ItemTests.Have("Mixer1", 0, 20, 0, 1, 4, "", 21, 0, 1, 4, "", 22, 14, 13, 0, "", 23, 14, 13, 0, "", 24, 14, 13, 1, ""));
             SetMix(0, 50000);
             TalkTo(238);
-            Until(() => Shown(Ui + "golbin") && ItemsClass.myArrayItem[23].active);
+            Until(() => Shown(Ui + "golbin") && ItemsClass.myArrayItem[24].active);
             ItemTests.Cell(20);
             ItemTests.Cell(116);
+            ItemTests.Cell(24);
+            ItemTests.Cell(117);
+            Assert.StartsWith("<color=red>", Text(Ui + "golbin/taoitem"));
+            ItemTests.Cell(117);
+            ItemTests.Cell(24);
             ItemTests.Cell(22);
             ItemTests.Cell(117);
             Until(() => Shown(Ui + "golbin/xoay"));
@@ -202,7 +207,7 @@ namespace Game.Tests
             Click(Ui + "golbin/xoay");
             Until(() => ItemsClass.myArrayItem[116].active && ItemsClass.myArrayItem[116].id == 2 && !ItemsClass.myArrayItem[117].active);
             Noticed("The mix succeeded");
-            lock (Server.State) Assert.True(CharacterSelectTests.OnServer("Mixer1").Money == 50000 && CharacterSelectTests.OnServer("Mixer1").Items.Count == 1);
+            lock (Server.State) Assert.True(CharacterSelectTests.OnServer("Mixer1").Money == 50000 && CharacterSelectTests.OnServer("Mixer1").Items.Count == 2);
         }
     }
 }
