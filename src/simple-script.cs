@@ -328,7 +328,7 @@ public class mybot : WorldScene {
 					c.transform.SetParent(wingwing);
 					c.transform.localPosition    = new Vector3(-0.15f, 0.3f, 0.45f);
 					c.transform.localEulerAngles = new Vector3(0, 160, 90);
-				} else if (slot == 1 || benphai) {
+				} else if (slot == 1 || (benphai && slot != 7)) {
 					c.transform.SetParent(wingwing);
 					c.transform.localPosition    = new Vector3(0.22f, 0.3f, 0.45f);
 					c.transform.localEulerAngles = new Vector3(0, 200, 90);
@@ -444,7 +444,7 @@ public class mybot : WorldScene {
 			bodys = "201";
 			break;
 		case 2:
-			bodys = "302";
+			bodys = "301";
 			break;
 		case 16:
 			bodys = "02";
