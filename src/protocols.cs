@@ -132,7 +132,6 @@ public class protocols : WorldScene
 		{
 			_socket.Close();
 		}
-		System.Net.IPAddress[] hostAddresses = System.Net.Dns.GetHostAddresses(Config.hostIP);
 		try
 		{
 			_socket = new TcpClient();
@@ -143,6 +142,7 @@ public class protocols : WorldScene
 		}
 		try
 		{
+			System.Net.IPAddress[] hostAddresses = System.Net.Dns.GetHostAddresses(Config.hostIP);
 			_socket.Connect(hostAddresses, port);
 			_socket.GetStream().BeginRead(readBuffer, 0, maxsizepacket, DoRead, null);
 		}
@@ -190,7 +190,7 @@ public class protocols : WorldScene
 		proObj2.int4 = World.arr[Config._aIndex].obj.Coord.y;
 		proObj2.int5 = 25600 - proObj2.int3 * 100;
 		proObj2.int6 = 25600 - proObj2.int4 * 100;
-		proObj2.bytear = bytearx;
+		proObj2.bytear = bytearx ?? new byte[0];
 		proObj2.string1 = new byte[System.Text.Encoding.UTF8.GetByteCount(stringpath)];
 		proObj2.string1 = System.Text.Encoding.UTF8.GetBytes(stringpath);
 		sendData(proObj2);
@@ -2139,7 +2139,7 @@ public class protocols : WorldScene
 			System.Buffer.BlockCopy(convertIntToByte(obj.int5), 0, mPacket, 14, 2);
 			System.Buffer.BlockCopy(convertIntToByte(obj.int6), 0, mPacket, 16, 2);
 			mPacket[20] = (byte)obj.int7;
-			num = 20;
+			num = 22;
 			break;
 		case 213:
 			mPacket[4] = (byte)obj.int1;
